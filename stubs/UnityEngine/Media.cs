@@ -1,0 +1,221 @@
+// Stand-in for the Unity engine (not Unity's code): materials, textures, sprites, cameras, canvases,
+// particles, sound and animation. They hold their values; nothing is drawn or played. An Animator records
+// its parameters and state, and sends the animation events that the host names.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+    public class Shader : Object {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Texture : Object {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public class Texture2D : Texture {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Sprite : Object {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name }; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
+    }
+
+    public class Material : Object {
+        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+
+        public Material(Shader shader) { this.shader = shader ?? Shader.Find("Standard"); }
+
+        public Material(Material source) {
+            shader = source.shader;
+            name = source.name;
+            properties = new Dictionary<string, object>(source.properties);
+            color = source.color;
+            mainTexture = source.mainTexture;
+            mainTextureOffset = source.mainTextureOffset;
+            mainTextureScale = source.mainTextureScale;
+        }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public Vector2 mainTextureOffset { get; set; }
+        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+
+        public void SetFloat(string property, float value) { properties[property] = value; }
+        public void SetInt(string property, int value) { properties[property] = value; }
+        public void SetColor(string property, Color value) { properties[property] = value; }
+        public void SetTexture(string property, Texture value) { properties[property] = value; }
+        public float GetFloat(string property) { return properties.TryGetValue(property, out object v) && v is float f ? f : 0f; }
+        public Color GetColor(string property) { return properties.TryGetValue(property, out object v) && v is Color c ? c : new Color(0, 0, 0, 0); }
+        public Texture GetTexture(string property) { return properties.TryGetValue(property, out object v) ? v as Texture : null; }
+    }
+
+    public class Renderer : Component {
+        Material[] shared = new Material[0];
+        public bool enabled { get; set; } = true;
+        public Material[] sharedMaterials { get { return shared; } set { shared = value ?? new Material[0]; } }
+        public Material[] materials { get { return shared; } set { shared = value ?? new Material[0]; } }
+        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; } }
+        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Camera : Behaviour {
+        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+        public float aspect { get; set; } = 9f / 16f;
+        public float orthographicSize { get; set; } = 5f;
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public int sortingOrder { get; set; }
+    }
+
+    public class CanvasGroup : Behaviour {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public static class RectTransformUtility {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return new Vector2(worldPoint.x, worldPoint.y); }
+    }
+
+    public class TextMesh : Component {
+        public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
+    }
+
+    [Serializable]
+    public struct GradientColorKey {
+        public Color color;
+        public float time;
+        public GradientColorKey(Color col, float time) { color = col; this.time = time; }
+    }
+
+    [Serializable]
+    public struct GradientAlphaKey {
+        public float alpha, time;
+        public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
+    }
+
+    [Serializable]
+    public class Gradient {
+        public GradientColorKey[] colorKeys = new GradientColorKey[0];
+        public GradientAlphaKey[] alphaKeys = new GradientAlphaKey[0];
+        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) { this.colorKeys = colorKeys; this.alphaKeys = alphaKeys; }
+    }
+
+    public class ParticleSystem : Component {
+        readonly ColorOverLifetimeModule colorModule = new ColorOverLifetimeModule();
+        readonly MainModule mainModule = new MainModule();
+
+        public Color startColor { get { return mainModule.startColor.color; } set { mainModule.startColor = value; } }
+        public ColorOverLifetimeModule colorOverLifetime { get { return colorModule; } }
+        public MainModule main { get { return mainModule; } }
+        public bool isPlaying { get; private set; }
+        public int emitted { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Emit(int count) { emitted += count; }
+
+        public struct MinMaxGradient {
+            public Color color;
+            public Gradient gradient;
+            public static implicit operator MinMaxGradient(Color c) { return new MinMaxGradient { color = c }; }
+            public static implicit operator MinMaxGradient(Gradient g) { return new MinMaxGradient { gradient = g }; }
+        }
+
+        // Modules are structs in Unity that write through to the system; classes here do the same.
+        public class ColorOverLifetimeModule {
+            public bool enabled { get; set; }
+            public MinMaxGradient color { get; set; }
+        }
+
+        public class MainModule {
+            public MinMaxGradient startColor { get; set; } = Color.white;
+        }
+    }
+
+    public class AudioClip : Object {
+        public float length { get { return 1f; } }
+    }
+
+    public class AudioSource : Behaviour {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float time { get; set; }
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void PlayDelayed(float delay) { isPlaying = true; }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public class Animator : Behaviour {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+        public float speed { get; set; } = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        /// <summary>The last state played (the stand-in's own record).</summary>
+        public string state { get; private set; } = "";
+
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
+        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+        public void ResetTrigger(string name) { parameters.Remove(name); }
+
+        public void SetTrigger(string name) {
+            parameters[name] = true;
+            SendEvent(name);
+        }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+
+        public void Play(string stateName, int layer, float normalizedTime) {
+            state = stateName;
+            SendEvent(stateName);
+        }
+
+        void SendEvent(string key) {
+            if (!Host.animationEvents.TryGetValue(key, out (string method, float delay) ev)) return;
+            GameObject target = gameObject;
+            Runtime.Schedule(() => { if (target) target.SendMessage(ev.method, SendMessageOptions.DontRequireReceiver); }, ev.delay);
+        }
+    }
+
+    public class Animation : Behaviour {
+        public bool Play() { return true; }
+        public bool Play(string name) { return true; }
+        public void Stop() { }
+    }
+}

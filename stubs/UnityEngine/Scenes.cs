@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine (not Unity's code): scene loading from the host's scene table. A load
+// replaces every object not kept with DontDestroyOnLoad; an asynchronous load reaches progress 0.9 and waits
+// there while allowSceneActivation is false.
+namespace UnityEngine.SceneManagement {
+
+    public struct Scene {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded { get { return name != null; } }
+    }
+
+    public static class SceneManager {
+        public static Scene GetActiveScene() {
+            return new Scene { name = Runtime.ActiveScene, buildIndex = Runtime.sceneOrder.IndexOf(Runtime.ActiveScene) };
+        }
+
+        public static void LoadScene(string sceneName) { Runtime.LoadScene(sceneName); }
+
+        public static void LoadScene(int sceneBuildIndex) { Runtime.LoadScene(Runtime.sceneOrder[sceneBuildIndex]); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return Runtime.LoadSceneAsync(sceneName); }
+    }
+}
