@@ -4,6 +4,7 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using ExitGames;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
 /// Persistent singleton. The last object to run Awake becomes instance, and destroying any copy

@@ -68,6 +68,8 @@ namespace UnityEngine {
         static readonly List<Scheduled> scheduled = new List<Scheduled>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
+        static readonly List<Action> nextFrame = new List<Action>();
+        internal static readonly List<Action> resets = new List<Action>();
         static string pendingLoad;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
@@ -80,7 +82,8 @@ namespace UnityEngine {
 
         internal static void Reset() {
             foreach (GameObject go in roots.ToList()) DestroyNow(go);
-            roots.Clear(); coroutines.Clear(); scheduled.Clear(); destroyQueue.Clear(); loads.Clear(); errors.Clear();
+            roots.Clear(); coroutines.Clear(); scheduled.Clear(); destroyQueue.Clear(); loads.Clear(); errors.Clear(); nextFrame.Clear();
+            foreach (Action reset in resets) reset();
             scenes.Clear(); sceneOrder.Clear();
             pendingLoad = null; ActiveScene = ""; ActiveHandle = lastHandle = 1; buildingPrefab = suspendAwake = 0; inFrame = false;
         }
@@ -236,6 +239,11 @@ namespace UnityEngine {
             Time.Advance();
             Input.BeginFrame();
             try {
+                List<Action> due = nextFrame.ToList();
+                nextFrame.Clear();
+                foreach (Action action in due) {
+                    try { action(); } catch (Exception e) { Report(e); }
+                }
                 for (int pass = 0; pass < 10; pass++) {
                     List<MonoBehaviour> starting = LiveBehaviours().Where(mb => !mb.started && mb.awoken && mb.isActiveAndEnabled).ToList();
                     if (starting.Count == 0) break;
@@ -265,6 +273,9 @@ namespace UnityEngine {
         }
 
         // ---- Invoke and delayed calls ----
+
+        /// <summary>Runs the action at the start of the next frame (what an SDK's message pump does).</summary>
+        internal static void NextFrame(Action action) { nextFrame.Add(action); }
 
         internal static void Schedule(MonoBehaviour owner, string method, float delay, float repeat) {
             scheduled.Add(new Scheduled { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
