@@ -579,7 +579,7 @@ public class AnalyticsPRINOTRA : MonoBehaviour
         string typeName = string.Empty;
         if(typeProduct == Payments.TypeProduct.Offer)
             typeName = "Offer";
-        else if (typeProduct == Payments.TypeProduct.Packs)
+        else if (typeProduct == Payments.TypeProduct.Pack)
             typeName = "Packs";
         else if(typeProduct == Payments.TypeProduct.Tournament)
             typeName = "Tournament";

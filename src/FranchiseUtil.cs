@@ -263,7 +263,7 @@ public static class FranchiseUtil
     /// <summary>
     /// inMatch selects mainMatchColor, otherwise mainColor.
     /// </summary>
-    public static Color GetColorPrincipalTeam(int idEquipo, bool inMatch)
+    public static Color GetColorPrincipalTeam(int idEquipo, bool inMatch = false)
     {
         if (inMatch)
         {
@@ -310,7 +310,7 @@ public static class FranchiseUtil
     /// <summary>
     /// inMatch selects secundaryMatchColor, otherwise secundaryColor.
     /// </summary>
-    public static Color GetColorSecundarioTeam(int id, bool inMatch)
+    public static Color GetColorSecundarioTeam(int id, bool inMatch = false)
     {
         if (inMatch)
         {

@@ -237,11 +237,11 @@ public class SeasonRewardCtrl : MonoBehaviour {
         // ANALYTICS
         if (divisionManager.IsMaxDivision(User.maxLeague))
         {
-            AnalyticsPRINOTRA.Event_Get_Price_End_Season(User.maxLeague, _Cantidad_de_Coins, User.coins, User.collection.Count, type:1);
+            AnalyticsPRINOTRA.Event_Get_Price_End_Season(User.maxLeague, _Cantidad_de_Coins, User.coins, User.collection.Count, 1);
         }
         else
         {
-            AnalyticsPRINOTRA.Event_Get_Price_End_Season(User.legendRank, _Cantidad_de_Coins, User.coins, User.collection.Count, type: 1);
+            AnalyticsPRINOTRA.Event_Get_Price_End_Season(User.legendRank, _Cantidad_de_Coins, User.coins, User.collection.Count, 1);
         }
         
         Destroy(gameObject);

@@ -12,6 +12,9 @@ public class SoundManager : MonoBehaviour
 
     private AudioSource audioSource;
 
+    // Indexes into effects, for PlayFx(int).
+    public static class SFX { public const int ButtonClick = 0, DoorOpen = 1; }
+
     void Awake()
     {
         // The newest instance wins: an older one is destroyed instead of this one.

@@ -64,7 +64,7 @@ public class TokenTextureController : MonoBehaviour
 
     }
 
-    public void SetColorText(int teamID, bool isPrincipal)
+    public void SetColorText(int teamID, bool isPrincipal = false)
     {
         MaterialReload("Lado Azul");
 

@@ -199,7 +199,7 @@ public class User {
     /// A first copy is added and flagged as new in PlayerPrefs. Repeats only raise the counter.
     /// Shiny is set, never cleared.
     /// </summary>
-    public CardData AddPlayer(int playerID, bool shiny){
+    public CardData AddPlayer(int playerID, bool shiny = false){
 		CardData card;
 		if (!hasCard (playerID)) {
 			card = CardRepository.GetCardData (playerID);

@@ -87,3 +87,24 @@ namespace UnityEngine.SocialPlatforms {
         bool authenticated { get; }
     }
 }
+
+namespace UnityEngine {
+
+    /// <summary>
+    /// Unity's Social API on no platform: it records what it is sent (in Reports, the stand-in's own) and
+    /// reports success.
+    /// </summary>
+    public static class Social {
+        public static readonly System.Collections.Generic.List<string> Reports = new System.Collections.Generic.List<string>();
+
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
+            Reports.Add("progress " + achievementID + " " + progress);
+            if (callback != null) callback(true);
+        }
+
+        public static void ReportScore(long score, string board, Action<bool> callback) {
+            Reports.Add("score " + board + " " + score);
+            if (callback != null) callback(true);
+        }
+    }
+}

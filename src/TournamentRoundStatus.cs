@@ -1,0 +1,5 @@
+public enum TournamentRoundStatus {
+    notPlayed,
+    won,
+    lost
+}
