@@ -28,7 +28,7 @@ namespace GameServerStandIn {
         class Mission { public int id, type, required, rewardType, rewardQuantity; }
 
         class Player {
-            public int id, league = 20, maxLeague = 20, stars, coins = 1000, pendingPacks = 1, pendingPacksPremium, franchise, freeTournament;
+            public int id, league = 20, maxLeague = 20, coins = 1000, pendingPacks = 1, pendingPacksPremium, franchise, freeTournament;
             public string secret, name, idFB = "", email, pais = "", deviceToken;
             public bool payer, offerBought, inTournament;
             public int round = 1, roundStatus;
@@ -164,7 +164,7 @@ namespace GameServerStandIn {
             DateTime seasonStart = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, 1, 0, 0, 0, DateTimeKind.Utc);
             JsonObject profile = new JsonObject {
                 ["id"] = p.id.ToString(), ["nombre"] = p.name, ["league"] = p.league.ToString(), ["max_league"] = p.maxLeague,
-                ["stars"] = p.stars.ToString(), ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
+                ["stars"] = "0", ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
                 ["pending_packs_premium"] = p.pendingPacksPremium.ToString(), ["id_fb"] = p.idFB, ["pais"] = p.pais,
                 ["legend_rank"] = "0", ["rewards"] = "0", ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
                 ["season_data"] = new JsonObject {

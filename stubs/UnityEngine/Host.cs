@@ -137,7 +137,7 @@ namespace UnityEngine {
         const int MaxDepth = 3;
 
         internal static bool IsSerialized(FieldInfo f) {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) return false;
             return IsSerializableType(f.FieldType);
         }

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A question with two buttons: accept runs the callback and closes, cancel only closes. instance is
+/// the one open, null when there is none.
+/// </summary>
+public class UIOverlayWithCancel : MonoBehaviour {
+    public static UIOverlayWithCancel instance;
+
+    public System.Action CallBackFunction;
+
+    public Text title;
+    public Text message;
+    public Text acceptText;
+    public Text cancelText;
+
+    void Awake() {
+        instance = this;
+    }
+
+    void OnDestroy() {
+        if (instance == this) {
+            instance = null;
+        }
+    }
+
+    public void Accept() {
+        if (CallBackFunction != null) {
+            CallBackFunction();
+        }
+        Destroy(gameObject);
+    }
+
+    public void Cancel() {
+        Destroy(gameObject);
+    }
+
+    public void SetTitle(string tit) {
+        title.text = tit;
+    }
+
+    public void SetMessage(string msg) {
+        message.text = msg;
+    }
+
+    public void SetCallBack(System.Action newCallback) {
+        CallBackFunction = newCallback;
+    }
+
+    public void SetAcceptKey(string key) {
+        acceptText.text = I18NDictionary.Get(key);
+    }
+
+    public void SetCancelKey(string key) {
+        cancelText.text = I18NDictionary.Get(key);
+    }
+}
