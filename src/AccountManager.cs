@@ -1,16 +1,20 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The account panel on Home: the Facebook connect or disconnect button, whichever applies. Linking or
-/// unlinking Facebook changes the whole Home screen, which is then reloaded on closing the panel.
+/// The account panel on Home: the player's name and the Facebook connect or disconnect button,
+/// whichever applies. Linking or unlinking Facebook changes the whole Home screen, which is then
+/// reloaded on closing the panel.
 /// </summary>
 public class AccountManager : MonoBehaviour {
+    public Text userName;
     public GameObject facebookConnectButton;
     public GameObject facebookDisconnectButton;
 
     bool hadFacebook;
 
     void Start() {
+        userName.text = User.name;
         hadFacebook = User.HasFacebook();
         UpdateFacebookButtons();
     }

@@ -62,6 +62,11 @@ namespace UnityEngine {
             return component;
         }
 
+        /// <summary>The live components of the type, active or not.</summary>
+        public static List<T> All<T>() {
+            return Runtime.LiveObjects().SelectMany(g => g.components).OfType<T>().ToList();
+        }
+
         /// <summary>Loads the first scene.</summary>
         public static void Start(string scene) { Runtime.DoLoad(scene); }
 
@@ -74,6 +79,12 @@ namespace UnityEngine {
         public static void Run(float seconds) {
             int frames = Math.Max(1, (int)Math.Round(seconds * Time.FramesPerSecond));
             for (int i = 0; i < frames; i++) Runtime.Step();
+        }
+
+        /// <summary>Runs the action in a frame of its own, as a button's click does.</summary>
+        public static void Call(Action action) {
+            Runtime.NextFrame(action);
+            Runtime.Step();
         }
 
         /// <summary>Holds the key down during the next frame.</summary>
@@ -156,7 +167,7 @@ namespace UnityEngine {
                     if (!IsSerialized(f)) continue;
                     object value = f.GetValue(component);
                     object filled = Fill(value, f.FieldType, f.Name, component.gameObject, depth, f.IsDefined(typeof(HideInInspector), true));
-                    if (!ReferenceEquals(filled, value)) f.SetValue(component, filled);
+                    if (!ReferenceEquals(filled, value) || f.FieldType.IsValueType) f.SetValue(component, filled);
                 }
             }
         }
@@ -166,7 +177,8 @@ namespace UnityEngine {
             if (type.IsArray) return value ?? Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return value ?? Activator.CreateInstance(type);
             if (typeof(Object).IsAssignableFrom(type)) {
-                if (value != null || hidden || type.IsAbstract) return value;
+                // A field that holds a prefab is left for the host, which gives it a template.
+                if (value != null || hidden || type.IsAbstract || name.ToLower().Contains("prefab") || name.ToLower().EndsWith("_pref")) return value;
                 if (type == typeof(GameObject)) return Child(owner, name);
                 if (typeof(Transform).IsAssignableFrom(type)) return Child(owner, name).transform;
                 if (typeof(Component).IsAssignableFrom(type)) {
@@ -187,7 +199,7 @@ namespace UnityEngine {
                 if (!IsSerialized(f)) continue;
                 object inner = f.GetValue(value);
                 object filled = Fill(inner, f.FieldType, f.Name, owner, depth + 1, hidden || f.IsDefined(typeof(HideInInspector), true));
-                if (!ReferenceEquals(filled, inner)) f.SetValue(value, filled);
+                if (!ReferenceEquals(filled, inner) || f.FieldType.IsValueType) f.SetValue(value, filled);
             }
             return value;
         }

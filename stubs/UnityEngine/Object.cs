@@ -139,6 +139,8 @@ namespace UnityEngine {
 
         public Component AddComponent(Type type) {
             if (typeof(Transform).IsAssignableFrom(type)) return rect;
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(required.m_Type0) == null) AddComponent(required.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);

@@ -267,7 +267,10 @@ namespace UnityEngine {
     public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+    public sealed class RequireComponent : Attribute {
+        public readonly Type m_Type0;
+        public RequireComponent(Type type) { m_Type0 = type; }
+    }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
