@@ -24,7 +24,10 @@ public class AccountManager : MonoBehaviour {
         facebookDisconnectButton.SetActive(User.HasFacebook());
     }
 
+    /// <summary>
+    /// The account was linked or unlinked since Home was built, or the buttons no longer match it.
+    /// </summary>
     public bool ShouldResetHome() {
-        return User.HasFacebook() != hadFacebook;
+        return User.HasFacebook() != hadFacebook || facebookDisconnectButton.activeSelf != User.HasFacebook();
     }
 }

@@ -118,6 +118,7 @@ public class Services : MonoBehaviour {
     /// Home when there is one, Register when there is no account.
     /// </summary>
     public void getURL() {
+        userTicket = null;
         serverURL = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
         if (string.IsNullOrEmpty(serverURL)) {
             serverURL = DEFAULT_SERVER_URL;

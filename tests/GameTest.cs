@@ -26,6 +26,14 @@ namespace Tests {
             }
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port + "/");
             GameHost.Register();
+            NewProcess();
+        }
+
+        /// <summary>The statics a launch of the app starts from, which earlier tests in this process changed.</summary>
+        static void NewProcess() {
+            typeof(Home).GetField("photonLoaded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
+            PhotonManager.isFriendsLoaded = PhotonManager.isPrivateMatch = PhotonManager.isTournamentMatch = false;
+            FacebookFacade.userFBId = null;
         }
 
         /// <summary>Starts the game, as a launch of the app does, and runs it until it reaches the scene.</summary>
@@ -38,6 +46,7 @@ namespace Tests {
         protected void Relaunch(string expectedScene) {
             Host.Reset();
             GameHost.Register();
+            NewProcess();
             Boot(expectedScene);
         }
 
