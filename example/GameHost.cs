@@ -13,8 +13,9 @@ public static class GameHost {
         Host.Scene("Carga", () => Host.Add<ConsejoScript>().consejoObj.SetActive(false));
         Host.Scene("Register", RegisterScene);
         Host.Scene("Home", HomeScene);
+        Host.Scene("Game", GameScene);
         // The scenes of the other screens, reached from Home.
-        foreach (string scene in new[] { "Game", "Selection", "Packs", "Collection", "Offer", "Tutorial", "Friends", "Torneo" }) {
+        foreach (string scene in new[] { "Selection", "Packs", "Collection", "Offer", "Tutorial", "Friends", "Torneo" }) {
             Host.Scene(scene, () => Canvas());
         }
 
@@ -48,12 +49,55 @@ public static class GameHost {
         Host.Prefab("UI/Prefabs/Star", () => Host.Add<Image>("star").gameObject);
         Host.Prefab("UI/Prefabs/StarVoid", () => Host.Add<Image>("starVoid").gameObject);
 
+        Host.Prefab("Game/Card", () => {
+            CardUI card = Host.Add<CardUI>("Card");
+            card.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+            foreach (GameObject off in new[] { card.lockedCover, card.shinyEffect, card.glow, card.skillGlow }) off.SetActive(false);
+            return card.gameObject;
+        });
+        Host.Prefab("Game/Token", () => {
+            PlayerToken token = Host.Add<PlayerToken>("Token");
+            // The token's faces, by the names its texture controller looks for; slot 2 is the face background.
+            Materials(token._TextureGenerator.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
+            token._TextureGenerator.gameObject.AddComponent<OrbAnimator>();
+            token.childObj.AddComponent<Animator>();
+            token.cardPrefab = Template("Game/Card").GetComponent<CardUI>();
+            // The owner is the player who plays the token, set when it is played.
+            Object.DestroyImmediate(token.owner.gameObject);
+            foreach (GameObject glow in new[] { token.playerGlow, token.enemyGlow, token.protectedGlow, token.rarityGlow }) glow.SetActive(false);
+            return token.gameObject;
+        });
+        Host.Prefab("Game/Coin", () => {
+            CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");
+            coin.gameObject.AddComponent<Animator>();
+            Materials(coin.rend, "Cara", "Cruz");
+            Materials(coin.anillo, "InteriorGrandeA", "InteriorGrandeB");
+            Materials(coin.chapaEscudos, "LogoA", "LogoB", "InteriorChicoA", "InteriorChicoB");
+            coin.teamLogos.Add(new CtrlMoneda.ConfirmacionLogoPositionMoneda());
+            return coin.gameObject;
+        });
+        Host.Prefab("UI/Prefabs/Congratulations", () => Host.Add<FinalScreenCongratulations>().gameObject);
+        Host.Prefab("UI/Prefabs/FinalGame/FinalScreenNormal", () => {
+            FinalScreenNormal screen = Host.Add<FinalScreenNormal>();
+            foreach (string star in new[] { "fullStar", "emptyStar", "winStar", "loseStar" })
+                typeof(FinalScreenNormal).GetField(star + "Prefab").SetValue(screen, Template("UI/Prefabs/StarVoid"));
+            foreach (GameObject off in new[] { screen.btn_Compuesto, screen.btn_2XCoins }) off.SetActive(false);
+            Host.Add<Text>(screen.btn_Continuar).gameObject.AddComponent<I18N>().key = "bt_continue";
+            return screen.gameObject;
+        });
+
         // The friends button's clip ends by going to the Friends scene.
         Host.AnimationEvent("Animacion_Amigos", "GoFriends");
     }
 
     static GameObject Template(string path) {
         return (GameObject)Resources.Load(path);
+    }
+
+    /// <summary>A renderer with materials of these names, as the models of the game's art carry.</summary>
+    static void Materials(GameObject holder, params string[] names) {
+        Renderer renderer = holder.GetComponent<Renderer>() ?? holder.AddComponent<MeshRenderer>();
+        renderer.sharedMaterials = System.Array.ConvertAll(names, n => new Material((Shader)null) { name = n });
     }
 
     static Transform Canvas() {
@@ -96,6 +140,61 @@ public static class GameHost {
         rarity.coloresFondoRarezaToken = new Color[6];
         Host.Add<CargaInterescena>();
         Host.Add<Loading>();
+    }
+
+    /// <summary>
+    /// A match: the two players, the game manager with its board, hand, timers, header, VS splash and
+    /// the coin, and the options panel.
+    /// </summary>
+    static void GameScene() {
+        Transform canvas = Canvas();
+        HeaderInfoManager header = Host.Add<HeaderInfoManager>();
+        UserPlayer user = new GameObject("UserPlayer").AddComponent<UserPlayer>();
+        RemotePlayer remote = new GameObject("RemotePlayer").AddComponent<RemotePlayer>();
+        Match(Host.Add<GameManager>(), header, user, remote, canvas);
+    }
+
+    static void Match(GameManager game, HeaderInfoManager header, UserPlayer user, RemotePlayer remote, Transform canvas) {
+        Host.Add<DoubleCoin>(game.gameObject).btnDoubleCoin.SetActive(false);
+        Host.Wire(user);
+        Host.Wire(remote);
+        game.canvasOverlay = canvas;
+        game.moneda_Pref = Template("Game/Coin").GetComponent<CtrlMoneda>();
+        game.congratulationsPrefab = Template("UI/Prefabs/Congratulations");
+        game.board.tokenPrefab = Template("Game/Token").GetComponent<PlayerToken>();
+        remote.cardPrefab = Template("Game/Card");
+        user.hand.cardPrefab = Template("Game/Card").GetComponent<CardUI>();
+        user.hand.handPositions = new RectTransform[5];
+        for (int i = 0; i < 5; i++) {
+            user.hand.handPositions[i] = (RectTransform)new GameObject("slot" + i).transform;
+            user.hand.handPositions[i].SetParent(user.hand.transform, false);
+        }
+        foreach (GameObject animated in new[] { game.scoreHome.gameObject, game.scoreRival.gameObject, game.playsAnimationManager.doubleFlip,
+                game.playsAnimationManager.tripleFlip, game.playsAnimationManager.perfect }) {
+            animated.AddComponent<Animation>();
+        }
+        // The VS splash shows each side's picture, crest and division.
+        VsUIManager vs = game.vsUIManager;
+        foreach (Image side in new[] { vs.maskUser, vs.maskRival }) {
+            Host.Add<Image>("UserPicture").transform.SetParent(side.transform, false);
+            Host.Add<TeamLogoAdapter>("TeamLogo").transform.SetParent(side.transform, false);
+        }
+        foreach (Image division in new[] { vs.userDivisionContainer, vs.rivalDivisionContainer }) {
+            Host.Add<Text>("DivisionText").transform.SetParent(division.transform, false);
+            Host.Add<Image>("Background").transform.SetParent(division.transform, false);
+        }
+        vs.gameObject.SetActive(false);
+        // Each crest of the header sits on a plate of its team's colour.
+        foreach (TeamLogoAdapterGame logo in new[] { header.homeTeamLogoAdapter, header.awayTeamLogoAdapter }) {
+            Image plate = Host.Add<Image>(logo.name + "Plate");
+            plate.transform.SetParent(header.transform, false);
+            logo.transform.SetParent(plate.transform, false);
+        }
+        OptionsManager options = Host.Add<OptionsManager>();
+        options.optionsPanel.SetActive(false);
+        options.musicBtn.AddComponent<Image>();
+        options.effectsBtn.AddComponent<Image>();
+        foreach (Component root in new Component[] { game, header, options }) Logos(root.gameObject);
     }
 
     static void RegisterScene() {

@@ -18,9 +18,12 @@ namespace Tests {
             Host.Reset();
         }
 
+        /// <summary>The game's code may not have thrown (the engine logs such exceptions and goes on).</summary>
         public virtual void Dispose() {
+            string thrown = string.Join("\n", Host.Exceptions);
             Host.Reset();
             if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+            Assert.True(thrown == "", thrown);
         }
     }
 }

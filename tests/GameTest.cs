@@ -34,6 +34,7 @@ namespace Tests {
             typeof(Home).GetField("photonLoaded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
             PhotonManager.isFriendsLoaded = PhotonManager.isPrivateMatch = PhotonManager.isTournamentMatch = false;
             FacebookFacade.userFBId = null;
+            Services.userTicket = null;
         }
 
         /// <summary>Starts the game, as a launch of the app does, and runs it until it reaches the scene.</summary>

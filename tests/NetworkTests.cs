@@ -27,29 +27,6 @@ namespace Tests {
         }
 
         [Fact]
-        public void TheRoomIsReadyWhenTheRivalJoins() {
-            RegisterGuest("Tester");
-            Host.Call(() => SceneManager.LoadScene("Game"));
-            RunUntilScene("Game");
-            NetworkManager network = NetworkManager.instance;
-            int rivals = 0;
-
-            Host.Call(() => network.CreateTurnbasedRoom());
-            Host.Run(0.2f);
-            Assert.True(network.IsAloneAtRoom());
-            Assert.False(network.IsReadyToStartMatch());
-
-            Host.Call(() => network.AddObserver(PhotonManager.Events.PlayerConnected, () => rivals++));
-            PhotonNetwork.StandInRemotePlayerJoins("Rival", new ExitGames.Client.Photon.Hashtable { { "name", "Rival" } });
-            Host.Run(0.2f);
-
-            Assert.Equal(1, rivals);
-            Assert.True(network.IsReadyToStartMatch());
-            Assert.False(network.IsOnAFullRoom());
-            Assert.False(network.IsRemotePlayer());
-        }
-
-        [Fact]
         public void TheRemindersFollowTheSettingsAndAMatchRequestIsRouted() {
             RegisterGuest("Tester");
             List<CrossPlatformNotification> reminders = NotificationService.StandInScheduledNotifications.ToList();

@@ -55,6 +55,9 @@ namespace UnityEngine {
             return component;
         }
 
+        /// <summary>Fills the serialized fields of a component added without wiring (after the objects they point at).</summary>
+        public static void Wire(Component component) { Wiring.Wire(component, 0); }
+
         /// <summary>Adds the component to an existing object and wires it.</summary>
         public static T Add<T>(GameObject go) where T : Component {
             T component = go.AddComponent<T>();
@@ -162,17 +165,20 @@ namespace UnityEngine {
         }
 
         internal static void Wire(Component component, int depth) {
+            // Two fields of one type point at two objects: one already held is not taken again.
+            HashSet<Object> held = new HashSet<Object>();
             for (Type t = component.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType) {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
                     if (!IsSerialized(f)) continue;
                     object value = f.GetValue(component);
-                    object filled = Fill(value, f.FieldType, f.Name, component.gameObject, depth, f.IsDefined(typeof(HideInInspector), true));
+                    object filled = Fill(value, f.FieldType, f.Name, component.gameObject, depth, f.IsDefined(typeof(HideInInspector), true), held);
+                    if (filled is Object o) held.Add(o);
                     if (!ReferenceEquals(filled, value) || f.FieldType.IsValueType) f.SetValue(component, filled);
                 }
             }
         }
 
-        static object Fill(object value, Type type, string name, GameObject owner, int depth, bool hidden) {
+        static object Fill(object value, Type type, string name, GameObject owner, int depth, bool hidden, HashSet<Object> held) {
             if (type == typeof(string)) return value ?? "";
             if (type.IsArray) return value ?? Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return value ?? Activator.CreateInstance(type);
@@ -183,7 +189,7 @@ namespace UnityEngine {
                 if (typeof(Transform).IsAssignableFrom(type)) return Child(owner, name).transform;
                 if (typeof(Component).IsAssignableFrom(type)) {
                     if (type.Assembly == typeof(Object).Assembly) return Child(owner, name).AddComponent(type);
-                    Object existing = SameScene(owner, type);
+                    Object existing = SameScene(owner, type, held);
                     if (existing != null || depth >= MaxDepth) return existing;
                     Component made = Child(owner, name).AddComponent(type);
                     Wire(made, depth + 1);
@@ -198,7 +204,8 @@ namespace UnityEngine {
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
                 if (!IsSerialized(f)) continue;
                 object inner = f.GetValue(value);
-                object filled = Fill(inner, f.FieldType, f.Name, owner, depth + 1, hidden || f.IsDefined(typeof(HideInInspector), true));
+                object filled = Fill(inner, f.FieldType, f.Name, owner, depth + 1, hidden || f.IsDefined(typeof(HideInInspector), true), held);
+                if (filled is Object o) held.Add(o);
                 if (!ReferenceEquals(filled, inner) || f.FieldType.IsValueType) f.SetValue(value, filled);
             }
             return value;
@@ -210,10 +217,10 @@ namespace UnityEngine {
             return child;
         }
 
-        static Object SameScene(GameObject owner, Type type) {
+        static Object SameScene(GameObject owner, Type type, HashSet<Object> held) {
             int handle = owner.transform.root.gameObject.sceneHandle;
             foreach (GameObject root in Runtime.roots.Where(r => !r.destroyed && r.sceneHandle == handle && (handle != Runtime.PrefabHandle || r == owner.transform.root.gameObject))) {
-                Component found = root.GetComponentsInChildren<Component>(true).FirstOrDefault(c => type.IsInstanceOfType(c));
+                Component found = root.GetComponentsInChildren<Component>(true).FirstOrDefault(c => type.IsInstanceOfType(c) && !held.Contains(c));
                 if (found != null) return found;
             }
             return null;

@@ -60,11 +60,23 @@ namespace UnityEngine {
 
     public class Renderer : Component {
         Material[] shared = new Material[0];
+        bool instanced;
         public bool enabled { get; set; } = true;
-        public Material[] sharedMaterials { get { return shared; } set { shared = value ?? new Material[0]; } }
-        public Material[] materials { get { return shared; } set { shared = value ?? new Material[0]; } }
-        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; } }
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])(value ?? new Material[0]).Clone(); instanced = false; } }
+
+        /// <summary>The renderer's own copies of its materials, made on first use; a copy of the array.</summary>
+        public Material[] materials {
+            get {
+                if (!instanced) {
+                    shared = System.Array.ConvertAll(shared, m => m == null ? null : new Material(m) { name = m.name + " (Instance)" });
+                    instanced = true;
+                }
+                return (Material[])shared.Clone();
+            }
+            set { shared = (Material[])(value ?? new Material[0]).Clone(); instanced = true; }
+        }
+        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { sharedMaterials = new[] { value }; } }
+        public Material material { get { return materials.Length > 0 ? materials[0] : null; } set { materials = new[] { value }; } }
     }
 
     public class MeshRenderer : Renderer { }

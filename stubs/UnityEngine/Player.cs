@@ -198,19 +198,22 @@ namespace UnityEngine {
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        /// <summary>A prefab from the host's table, a TextAsset from src/Resources/, a blank placeholder for art; else null.</summary>
+        /// <summary>A prefab from the host's table, a TextAsset from src/Resources/, a blank placeholder for art (a texture when
+        /// no type is asked); else null.</summary>
         public static Object Load(string path, Type type) {
             GameObject prefab = Host.LoadPrefab(path);
             if (prefab != null) {
                 if (type.IsInstanceOfType(prefab)) return prefab;
                 if (typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
             }
-            if (type.IsAssignableFrom(typeof(TextAsset))) {
-                string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
-                string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-                if (file != null) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
+            if (type.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir)) {
+                // A folder of src/Resources/ holds text files: one that is not there is missing.
+                string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
+                return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             }
-            return Placeholder(type, path);
+            // Missing art loaded without a type (as the scripts load their textures) is a blank texture.
+            return Placeholder(type == typeof(Object) ? typeof(Texture2D) : type, path);
         }
 
         internal static Object Placeholder(Type type, string name) {

@@ -1,0 +1,86 @@
+using System.Linq;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests {
+
+    public class MatchTests : GameTest {
+
+        GameManager Game { get { return GameManager.instance; } }
+
+        void StartMatch() {
+            RegisterGuest("Tester");
+            Host.Call(() => Live<Home>().LoadGame());
+            RunUntilScene("Game");
+        }
+
+        void RunUntil(System.Func<bool> condition, float seconds) {
+            for (float t = 0; t < seconds && !condition(); t += 0.1f) Host.Run(0.1f);
+            Assert.True(condition(), Host.Show());
+        }
+
+        /// <summary>The player drops the first card of the hand on the first free cell.</summary>
+        void PlayFromHand() {
+            CardUI card = Game.userPlayer.GetComponentsInChildren<CardUI>().First();
+            Cell cell = Game.board.getRandomEmptyCell();
+            Host.Call(() => card.DropOnCell(cell.row, cell.column));
+        }
+
+        int Tokens() {
+            return Game.board.GetComponentsInChildren<PlayerToken>().Length;
+        }
+
+        [Fact]
+        public void WithNobodyToPlayTheBotTakesOverAndTheMatchIsPlayedToTheEnd() {
+            StartMatch();
+            RunUntil(() => Game.gameStarted, 60f);
+            Host.Run(2f);
+            Assert.True(Game.remotePlayer.playAsBot);
+            Assert.Equal(5, Game.userPlayer.GetComponentsInChildren<CardUI>().Length);
+
+            while (!Game.gameEnded) {
+                if (Game.IsPlayerTurn(Game.userPlayer)) PlayFromHand();
+                Host.Run(0.5f);
+            }
+            RunUntil(() => Live<FinalScreenNormal>() != null, 10f);
+
+            Assert.Equal(16, Tokens());
+            FinalScreenNormal final = Live<FinalScreenNormal>();
+            int user = Game.userPlayer.getScore(), rival = Game.remotePlayer.getScore();
+            Assert.Equal(user > rival ? "Victory!" : user < rival ? "Defeat" : "Draw", final.victoryText.text);
+            Assert.Equal((user * Config.coinsFlip).ToString(), final.rewardCoinsFlips.text);
+        }
+
+        [Fact]
+        public void ARivalWhoJoinsTheRoomPlaysTheMatchThroughPhoton() {
+            StartMatch();
+            Host.Run(1f);
+            Assert.True(NetworkManager.instance.IsAloneAtRoom());
+
+            PhotonNetwork.StandInRemotePlayerJoins("Rival", new Hashtable { { "name", "Rival" }, { "team", 65 }, { "league", 19 }, { "fbId", "" }, { "userId", "77" } });
+            RunUntil(() => Game.gameStarted, 30f);
+
+            Assert.True(NetworkManager.instance.IsReadyToStartMatch());
+            Assert.False(Game.remotePlayer.playAsBot);
+            Assert.Equal("RIVAL", Live<HeaderInfoManager>().remoteName.text);
+            Assert.Equal("DIVISION 19", Live<HeaderInfoManager>().remoteLeague.text);
+
+            if (Game.IsPlayerTurn(Game.userPlayer)) {
+                PlayFromHand();
+                Assert.Equal(1, Tokens());
+            }
+            Assert.True(Game.IsPlayerTurn(Game.remotePlayer));
+            Cell free = Game.board.getRandomEmptyCell();
+            CardData card = CardRepository.GetCardData(120);
+            PhotonNetwork.StandInRemotePlayerSends(NetworkManager.EvTileClick, new Hashtable {
+                { (byte)1, card.Id }, { (byte)2, free.row }, { (byte)3, free.column }, { (byte)4, 9 }, { (byte)5, 9 }, { (byte)6, 9 }, { (byte)7, 9 }, { (byte)8, 0 } });
+            Host.Step();
+
+            Assert.Equal(Game.remotePlayer, free.getPlayerToken().owner);
+            Assert.Equal(9, free.getPlayerToken().getTopAttack());
+            Assert.True(Game.IsPlayerTurn(Game.userPlayer));
+        }
+    }
+}
