@@ -91,10 +91,12 @@ public class RemotePlayer : Player
 
     /// <summary>
     /// Bot turn: the AI picks a card from the hand and a cell, the card may be swapped by
-    /// ComprobarCarta, then a new card is drawn.
+    /// ComprobarCarta, then a new card is drawn. A bot turn is scheduled twice (GameManager's
+    /// CheckLocalUserTurn and CheckBotTurn), so the later call, out of turn, plays nothing.
     /// </summary>
     public virtual void PlayCard()
     {
+        if (!gameManager.IsPlayerTurn(this)) return;
         Debug.LogWarning("PLAYCARD");
 
         GameObject cardToPlay = (GameObject)Instantiate(cardPrefab, transform.position, Quaternion.identity);
