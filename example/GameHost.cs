@@ -15,7 +15,8 @@ public static class GameHost {
         Host.Scene("Home", HomeScene);
         Host.Scene("Game", GameScene);
         // The scenes of the other screens, reached from Home.
-        foreach (string scene in new[] { "Selection", "Packs", "Collection", "Offer", "Tutorial", "Friends", "Torneo" }) {
+        Host.Scene("Tutorial", TutorialScene);
+        foreach (string scene in new[] { "Selection", "Packs", "Collection", "Offer", "Friends", "Torneo" }) {
             Host.Scene(scene, () => Canvas());
         }
 
@@ -152,6 +153,36 @@ public static class GameHost {
         UserPlayer user = new GameObject("UserPlayer").AddComponent<UserPlayer>();
         RemotePlayer remote = new GameObject("RemotePlayer").AddComponent<RemotePlayer>();
         Match(Host.Add<GameManager>(), header, user, remote, canvas);
+    }
+
+    /// <summary>
+    /// The tutorial match: the same match on the tutorial's board and hand, with its steps in order.
+    /// </summary>
+    static void TutorialScene() {
+        Transform canvas = Canvas();
+        HeaderInfoManager header = Host.Add<HeaderInfoManager>();
+        TutorialBoardManager board = new GameObject("board").AddComponent<TutorialBoardManager>();
+        UserPlayer user = new GameObject("UserPlayer").AddComponent<UserPlayer>();
+        user.hand = new GameObject("hand").AddComponent<TutorialHandManager>();
+        user.hand.transform.SetParent(user.transform, false);
+        RemotePlayer remote = new GameObject("RemotePlayer").AddComponent<RemotePlayer>();
+        TutorialSequenceManager steps = new GameObject("TutorialSequenceManager").AddComponent<TutorialSequenceManager>();
+        steps.sequences = new SequenceBase[] {
+            new GameObject("WelcomeSequence").AddComponent<WelcomeSequence>(), new GameObject("HandSequence").AddComponent<HandSequence>(),
+            new GameObject("DrawSequence").AddComponent<DrawSequence>(), new GameObject("DragDropSequence").AddComponent<DragDropSequence>(),
+            new GameObject("FlipSequence").AddComponent<FlipSequence>(), new GameObject("BotSecondPlaySequence").AddComponent<BotSecondPlaySequence>()
+        };
+        TutorialGameManager game = Host.Add<TutorialGameManager>();
+        Host.Wire(board);
+        Host.Wire(user.hand);
+        foreach (SequenceBase step in steps.sequences) {
+            Host.Wire(step);
+            // Each step's overlays and hints are hidden until the step shows them.
+            foreach (System.Reflection.FieldInfo f in step.GetType().GetFields())
+                if (f.FieldType == typeof(GameObject)) ((GameObject)f.GetValue(step)).SetActive(false);
+        }
+        ((FlipSequence)steps.sequences[4]).handSpriteObject.AddComponent<Animator>();
+        Match(game, header, user, remote, canvas);
     }
 
     static void Match(GameManager game, HeaderInfoManager header, UserPlayer user, RemotePlayer remote, Transform canvas) {
