@@ -16,7 +16,8 @@ public static class GameHost {
         Host.Scene("Game", GameScene);
         // The scenes of the other screens, reached from Home.
         Host.Scene("Tutorial", TutorialScene);
-        foreach (string scene in new[] { "Selection", "Packs", "Collection", "Offer", "Friends", "Torneo" }) {
+        Host.Scene("Packs", PacksScene);
+        foreach (string scene in new[] { "Selection", "Collection", "Offer", "Friends", "Torneo" }) {
             Host.Scene(scene, () => Canvas());
         }
 
@@ -87,8 +88,16 @@ public static class GameHost {
             return screen.gameObject;
         });
 
+        Host.Prefab("Tutorial/WelcomeLineUpTutorial", () => Host.Add<WelcomeLineUpMessage>().gameObject);
+
         // The friends button's clip ends by going to the Friends scene.
         Host.AnimationEvent("Animacion_Amigos", "GoFriends");
+        // The doors of the shop open on the pack: its cards slide out and the reveal takes the screen.
+        foreach (string doors in new[] { "DoorOpen", "OpenPack" }) {
+            Host.AnimationEvent(doors, "InitSlideTokenEffect", 0.5f);
+            Host.AnimationEvent(doors, "OscurecerFondo", 1f);
+            Host.AnimationEvent(doors, "acabarAnimación", 1.5f);
+        }
     }
 
     static GameObject Template(string path) {
@@ -226,6 +235,45 @@ public static class GameHost {
         options.musicBtn.AddComponent<Image>();
         options.effectsBtn.AddComponent<Image>();
         foreach (Component root in new Component[] { game, header, options }) Logos(root.gameObject);
+    }
+
+    /// <summary>
+    /// The shop: the basic and premium pages with their price buttons (named after their pack counts),
+    /// the doors, and the reveal of an opened pack.
+    /// </summary>
+    static void PacksScene() {
+        Canvas();
+        Host.Add<FaceLoader>();
+        VisionFichas vision = Host.Add<VisionFichas>();
+        Packs packs = Host.Add<Packs>();
+        packs.barraCoinsPrefab = Template("UI/Prefabs/Header");
+        packs.premiumPacksPage.SetActive(false);
+        packs.flechaPrev.gameObject.SetActive(false);
+        PriceLabels(packs.textPacks, packs.basicPacksPage, 5, 10, 25);
+        PriceLabels(packs.textPacksPremium, packs.premiumPacksPage, 5, 10);
+        foreach (Animator doors in new[] { packs.animatorDoor, packs.puertasPremium }) Host.Add<AnimationEvent1>(doors.gameObject);
+        // The reveal: five tokens side by side, each turning over when it comes into focus.
+        vision._escenaFichas.SetActive(false);
+        vision._salida_fichas.SetActive(false);
+        vision.tokensParent.gameObject.SetActive(false);
+        for (int i = 0; i < 5; i++) {
+            TokenTextureController token = Host.Add<TokenTextureController>("Token" + i);
+            token.transform.SetParent(vision.tokensParent.transform, false);
+            token.gameObject.AddComponent<Animator>();
+            token.gameObject.AddComponent<OrbAnimator>();
+            Materials(token.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
+            vision._Fichas_ocultas.Add(token);
+        }
+    }
+
+    static void PriceLabels(List<Text> labels, GameObject page, params int[] packs) {
+        foreach (int count in packs) {
+            Button button = Host.Add<Button>("Button" + count);
+            button.transform.SetParent(page.transform, false);
+            Text price = Host.Add<Text>("price");
+            price.transform.SetParent(button.transform, false);
+            labels.Add(price);
+        }
     }
 
     static void RegisterScene() {

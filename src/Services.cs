@@ -370,7 +370,8 @@ public class Services : MonoBehaviour {
     }
 
     /// <summary>
-    /// The cards of the pack go into the collection and, one by one, to the reveal.
+    /// The cards of the pack go into the collection and, one by one, to the reveal, which the doors
+    /// opening start.
     /// </summary>
     void OpenPackCB(JSONNode response) {
         if (!IsCorrectStatus(response["status"].AsInt)) {
@@ -382,6 +383,7 @@ public class Services : MonoBehaviour {
             VisionFichas.instance.SetPlayerData(data);
         }
         UpdatePacks(response["Packs"]);
+        Packs.instance.OpenDoors();
     }
 
     void UpdatePacks(JSONNode packs) {

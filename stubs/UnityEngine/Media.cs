@@ -219,9 +219,10 @@ namespace UnityEngine {
         }
 
         void SendEvent(string key) {
-            if (!Host.animationEvents.TryGetValue(key, out (string method, float delay) ev)) return;
+            if (!Host.animationEvents.TryGetValue(key, out List<(string method, float delay)> events)) return;
             GameObject target = gameObject;
-            Runtime.Schedule(() => { if (target) target.SendMessage(ev.method, SendMessageOptions.DontRequireReceiver); }, ev.delay);
+            foreach ((string method, float delay) ev in events)
+                Runtime.Schedule(() => { if (target) target.SendMessage(ev.method, SendMessageOptions.DontRequireReceiver); }, ev.delay);
         }
     }
 
