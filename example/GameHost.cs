@@ -145,6 +145,10 @@ public static class GameHost {
         Host.Add<FyberPRINOTRA>();
         RarityDontDestroy rarity = Host.Add<RarityDontDestroy>();
         rarity.coloresRareza = new RarityDontDestroy.ColoresCartaRarezas[6];
+        for (int i = 0; i < rarity.coloresRareza.Length; i++) {
+            rarity.coloresRareza[i].efectoShiny = new Material((Shader)null) { name = "efectoShiny" };
+            rarity.coloresRareza[i].efectoShinyStats = new Material((Shader)null) { name = "efectoShinyStats" };
+        }
         rarity.coloresRarezaToken = new Color[6];
         rarity.coloresRarezaTokenShiny = new Color[6];
         rarity.coloresFondoRarezaToken = new Color[6];
