@@ -17,7 +17,10 @@ public static class GameHost {
         // The scenes of the other screens, reached from Home.
         Host.Scene("Tutorial", TutorialScene);
         Host.Scene("Packs", PacksScene);
-        foreach (string scene in new[] { "Selection", "Collection", "Offer", "Friends", "Torneo" }) {
+        // The album with the line-up: the line-up screen, and the collection that shows it too.
+        Host.Scene("Selection", AlbumScene);
+        Host.Scene("Collection", AlbumScene);
+        foreach (string scene in new[] { "Offer", "Friends", "Torneo" }) {
             Host.Scene(scene, () => Canvas());
         }
 
@@ -268,6 +271,41 @@ public static class GameHost {
             Materials(token.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
             vision._Fichas_ocultas.Add(token);
         }
+    }
+
+    /// <summary>
+    /// The album: three panels of card slots that slide in turn, and the sixteen slots of the line-up.
+    /// </summary>
+    static void AlbumScene() {
+        Transform canvas = Canvas();
+        Host.Add<FaceLoader>();
+        ImagenesAlineacion backs = Host.Add<ImagenesAlineacion>();
+        backs.imagenesAlineacionSprite = new Sprite[7];
+        for (int rarity = 0; rarity < 7; rarity++) backs.imagenesAlineacionSprite[rarity] = Resources.Load<Sprite>("Alineacion/back_" + rarity);
+        albumController album = Host.Add<albumController>();
+        album.padreBarra.transform.SetParent(canvas, false);
+        album.barraCoinsPrefab = Template("UI/Prefabs/Header");
+        album.cardPrefab = Template("Game/Card");
+        album.pageSize = 12;
+        album.pageCards = Slots(album.albumPanel, album.pageSize);
+        album.prevPageCards = Slots(album.prevAlbumPanel, album.pageSize);
+        album.nextPageCards = Slots(album.nextAlbumPanel, album.pageSize);
+        album.lineUpCards = new LineUpCardUI[16];
+        for (int i = 0; i < 16; i++) {
+            album.lineUpCards[i] = Host.Add<LineUpCardUI>("LineUp" + i);
+            album.lineUpCards[i].transform.SetParent(canvas, false);
+            album.lineUpCards[i].cardPrefab = album.cardPrefab;
+        }
+        album.selectionTutorial.gameObject.SetActive(false);
+    }
+
+    static GameObject[] Slots(GameObject panel, int count) {
+        GameObject[] slots = new GameObject[count];
+        for (int i = 0; i < count; i++) {
+            slots[i] = Object.Instantiate(Template("Game/Card"), panel.transform);
+            slots[i].SetActive(false);
+        }
+        return slots;
     }
 
     static void PriceLabels(List<Text> labels, GameObject page, params int[] packs) {

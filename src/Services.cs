@@ -86,7 +86,8 @@ public class Services : MonoBehaviour {
     }
 
     IEnumerator CallService(string service, string method, WWWForm form, Action<JSONNode> callback) {
-        if (userTicket != null) {
+        bool inSession = userTicket != null;
+        if (inSession) {
             form.AddField("ticket", userTicket);
         }
         WWW www = new WWW(serverURL + service + "/" + method, form);
@@ -104,7 +105,8 @@ public class Services : MonoBehaviour {
             response["status"] = 0;
         }
 
-        if (response["status"].AsInt == STATUS_SESSION_LOST) {
+        // Only a call made in a session can find it lost.
+        if (inSession && response["status"].AsInt == STATUS_SESSION_LOST) {
             ProcessEvent(Events.SessionLost);
             RestoreSession();
         }
