@@ -141,10 +141,11 @@ namespace VoxelBusters.NativePlugins {
 
         public void RegisterNotificationTypes(NotificationType types) { }
 
+        /// <summary>The platform's push service answers with the device token a second later.</summary>
         public void RegisterForRemoteNotifications() {
-            Runtime.NextFrame(() => {
+            Runtime.Schedule(() => {
                 if (DidFinishRegisterForRemoteNotificationEvent != null) DidFinishRegisterForRemoteNotificationEvent("stand-in-device-token", null);
-            });
+            }, 1f);
         }
 
         public void ClearNotifications() { }
