@@ -20,7 +20,8 @@ public static class GameHost {
         // The album with the line-up: the line-up screen, and the collection that shows it too.
         Host.Scene("Selection", AlbumScene);
         Host.Scene("Collection", AlbumScene);
-        foreach (string scene in new[] { "Offer", "Friends", "Torneo" }) {
+        Host.Scene("Offer", OfferScene);
+        foreach (string scene in new[] { "Friends", "Torneo" }) {
             Host.Scene(scene, () => Canvas());
         }
 
@@ -72,6 +73,14 @@ public static class GameHost {
             foreach (GameObject glow in new[] { token.playerGlow, token.enemyGlow, token.protectedGlow, token.rarityGlow }) glow.SetActive(false);
             return token.gameObject;
         });
+        Host.Prefab("Game/TokenFace", () => {
+            TokenTextureController face = Host.Add<TokenTextureController>("TokenFace");
+            face.gameObject.AddComponent<Animator>();
+            face.gameObject.AddComponent<OrbAnimator>();
+            Materials(face.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
+            return face.gameObject;
+        });
+        Host.Prefab("UI/Prefabs/OfferItem", () => Host.Add<OfferItemController>("OfferItem").gameObject);
         Host.Prefab("Game/Coin", () => {
             CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");
             coin.gameObject.AddComponent<Animator>();
@@ -264,12 +273,7 @@ public static class GameHost {
         vision._salida_fichas.SetActive(false);
         vision.tokensParent.gameObject.SetActive(false);
         for (int i = 0; i < 5; i++) {
-            TokenTextureController token = Host.Add<TokenTextureController>("Token" + i);
-            token.transform.SetParent(vision.tokensParent.transform, false);
-            token.gameObject.AddComponent<Animator>();
-            token.gameObject.AddComponent<OrbAnimator>();
-            Materials(token.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
-            vision._Fichas_ocultas.Add(token);
+            vision._Fichas_ocultas.Add(Object.Instantiate(Template("Game/TokenFace"), vision.tokensParent.transform).GetComponent<TokenTextureController>());
         }
     }
 
@@ -297,6 +301,28 @@ public static class GameHost {
             album.lineUpCards[i].cardPrefab = album.cardPrefab;
         }
         album.selectionTutorial.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// The offer: its price and discount, and the places where its items float in.
+    /// </summary>
+    static void OfferScene() {
+        Canvas();
+        Host.Add<FaceLoader>();
+        OfferManager offer = Host.Add<OfferManager>();
+        offer.gameObject.AddComponent<Animator>();
+        offer.btnContinue.AddComponent<Image>();
+        offer.btnContinue.SetActive(false);
+        offer.item1.gameObject.SetActive(false);
+        offer.playerTokenPrefab = Template("Game/TokenFace").GetComponent<TokenTextureController>();
+        offer.offerItemPrefab = Template("UI/Prefabs/OfferItem").GetComponent<OfferItemController>();
+        foreach (Animator place in new[] { offer.uiPosition, offer.tokenPosition }) {
+            Animator floating = Host.Add<Animator>("FloatingPosition");
+            floating.transform.SetParent(place.transform, false);
+            Host.Add<Animator>("tick_starter").transform.SetParent(floating.transform, false);
+            place.gameObject.SetActive(false);
+        }
+        Host.Add<CountdownOffer>();
     }
 
     static GameObject[] Slots(GameObject panel, int count) {
