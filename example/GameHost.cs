@@ -368,6 +368,9 @@ public static class GameHost {
         home.popupFacebook.SetActive(false);
         home.backButton.SetActive(false);
         Logos(home.gameObject);
+        // The daily missions open from their button on Home.
+        Host.Add<DailyRewardsHomeButton>();
+        Logos(Host.Add<DailyRewardOverlayController>().gameObject);
         // The account panel holds the e-mail opt-in.
         HomeEmailController email = Host.Add<HomeEmailController>();
         email.transform.SetParent(home.accountParent.transform, false);
