@@ -21,7 +21,8 @@ public static class GameHost {
         Host.Scene("Selection", AlbumScene);
         Host.Scene("Collection", AlbumScene);
         Host.Scene("Offer", OfferScene);
-        foreach (string scene in new[] { "Friends", "Torneo" }) {
+        Host.Scene("Friends", FriendsScene);
+        foreach (string scene in new[] { "Torneo" }) {
             Host.Scene(scene, () => Canvas());
         }
 
@@ -80,6 +81,13 @@ public static class GameHost {
             Materials(face.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
             return face.gameObject;
         });
+        Host.Prefab("UI/Prefabs/Amigo", () => {
+            Amigo friend = Host.Add<Amigo>("Amigo");
+            friend.gameObject.AddComponent<CanvasGroup>();
+            friend.cancelar.SetActive(false);
+            return friend.gameObject;
+        });
+        Host.Prefab("UI/Prefabs/OverlayHasSidoRetado", () => Host.Add<UIOverlayHasSidoRetado>().gameObject);
         Host.Prefab("UI/Prefabs/OfferItem", () => Host.Add<OfferItemController>("OfferItem").gameObject);
         Host.Prefab("Game/Coin", () => {
             CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");
@@ -323,6 +331,17 @@ public static class GameHost {
             place.gameObject.SetActive(false);
         }
         Host.Add<CountdownOffer>();
+    }
+
+    /// <summary>
+    /// The friends: a row for each Facebook friend.
+    /// </summary>
+    static void FriendsScene() {
+        Transform canvas = Canvas();
+        FriendManager friends = Host.Add<FriendManager>();
+        friends.padreBarra.transform.SetParent(canvas, false);
+        friends.barraCoinsPrefab = Template("UI/Prefabs/Header");
+        friends.prefabAmigos = Template("UI/Prefabs/Amigo").GetComponent<Amigo>();
     }
 
     static GameObject[] Slots(GameObject panel, int count) {

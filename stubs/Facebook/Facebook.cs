@@ -75,7 +75,9 @@ namespace Facebook.Unity {
 
         public static void LogOut() { AccessToken.CurrentAccessToken = null; }
 
+        // The local user has a picture URL; the friends only their ids and names.
         static object Person((string id, string name) p) {
+            if (p.id != people[0].id) return new { id = p.id, name = p.name };
             return new { id = p.id, name = p.name, picture = new { data = new { url = PictureUrl(p.id) } } };
         }
 
