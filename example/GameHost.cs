@@ -88,6 +88,11 @@ public static class GameHost {
             return friend.gameObject;
         });
         Host.Prefab("UI/Prefabs/OverlayHasSidoRetado", () => Host.Add<UIOverlayHasSidoRetado>().gameObject);
+        Host.Prefab("UI/Prefabs/OverlayScreenshotFichas", () => {
+            FichasScreenshoot shot = Host.Add<FichasScreenshoot>();
+            for (int i = 0; i < 5; i++) shot.fichas.Add(Object.Instantiate(Template("Game/TokenFace"), shot.transform).GetComponent<TokenTextureController>());
+            return Logos(shot.gameObject);
+        });
         Host.Prefab("UI/Prefabs/OfferItem", () => Host.Add<OfferItemController>("OfferItem").gameObject);
         Host.Prefab("Game/Coin", () => {
             CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");

@@ -273,22 +273,21 @@ public class Services : MonoBehaviour {
     }
 
     /// <summary>
-    /// A rewarded video was watched: the server pays the coins.
+    /// A rewarded video was watched: once the server has paid the coins, they are added here too,
+    /// as the end screens add the match's coins.
     /// </summary>
     public void SendVideoSeen(int coins) {
         WWWForm form = new WWWForm();
         form.AddField("coins", coins);
-        GetService("Users", "videoSeen", form, UpdateCoinsCB);
-    }
-
-    void UpdateCoinsCB(JSONNode response) {
-        if (!IsCorrectStatus(response["status"].AsInt)) {
-            return;
-        }
-        User.coins = response["Users"]["coins"].AsInt;
-        if (UserHeaderInfo.instance != null) {
-            UserHeaderInfo.instance.UpdateCoins();
-        }
+        GetService("Users", "videoSeen", form, (JSONNode response) => {
+            if (!IsCorrectStatus(response["status"].AsInt)) {
+                return;
+            }
+            User.coins += coins;
+            if (UserHeaderInfo.instance != null) {
+                UserHeaderInfo.instance.UpdateCoins();
+            }
+        });
     }
 
     public void StoreSelection(Dictionary<int, CardData> lineUp) {

@@ -28,6 +28,15 @@ namespace Tests {
             Host.Call(() => card.DropOnCell(cell.row, cell.column));
         }
 
+        /// <summary>The player plays each turn until the board is full, and the end screen comes.</summary>
+        void PlayToTheEnd() {
+            while (!Game.gameEnded) {
+                if (Game.IsPlayerTurn(Game.userPlayer)) PlayFromHand();
+                Host.Run(0.5f);
+            }
+            RunUntil(() => Live<FinalScreenNormal>() != null, 10f);
+        }
+
         int Tokens() {
             return Game.board.GetComponentsInChildren<PlayerToken>().Length;
         }
@@ -40,17 +49,27 @@ namespace Tests {
             Assert.True(Game.remotePlayer.playAsBot);
             Assert.Equal(5, Game.userPlayer.GetComponentsInChildren<CardUI>().Length);
 
-            while (!Game.gameEnded) {
-                if (Game.IsPlayerTurn(Game.userPlayer)) PlayFromHand();
-                Host.Run(0.5f);
-            }
-            RunUntil(() => Live<FinalScreenNormal>() != null, 10f);
+            PlayToTheEnd();
 
             Assert.Equal(16, Tokens());
             FinalScreenNormal final = Live<FinalScreenNormal>();
             int user = Game.userPlayer.getScore(), rival = Game.remotePlayer.getScore();
             Assert.Equal(user > rival ? "Victory!" : user < rival ? "Defeat" : "Draw", final.victoryText.text);
             Assert.Equal((user * Config.coinsFlip).ToString(), final.rewardCoinsFlips.text);
+        }
+
+        [Fact]
+        public void AfterAMatchAVideoPaysTheFlipsAgain() {
+            StartMatch();
+            RunUntil(() => Game.gameStarted, 60f);
+            PlayToTheEnd();
+            int coins = User.coins;
+
+            Host.Call(() => Live<FinalScreenNormal>().boton_dobleCoins());
+            Host.Run(0.5f);
+
+            Assert.Equal(coins + Game.userPlayer.score * Config.coinsFlip, User.coins);
+            Assert.Equal(0, PlayerPrefs.GetInt("x2CoinsPro"));
         }
 
         [Fact]

@@ -29,6 +29,13 @@ namespace Tests {
             string first = reveal._Nombre.text;
             Assert.Contains(User.collection.Values, card => card.Name.ToUpper() == first);
 
+            // The best card of the pack is shared on Facebook; the picture goes once shared.
+            Host.Call(() => reveal.CompartirFacebook());
+            FichasScreenshoot shot = Live<FichasScreenshoot>();
+            Assert.Contains(User.collection.Values, card => card.Name == shot.Nombre.text);
+            Host.Step();
+            Assert.Null(Live<FichasScreenshoot>());
+
             Host.Call(() => reveal.FondoNegroOnDisable());
             Assert.False(reveal.IsTokenOverlayActive());
             Assert.True(Live<Packs>().backButton.interactable);

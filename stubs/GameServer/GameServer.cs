@@ -302,13 +302,13 @@ namespace GameServerStandIn {
             return reply;
         }
 
-        // A basic pack holds three cards, mostly common; a premium pack five, of higher rarities.
+        // A pack holds five cards: mostly common in a basic pack, of higher rarities in a premium one.
         JsonObject OpenPack(Player p, bool premium) {
             if ((premium ? p.pendingPacksPremium : p.pendingPacks) <= 0) return Status(REFUSED);
             if (premium) p.pendingPacksPremium--; else p.pendingPacks--;
             int[] weights = premium ? new[] { 0, 50, 30, 15, 5 } : new[] { 70, 20, 8, 2, 0 };
             JsonArray drawn = new JsonArray();
-            for (int i = 0; i < (premium ? 5 : 3); i++) {
+            for (int i = 0; i < 5; i++) {
                 int id = DrawCard(DrawRarity(weights));
                 bool shiny = random.Next(20) == 0;
                 AddCard(p, id, shiny);
