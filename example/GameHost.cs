@@ -22,9 +22,7 @@ public static class GameHost {
         Host.Scene("Collection", AlbumScene);
         Host.Scene("Offer", OfferScene);
         Host.Scene("Friends", FriendsScene);
-        foreach (string scene in new[] { "Torneo" }) {
-            Host.Scene(scene, () => Canvas());
-        }
+        Host.Scene("Torneo", TorneoScene);
 
         Host.Prefab("Networking/PhotonManager", () => {
             GameObject photon = new GameObject("PhotonManager", typeof(PhotonManager), typeof(NetworkManager));
@@ -93,6 +91,12 @@ public static class GameHost {
             for (int i = 0; i < 5; i++) shot.fichas.Add(Object.Instantiate(Template("Game/TokenFace"), shot.transform).GetComponent<TokenTextureController>());
             return Logos(shot.gameObject);
         });
+        Host.Prefab("UI/Prefabs/FinalGame/FinalScreenTournament", () => {
+            FinalScreenTournament screen = Host.Add<FinalScreenTournament>();
+            foreach (GameObject off in new[] { screen.winMatch, screen.drawMatch, screen.loseMatch, screen.btnVolveraJugar, screen.btn2xCoins }) off.SetActive(false);
+            Host.Add<Text>(screen.btnContinue).gameObject.AddComponent<I18N>().key = "bt_continue";
+            return screen.gameObject;
+        });
         Host.Prefab("UI/Prefabs/OfferItem", () => Host.Add<OfferItemController>("OfferItem").gameObject);
         Host.Prefab("Game/Coin", () => {
             CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");
@@ -114,6 +118,10 @@ public static class GameHost {
         });
 
         Host.Prefab("Tutorial/WelcomeLineUpTutorial", () => Host.Add<WelcomeLineUpMessage>().gameObject);
+
+        // The tournament's welcome clip deals the sixteen cards of its line-up, then goes.
+        for (int slot = 0; slot < 16; slot++) Host.AnimationEvent("TournamentWelcome", "CreateLineUp", 0.1f * (slot + 1), slot);
+        Host.AnimationEvent("TournamentWelcome", "DestroyWelcome", 2f);
 
         // The friends button's clip ends by going to the Friends scene.
         Host.AnimationEvent("Animacion_Amigos", "GoFriends");
@@ -336,6 +344,51 @@ public static class GameHost {
             place.gameObject.SetActive(false);
         }
         Host.Add<CountdownOffer>();
+    }
+
+    /// <summary>
+    /// The tournament: the bracket of three matches with their rewards, the tournament's line-up and
+    /// its welcome, and the end-of-tournament overlay.
+    /// </summary>
+    static void TorneoScene() {
+        Transform canvas = Canvas();
+        Host.Add<FaceLoader>();
+        ImagenesAlineacion backs = Host.Add<ImagenesAlineacion>();
+        backs.imagenesAlineacionSprite = new Sprite[7];
+        ImagenesTorneo images = Host.Add<ImagenesTorneo>();
+        images.anillos = new Sprite[4];
+        TournamentController tournament = Host.Add<TournamentController>();
+        tournament.mainCanvasOverlay = canvas;
+        tournament.lineUpCards = new LineUpCardUI[16];
+        for (int i = 0; i < 16; i++) {
+            tournament.lineUpCards[i] = Host.Add<LineUpCardUI>("LineUp" + i);
+            tournament.lineUpCards[i].transform.SetParent(canvas, false);
+            tournament.lineUpCards[i].gameObject.AddComponent<Animator>().enabled = false;
+            tournament.lineUpCards[i].cardPrefab = Template("Game/Card");
+            // The tournament scene has no album.
+            Object.DestroyImmediate(tournament.lineUpCards[i].album.gameObject);
+        }
+        for (int i = 0; i < 3; i++) {
+            RewardUIController reward = Host.Add<RewardUIController>("Reward" + i);
+            reward.transform.SetParent(tournament.rewardsParent, false);
+            reward.tickLoser.SetActive(false);
+            tournament.rewardUIList.Add(reward);
+        }
+        foreach (GameObject off in new[] { tournament.ticIzquierdo, tournament.crossIzquierdo, tournament.ticCentral, tournament.crossCentral,
+                tournament.ticDerecho, tournament.crossDerecho, tournament.recogerRecompensa.gameObject, tournament.OFT.gameObject }) off.SetActive(false);
+        Host.Add<Text>(tournament.recogerRecompensa.gameObject).gameObject.AddComponent<I18N>().key = "bt_continue";
+        WelcomeToTheTournament welcome = tournament.welcomeAnimationRoot;
+        welcome.cardInstantiate = Template("Game/Card");
+        welcome.soundWelcome.clip = Resources.Load<AudioClip>("Sounds/welcome_tournament");
+        welcome.positions = new GameObject[16];
+        for (int i = 0; i < 16; i++) {
+            welcome.positions[i] = new GameObject("position" + i);
+            welcome.positions[i].transform.SetParent(welcome.transform, false);
+        }
+        welcome.gameObject.AddComponent<Animator>().enabled = false;
+        welcome.GetComponent<Animator>().defaultState = "TournamentWelcome";
+        welcome.gameObject.SetActive(false);
+        Logos(tournament.gameObject);
     }
 
     /// <summary>

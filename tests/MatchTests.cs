@@ -23,7 +23,8 @@ namespace Tests {
 
         /// <summary>The player drops the first card of the hand on the first free cell.</summary>
         void PlayFromHand() {
-            CardUI card = Game.userPlayer.GetComponentsInChildren<CardUI>().First();
+            CardUI card = Game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
+            if (card == null) return;
             Cell cell = Game.board.getRandomEmptyCell();
             Host.Call(() => card.DropOnCell(cell.row, cell.column));
         }

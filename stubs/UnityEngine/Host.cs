@@ -14,7 +14,7 @@ namespace UnityEngine {
     public static class Host {
         static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-        internal static readonly Dictionary<string, List<(string method, float delay)>> animationEvents = new Dictionary<string, List<(string, float)>>();
+        internal static readonly Dictionary<string, List<(string method, float delay, object arg)>> animationEvents = new Dictionary<string, List<(string, float, object)>>();
 
         /// <summary>Exceptions thrown by the game's code since the last Reset (the engine logs them and goes on).</summary>
         public static IReadOnlyList<Exception> Exceptions { get { return Runtime.errors; } }
@@ -42,11 +42,11 @@ namespace UnityEngine {
             prefabs.Remove(path);
         }
 
-        /// <summary>When an Animator plays the state or sets the trigger, the method is sent to its object after delay seconds
-        /// (a clip may have several events).</summary>
-        public static void AnimationEvent(string stateOrTrigger, string method, float delay = 0f) {
-            if (!animationEvents.ContainsKey(stateOrTrigger)) animationEvents[stateOrTrigger] = new List<(string, float)>();
-            animationEvents[stateOrTrigger].Add((method, delay));
+        /// <summary>When an Animator plays the state or sets the trigger, the method is sent to its object after delay seconds,
+        /// with the argument if one is given (a clip may have several events).</summary>
+        public static void AnimationEvent(string stateOrTrigger, string method, float delay = 0f, object argument = null) {
+            if (!animationEvents.ContainsKey(stateOrTrigger)) animationEvents[stateOrTrigger] = new List<(string, float, object)>();
+            animationEvents[stateOrTrigger].Add((method, delay, argument));
         }
 
         /// <summary>Adds a root object with the component, as a scene file holds it, and fills its serialized fields (the wiring).</summary>

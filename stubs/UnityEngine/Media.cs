@@ -218,11 +218,18 @@ namespace UnityEngine {
             SendEvent(stateName);
         }
 
+        /// <summary>The state an enabled Animator starts in (the stand-in's own: the host names it).</summary>
+        public string defaultState { get; set; }
+
+        internal override void EnabledChanged() {
+            if (enabled && defaultState != null) Play(defaultState);
+        }
+
         void SendEvent(string key) {
-            if (!Host.animationEvents.TryGetValue(key, out List<(string method, float delay)> events)) return;
+            if (!Host.animationEvents.TryGetValue(key, out List<(string method, float delay, object arg)> events)) return;
             GameObject target = gameObject;
-            foreach ((string method, float delay) ev in events)
-                Runtime.Schedule(() => { if (target) target.SendMessage(ev.method, SendMessageOptions.DontRequireReceiver); }, ev.delay);
+            foreach ((string method, float delay, object arg) ev in events)
+                Runtime.Schedule(() => { if (target) target.SendMessage(ev.method, ev.arg, SendMessageOptions.DontRequireReceiver); }, ev.delay);
         }
     }
 

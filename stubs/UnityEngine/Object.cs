@@ -237,8 +237,11 @@ namespace UnityEngine {
                 if (isEnabled == value) return;
                 isEnabled = value;
                 Runtime.EnabledChanged(this);
+                EnabledChanged();
             }
         }
+
+        internal virtual void EnabledChanged() { }
 
         public bool isActiveAndEnabled { get { return isEnabled && go != null && go.activeInHierarchy; } }
     }
