@@ -250,6 +250,8 @@ public static class GameHost {
                 game.playsAnimationManager.tripleFlip, game.playsAnimationManager.perfect }) {
             animated.AddComponent<Animation>();
         }
+        // The button that gives up the search is part of the searching overlay.
+        game.netUIManager.cancelLookingForOpponentButton.transform.SetParent(game.netUIManager.lookingForOpponent.transform, false);
         // The VS splash shows each side's picture, crest and division.
         VsUIManager vs = game.vsUIManager;
         foreach (Image side in new[] { vs.maskUser, vs.maskRival }) {

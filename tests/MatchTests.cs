@@ -74,6 +74,27 @@ namespace Tests {
         }
 
         [Fact]
+        public void TheOptionsSwitchTheSoundsAndQuittingLosesTheMatch() {
+            StartMatch();
+            RunUntil(() => Game.gameStarted, 60f);
+            OptionsManager options = OptionsManager.instance;
+
+            Host.PressKey(KeyCode.Escape);
+            Host.Step();
+            Assert.True(options.optionsPanel.activeSelf);
+            Host.Call(() => options.SwitchMusic());
+            Host.Call(() => options.SwitchEffects());
+            Assert.False(SoundManager.IsMusicActive());
+            Assert.False(SoundManager.IsEffectsActive());
+            Assert.False(options.backgroundSound.activeSelf);
+
+            Host.Call(() => options.QuitGame());
+            RunUntil(() => Live<FinalScreenNormal>() != null, 10f);
+            Assert.Equal("Defeat", Live<FinalScreenNormal>().victoryText.text);
+            Assert.True(Game.playerHasLeft());
+        }
+
+        [Fact]
         public void ARivalWhoJoinsTheRoomPlaysTheMatchThroughPhoton() {
             StartMatch();
             Host.Run(1f);
