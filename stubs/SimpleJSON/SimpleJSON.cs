@@ -1,5 +1,6 @@
 // SimpleJSON: a small working replacement for the JSON library the scripts use (own code, not the
-// library's): parse, index by key and position, Value, As*, Keys, Childs, Count, build and serialize.
+// library's): parse, index by key and position, Value, AsInt/AsDouble/AsBool, Keys, Childs, Count, build and
+// serialize.
 // A missing key gives a node that compares equal to null and reads as "" / 0 / false.
 using System;
 using System.Collections.Generic;
@@ -20,28 +21,19 @@ namespace SimpleJSON {
         public virtual string Value { get { return ""; } set { } }
         public virtual int Count { get { return 0; } }
         public virtual IEnumerable<JSONNode> Childs { get { yield break; } }
-        public IEnumerable<JSONNode> Children { get { return Childs; } }
         public virtual IEnumerable<string> Keys { get { yield break; } }
-
-        public bool IsNull { get { return Tag == JSONNodeType.NullValue || Tag == JSONNodeType.None; } }
 
         public virtual void Add(string key, JSONNode item) { }
         public virtual void Add(JSONNode item) { Add("", item); }
-        public virtual JSONNode Remove(string key) { return null; }
 
         public virtual int AsInt {
             get { double d = AsDouble; return (int)d; }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
-        }
-        public virtual long AsLong {
-            get { return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out long v) ? v : (long)AsDouble; }
             set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
         public virtual double AsDouble {
             get { return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : 0.0; }
             set { Value = value.ToString("R", CultureInfo.InvariantCulture); }
         }
-        public virtual float AsFloat { get { return (float)AsDouble; } set { AsDouble = value; } }
         public virtual bool AsBool {
             get {
                 if (bool.TryParse(Value, out bool b)) return b;
@@ -49,8 +41,6 @@ namespace SimpleJSON {
             }
             set { Value = value ? "true" : "false"; }
         }
-        public JSONArray AsArray { get { return this as JSONArray; } }
-        public JSONObject AsObject { get { return this as JSONObject; } }
 
         public override string ToString() { StringBuilder sb = new StringBuilder(); Write(sb); return sb.ToString(); }
 
@@ -132,14 +122,6 @@ namespace SimpleJSON {
             else items.Add(new KeyValuePair<string, JSONNode>(key ?? Guid.NewGuid().ToString(), item));
         }
 
-        public override JSONNode Remove(string key) {
-            int i = items.FindIndex(p => p.Key == key);
-            if (i < 0) return null;
-            JSONNode removed = items[i].Value;
-            items.RemoveAt(i);
-            return removed;
-        }
-
         internal override void Write(StringBuilder sb) {
             sb.Append('{');
             for (int i = 0; i < items.Count; i++) {
@@ -151,9 +133,6 @@ namespace SimpleJSON {
             sb.Append('}');
         }
     }
-
-    /// <summary>The older name of JSONObject.</summary>
-    public class JSONClass : JSONObject { }
 
     public class JSONArray : JSONNode {
         readonly List<JSONNode> items = new List<JSONNode>();

@@ -47,15 +47,11 @@ namespace UnityEngine {
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+        public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
 
         public void SetFloat(string property, float value) { properties[property] = value; }
-        public void SetInt(string property, int value) { properties[property] = value; }
         public void SetColor(string property, Color value) { properties[property] = value; }
         public void SetTexture(string property, Texture value) { properties[property] = value; }
-        public float GetFloat(string property) { return properties.TryGetValue(property, out object v) && v is float f ? f : 0f; }
-        public Color GetColor(string property) { return properties.TryGetValue(property, out object v) && v is Color c ? c : new Color(0, 0, 0, 0); }
-        public Texture GetTexture(string property) { return properties.TryGetValue(property, out object v) ? v as Texture : null; }
     }
 
     public class Renderer : Component {
@@ -75,21 +71,13 @@ namespace UnityEngine {
             }
             set { shared = (Material[])(value ?? new Material[0]).Clone(); instanced = true; }
         }
-        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { sharedMaterials = new[] { value }; } }
-        public Material material { get { return materials.Length > 0 ? materials[0] : null; } set { materials = new[] { value }; } }
     }
 
     public class MeshRenderer : Renderer { }
 
-    public class SpriteRenderer : Renderer {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
-
     public class Camera : Behaviour {
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
         public float aspect { get; set; } = 9f / 16f;
-        public float orthographicSize { get; set; } = 5f;
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -97,13 +85,11 @@ namespace UnityEngine {
     public class Canvas : Behaviour {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public class CanvasGroup : Behaviour {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public static class RectTransformUtility {
@@ -142,12 +128,9 @@ namespace UnityEngine {
         public Color startColor { get { return mainModule.startColor.color; } set { mainModule.startColor = value; } }
         public ColorOverLifetimeModule colorOverLifetime { get { return colorModule; } }
         public MainModule main { get { return mainModule; } }
-        public bool isPlaying { get; private set; }
-        public int emitted { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Emit(int count) { emitted += count; }
+        public void Emit(int count) { }
+
 
         public struct MinMaxGradient {
             public Color color;
@@ -175,16 +158,11 @@ namespace UnityEngine {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float time { get; set; }
-        public bool mute { get; set; }
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
         public void PlayDelayed(float delay) { isPlaying = true; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -200,9 +178,6 @@ namespace UnityEngine {
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
         public void ResetTrigger(string name) { parameters.Remove(name); }
 
         public void SetTrigger(string name) {
@@ -235,7 +210,5 @@ namespace UnityEngine {
 
     public class Animation : Behaviour {
         public bool Play() { return true; }
-        public bool Play(string name) { return true; }
-        public void Stop() { }
     }
 }

@@ -34,8 +34,6 @@ namespace UnityEngine {
 
         public override string ToString() { return name; }
 
-        public int GetInstanceID() { return base.GetHashCode(); }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Clone(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Runtime.Clone(original, parent); }
@@ -111,8 +109,6 @@ namespace UnityEngine {
 
         public Transform transform { get { return rect; } }
         public GameObject gameObject { get { return this; } }
-        public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf { get { return selfActive; } }
 
         public bool activeInHierarchy {
@@ -125,8 +121,6 @@ namespace UnityEngine {
 
         [Obsolete("use activeSelf")]
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value) {
             if (selfActive == value) return;
@@ -190,8 +184,6 @@ namespace UnityEngine {
             return Runtime.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public static GameObject FindWithTag(string tag) { return Runtime.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -213,9 +205,7 @@ namespace UnityEngine {
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.rect; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
-        public bool CompareTag(string t) { return go.CompareTag(t); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -251,32 +241,24 @@ namespace UnityEngine {
 
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
         public Coroutine StartCoroutine(string methodName, object value) {
             object result = Runtime.CallMethod(this, methodName, value, true);
-            return result is IEnumerator e ? Runtime.StartCoroutine(this, e, methodName) : null;
+            return result is IEnumerator e ? Runtime.StartCoroutine(this, e) : null;
         }
 
         public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutines(this, c => c == routine); }
 
-        public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutines(this, c => c.Root == routine); }
-
-        public void StopCoroutine(string methodName) { Runtime.StopCoroutines(this, c => c.MethodName == methodName); }
-
         public void StopAllCoroutines() { Runtime.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Runtime.Schedule(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.Schedule(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Runtime.Schedule(this, methodName, time); }
 
         public void CancelInvoke() { Runtime.CancelInvoke(this, null); }
 
         public void CancelInvoke(string methodName) { Runtime.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
     }
 
     public class Transform : Component, IEnumerable {
@@ -290,14 +272,8 @@ namespace UnityEngine {
             set { local = parentTransform == null ? value : value - parentTransform.position; }
         }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 lossyScale { get { return localScale; } }
         public Quaternion rotation { get; set; } = Quaternion.identity;
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-        public Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public Vector3 up { get { return Vector3.up; } }
-        public Vector3 right { get { return Vector3.right; } }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
@@ -332,15 +308,6 @@ namespace UnityEngine {
             return t;
         }
 
-        public Transform FindChild(string n) { return Find(n); }
-
-        public bool IsChildOf(Transform p) {
-            for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true;
-            return false;
-        }
-
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
         public void SetSiblingIndex(int index) {
             if (parentTransform == null) return;
             List<Transform> list = parentTransform.children;
@@ -348,14 +315,9 @@ namespace UnityEngine {
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
 
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
         public void Translate(Vector3 translation) { position = position + translation; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 euler) { eulerAngles = eulerAngles + euler; }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void LookAt(Transform target) { }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
@@ -363,11 +325,5 @@ namespace UnityEngine {
     public class RectTransform : Transform {
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 }

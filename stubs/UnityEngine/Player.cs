@@ -16,9 +16,7 @@ namespace UnityEngine {
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -38,7 +36,7 @@ namespace UnityEngine {
         }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -55,15 +53,9 @@ namespace UnityEngine {
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
 
         internal static void Press(KeyCode key) { pressed.Add(key); }
         internal static void BeginFrame() { down.Clear(); down.UnionWith(pressed); pressed.Clear(); }
@@ -77,8 +69,6 @@ namespace UnityEngine {
         Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
         Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
-
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application {
         public static SystemLanguage systemLanguage {
@@ -98,11 +88,6 @@ namespace UnityEngine {
             }
         }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static string version { get { return "1.03.503"; } }
-        public static int targetFrameRate { get; set; } = 30;
 
         public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 
@@ -130,12 +115,9 @@ namespace UnityEngine {
     public static class Debug {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
     }
 
@@ -181,7 +163,6 @@ namespace UnityEngine {
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public class TextAsset : Object {
@@ -225,8 +206,6 @@ namespace UnityEngine {
             made.name = name;
             return placeholders[key] = made;
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class JsonUtility {
@@ -260,15 +239,6 @@ namespace UnityEngine {
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute {
         public readonly Type m_Type0;
@@ -277,7 +247,4 @@ namespace UnityEngine {
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine {
         internal float until;
         internal int frame;
         internal bool done;
-        internal string MethodName;
-        internal IEnumerator Root;
     }
 
     public sealed class WaitForSeconds : YieldInstruction {
@@ -77,7 +75,7 @@ namespace UnityEngine {
             public MonoBehaviour owner;
             public string method;
             public Action action;
-            public float time, repeat;
+            public float time;
         }
 
         internal static void Reset() {
@@ -224,7 +222,7 @@ namespace UnityEngine {
         static void Message(MonoBehaviour mb, string name, object value = null) {
             if (FindMethod(mb.GetType(), name, 0) == null && FindMethod(mb.GetType(), name, 1) == null) return;
             object result = CallMethod(mb, name, value, false);
-            if (result is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e, name);
+            if (result is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e);
         }
 
         internal static void Broadcast(string name, object value = null) {
@@ -277,31 +275,24 @@ namespace UnityEngine {
         /// <summary>Runs the action at the start of the next frame (what an SDK's message pump does).</summary>
         internal static void NextFrame(Action action) { nextFrame.Add(action); }
 
-        internal static void Schedule(MonoBehaviour owner, string method, float delay, float repeat) {
-            scheduled.Add(new Scheduled { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
+        internal static void Schedule(MonoBehaviour owner, string method, float delay) {
+            scheduled.Add(new Scheduled { owner = owner, method = method, time = Time.time + delay });
         }
 
         internal static void Schedule(Action action, float delay) {
-            scheduled.Add(new Scheduled { action = action, time = Time.time + delay, repeat = -1f });
+            scheduled.Add(new Scheduled { action = action, time = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) {
             scheduled.RemoveAll(s => s.owner == (object)owner && (method == null || s.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method) {
-            return scheduled.Any(s => s.owner == (object)owner && s.method == method);
-        }
-
         static void RunScheduled() {
             foreach (Scheduled s in scheduled.Where(s => s.time <= Time.time).OrderBy(s => s.time).ToList()) {
-                if (!scheduled.Contains(s)) continue;
-                if (s.repeat > 0f) s.time += s.repeat; else scheduled.Remove(s);
+                if (!scheduled.Remove(s)) continue;
                 if (s.action != null) {
                     try { s.action(); } catch (Exception e) { Report(e); }
-                } else if (s.owner.destroyed) {
-                    scheduled.Remove(s);
-                } else {
+                } else if (!s.owner.destroyed) {
                     CallMethod(s.owner, s.method, null, true);
                 }
             }
@@ -309,13 +300,13 @@ namespace UnityEngine {
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName) {
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
             if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy) {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, MethodName = methodName, Root = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
@@ -452,7 +443,7 @@ namespace UnityEngine {
         }
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map) {
-            GameObject clone = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            GameObject clone = new GameObject(source.name);
             clone.selfActive = source.selfActive;
             map[source] = clone;
             map[source.transform] = clone.transform;

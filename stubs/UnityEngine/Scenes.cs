@@ -5,18 +5,14 @@ namespace UnityEngine.SceneManagement {
 
     public struct Scene {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
     }
 
     public static class SceneManager {
         public static Scene GetActiveScene() {
-            return new Scene { name = Runtime.ActiveScene, buildIndex = Runtime.sceneOrder.IndexOf(Runtime.ActiveScene) };
+            return new Scene { name = Runtime.ActiveScene };
         }
 
         public static void LoadScene(string sceneName) { Runtime.LoadScene(sceneName); }
-
-        public static void LoadScene(int sceneBuildIndex) { Runtime.LoadScene(Runtime.sceneOrder[sceneBuildIndex]); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Runtime.LoadSceneAsync(sceneName); }
     }

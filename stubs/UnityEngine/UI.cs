@@ -1,12 +1,12 @@
 // Stand-in for the Unity engine (not Unity's code): the UI components, UnityEvent and the event system.
-// They hold their values; nothing is drawn. A button's onClick runs its listeners when invoked.
+// They hold their values; nothing is drawn. A button's onClick runs its listeners when invoked; the
+// event system's selected object is set by whoever presses a button (the stand-in's own setter).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events {
 
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent {
@@ -15,15 +15,6 @@ namespace UnityEngine.Events {
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> {
-        List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
 }
 
@@ -50,8 +41,6 @@ namespace UnityEngine.UI {
 
     public class Graphic : UIBehaviour {
         public Color color { get; set; } = Color.white;
-        public Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
@@ -60,27 +49,16 @@ namespace UnityEngine.UI {
     public class Text : MaskableGraphic {
         string value = "";
         public string text { get { return value; } set { this.value = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : MaskableGraphic {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
-        public Type type { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
-    }
-
-    public class RawImage : MaskableGraphic {
-        public Texture texture { get; set; }
     }
 
     [Serializable]
     public struct SpriteState {
-        public Sprite highlightedSprite { get; set; }
         public Sprite pressedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
     }
 
     public class Selectable : UIBehaviour {
@@ -97,33 +75,15 @@ namespace UnityEngine.UI {
     }
 
     public class Toggle : Selectable {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool> { }
-        bool on;
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public bool isOn {
-            get { return on; }
-            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
-        }
+        public bool isOn { get; set; }
     }
 
     public class InputField : Selectable {
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
         string value = "";
-        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-        public string text {
-            get { return value; }
-            set { if (this.value == (value ?? "")) return; this.value = value ?? ""; onValueChanged.Invoke(this.value); }
-        }
+        public string text { get { return value; } set { this.value = value ?? ""; } }
     }
 
     public class ScrollRect : UIBehaviour {
         public bool vertical { get; set; } = true;
-        public bool horizontal { get; set; } = true;
-        public RectTransform content { get; set; }
     }
 }
