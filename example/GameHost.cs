@@ -97,6 +97,14 @@ public static class GameHost {
             Host.Add<Text>(screen.btnContinue).gameObject.AddComponent<I18N>().key = "bt_continue";
             return screen.gameObject;
         });
+        Host.Prefab("UI/Prefabs/SeasonReward", SeasonReward);
+        Host.Prefab("UI/Prefabs/Season/Coins", () => Host.Add<RewardCoins>("RewardCoins").gameObject.AddComponent<Animator>().gameObject);
+        Host.Prefab("UI/Prefabs/Season/Stars", () => Host.Add<RewardStar>("RewardStar").gameObject.AddComponent<Animator>().gameObject);
+        Host.Prefab("UI/Prefabs/Season/Card", () => {
+            RewardCard card = Host.Add<RewardCard>("RewardCard");
+            card.cardPrefab = Template("Game/Card").GetComponent<CardUI>();
+            return card.gameObject.AddComponent<Animator>().gameObject;
+        });
         Host.Prefab("UI/Prefabs/OfferItem", () => Host.Add<OfferItemController>("OfferItem").gameObject);
         Host.Prefab("Game/Coin", () => {
             CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");
@@ -118,6 +126,9 @@ public static class GameHost {
         });
 
         Host.Prefab("Tutorial/WelcomeLineUpTutorial", () => Host.Add<WelcomeLineUpMessage>().gameObject);
+
+        // A reward ball of the season screen bursts and gives what it holds.
+        Host.AnimationEvent("Explosión_pelota", "Fin_animacion1", 0.5f);
 
         // The tournament's welcome clip deals the sixteen cards of its line-up, then goes.
         for (int slot = 0; slot < 16; slot++) Host.AnimationEvent("TournamentWelcome", "CreateLineUp", 0.1f * (slot + 1), slot);
@@ -391,6 +402,34 @@ public static class GameHost {
         welcome.GetComponent<Animator>().defaultState = "TournamentWelcome";
         welcome.gameObject.SetActive(false);
         Logos(tournament.gameObject);
+    }
+
+    /// <summary>
+    /// The end-of-season screen: up to three reward balls, and the stars that carry the player into the
+    /// next season's division.
+    /// </summary>
+    static GameObject SeasonReward() {
+        SeasonRewardCtrl season = Host.Add<SeasonRewardCtrl>("SeasonReward");
+        season.recompensaCoinPrefab = Template("UI/Prefabs/Season/Coins");
+        season.recompensaStarPrefab = Template("UI/Prefabs/Season/Stars");
+        season.recompensaPlayerPrefab = Template("UI/Prefabs/Season/Card");
+        Animator[] balls = { season._recompensa_1, season._recompensa_2, season._recompensa_3 };
+        for (int i = 0; i < balls.Length; i++) {
+            Reward_Btn_AS ball = Host.Add<Reward_Btn_AS>(balls[i].gameObject);
+            ball.Reward_Number = i + 1;
+            ball.Ctrl = season;
+            balls[i].gameObject.SetActive(false);
+        }
+        LevelUpReward levelUp = season._levelUp;
+        for (int i = 0; i < 5; i++) {
+            LevelUpRewardStart star = new GameObject("star" + i, typeof(Animator)).AddComponent<LevelUpRewardStart>();
+            star.transform.SetParent(levelUp.transform, false);
+            star.padre = levelUp;
+            levelUp.estrellas.Add(star);
+        }
+        foreach (GameObject off in new[] { season._recompensa, season._boton_Continuar, season._bg_de_recompensas, levelUp.gameObject,
+                levelUp.estrellaMovil, levelUp.mensajeFinal, levelUp.botonFinal }) off.SetActive(false);
+        return season.gameObject;
     }
 
     /// <summary>

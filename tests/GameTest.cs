@@ -16,6 +16,8 @@ namespace Tests {
     public abstract class GameTest : EngineTest {
         static GameServer server;
 
+        protected static GameServer Server { get { return server; } }
+
         protected GameTest() {
             if (server == null) {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

@@ -29,7 +29,7 @@ namespace GameServerStandIn {
 
         class Player {
             public int id, league = 20, maxLeague = 20, coins = 1000, pendingPacks = 1, pendingPacksPremium, franchise, freeTournament;
-            public string secret, name, idFB = "", email, pais = "", deviceToken;
+            public string secret, name, idFB = "", email, pais = "", deviceToken, seasonReward = "0";
             public bool payer, offerBought, inTournament;
             public int round = 1, roundStatus;
             public string tournamentPlayers = "";
@@ -156,7 +156,29 @@ namespace GameServerStandIn {
             reply["ticket"] = NewSession(p);
             reply["secret"] = p.secret;
             reply["Users"] = Profile(p);
+            // A season's reward is shown once, and given once shown (the client adds it to what it shows).
+            if (p.seasonReward != "0") {
+                string[] reward = p.seasonReward.Split(';');
+                p.coins += int.Parse(reward[0].Substring(2));
+                int card = int.Parse(reward[2].Substring(2));
+                if (card > 0) AddCard(p, card, false);
+                p.seasonReward = "0";
+            }
             return reply;
+        }
+
+        /// <summary>
+        /// The stand-in's own (not the real server's): the season ends now. Each player gets the season's reward,
+        /// shown at their next login: coins for the division reached (key 1), stars toward the next
+        /// season (key 2) and, from division 10 up, a card (key 3).
+        /// </summary>
+        public void EndSeason() {
+            lock (gate) {
+                foreach (Player p in players) {
+                    int card = p.league <= 10 ? DrawCard(3) : 0;
+                    p.seasonReward = "1=" + 50 * (21 - p.league) + ";2=" + Math.Max(0, 20 - p.maxLeague) + ";3=" + card;
+                }
+            }
         }
 
         // The profile as User's constructor reads it.
@@ -166,7 +188,7 @@ namespace GameServerStandIn {
                 ["id"] = p.id.ToString(), ["nombre"] = p.name, ["league"] = p.league.ToString(), ["max_league"] = p.maxLeague,
                 ["stars"] = "0", ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
                 ["pending_packs_premium"] = p.pendingPacksPremium.ToString(), ["id_fb"] = p.idFB, ["pais"] = p.pais,
-                ["legend_rank"] = "0", ["rewards"] = "0", ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
+                ["legend_rank"] = "0", ["rewards"] = p.seasonReward, ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
                 ["season_data"] = new JsonObject {
                     ["season_start"] = Unix(seasonStart).ToString(), ["season_end"] = Unix(seasonStart.AddMonths(1)).ToString(),
                     ["next_season_start"] = Unix(seasonStart.AddMonths(1)).ToString(), ["season_id"] = (seasonStart.Year * 100 + seasonStart.Month).ToString()
