@@ -6,6 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public static class GameHost {
+    // A token's faces, by the names its texture controller looks for; slot 2 is the face background.
+    static readonly string[] tokenFaceMaterials = { "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara" };
 
     /// <summary>The scenes of the build, the prefabs that Resources.Load returns and the animation events.</summary>
     public static void Register() {
@@ -62,8 +64,7 @@ public static class GameHost {
         });
         Host.Prefab("Game/Token", () => {
             PlayerToken token = Host.Add<PlayerToken>("Token");
-            // The token's faces, by the names its texture controller looks for; slot 2 is the face background.
-            Materials(token._TextureGenerator.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
+            Materials(token._TextureGenerator.gameObject, tokenFaceMaterials);
             token._TextureGenerator.gameObject.AddComponent<OrbAnimator>();
             token.childObj.AddComponent<Animator>();
             token.cardPrefab = Template("Game/Card").GetComponent<CardUI>();
@@ -76,7 +77,7 @@ public static class GameHost {
             TokenTextureController face = Host.Add<TokenTextureController>("TokenFace");
             face.gameObject.AddComponent<Animator>();
             face.gameObject.AddComponent<OrbAnimator>();
-            Materials(face.gameObject, "Rareza", "Lado Azul", "FondoCara", "N_inferior", "N_Izquierda", "N_Derecha", "N_Superior", "Cara");
+            Materials(face.gameObject, tokenFaceMaterials);
             return face.gameObject;
         });
         Host.Prefab("UI/Prefabs/Amigo", () => {
@@ -328,12 +329,7 @@ public static class GameHost {
         album.pageCards = Slots(album.albumPanel, album.pageSize);
         album.prevPageCards = Slots(album.prevAlbumPanel, album.pageSize);
         album.nextPageCards = Slots(album.nextAlbumPanel, album.pageSize);
-        album.lineUpCards = new LineUpCardUI[16];
-        for (int i = 0; i < 16; i++) {
-            album.lineUpCards[i] = Host.Add<LineUpCardUI>("LineUp" + i);
-            album.lineUpCards[i].transform.SetParent(canvas, false);
-            album.lineUpCards[i].cardPrefab = album.cardPrefab;
-        }
+        album.lineUpCards = LineUpSlots(canvas);
         album.selectionTutorial.gameObject.SetActive(false);
     }
 
@@ -372,14 +368,11 @@ public static class GameHost {
         images.anillos = new Sprite[4];
         TournamentController tournament = Host.Add<TournamentController>();
         tournament.mainCanvasOverlay = canvas;
-        tournament.lineUpCards = new LineUpCardUI[16];
-        for (int i = 0; i < 16; i++) {
-            tournament.lineUpCards[i] = Host.Add<LineUpCardUI>("LineUp" + i);
-            tournament.lineUpCards[i].transform.SetParent(canvas, false);
-            tournament.lineUpCards[i].gameObject.AddComponent<Animator>().enabled = false;
-            tournament.lineUpCards[i].cardPrefab = Template("Game/Card");
+        tournament.lineUpCards = LineUpSlots(canvas);
+        foreach (LineUpCardUI slot in tournament.lineUpCards) {
+            slot.gameObject.AddComponent<Animator>().enabled = false;
             // The tournament scene has no album.
-            Object.DestroyImmediate(tournament.lineUpCards[i].album.gameObject);
+            Object.DestroyImmediate(slot.album.gameObject);
         }
         for (int i = 0; i < 3; i++) {
             RewardUIController reward = Host.Add<RewardUIController>("Reward" + i);
@@ -448,6 +441,17 @@ public static class GameHost {
         for (int i = 0; i < count; i++) {
             slots[i] = Object.Instantiate(Template("Game/Card"), panel.transform);
             slots[i].SetActive(false);
+        }
+        return slots;
+    }
+
+    /// <summary>The sixteen slots of a line-up.</summary>
+    static LineUpCardUI[] LineUpSlots(Transform canvas) {
+        LineUpCardUI[] slots = new LineUpCardUI[16];
+        for (int i = 0; i < slots.Length; i++) {
+            slots[i] = Host.Add<LineUpCardUI>("LineUp" + i);
+            slots[i].transform.SetParent(canvas, false);
+            slots[i].cardPrefab = Template("Game/Card");
         }
         return slots;
     }

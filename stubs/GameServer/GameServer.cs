@@ -19,6 +19,8 @@ namespace GameServerStandIn {
     public class GameServer : IDisposable {
         const int OK = 200, SESSION_LOST = 401, NOT_ENOUGH_COINS = 402, NOT_FOUND = 404, REFUSED = 409, NOT_REGISTERED = 501;
         const int PACK_PRICE = 300, PREMIUM_PACK_PRICE = 1000, TOURNAMENT_PRICE = 500;
+        // What the starter offer gives, besides a card.
+        const int OFFER_PACKS = 5, OFFER_COINS = 2000;
         // RewardTypes and Payments.TypeProduct as the game numbers them.
         const int REWARD_COINS = 0, REWARD_PACKS = 1, REWARD_PLAYER = 2;
         const int PRODUCT_PACK = 1, PRODUCT_PACK_PREMIUM = 2, PRODUCT_OFFER = 3, PRODUCT_TOURNAMENT = 4;
@@ -29,7 +31,9 @@ namespace GameServerStandIn {
 
         class Player {
             public int id, league = 20, maxLeague = 20, coins = 1000, pendingPacks = 1, pendingPacksPremium, franchise, freeTournament;
-            public string secret, name, idFB = "", email, pais = "", deviceToken, seasonReward = "0";
+            public string secret, name, idFB = "", email, pais = "", deviceToken;
+            // The reward of the season that ended, until it is shown; null when there is none.
+            public (int coins, int stars, int card)? seasonReward;
             public bool payer, offerBought, inTournament;
             public int round = 1, roundStatus;
             public string tournamentPlayers = "";
@@ -157,12 +161,10 @@ namespace GameServerStandIn {
             reply["secret"] = p.secret;
             reply["Users"] = Profile(p);
             // A season's reward is shown once, and given once shown (the client adds it to what it shows).
-            if (p.seasonReward != "0") {
-                string[] reward = p.seasonReward.Split(';');
-                p.coins += int.Parse(reward[0].Substring(2));
-                int card = int.Parse(reward[2].Substring(2));
+            if (p.seasonReward is (int coins, _, int card)) {
+                p.coins += coins;
                 if (card > 0) AddCard(p, card, false);
-                p.seasonReward = "0";
+                p.seasonReward = null;
             }
             return reply;
         }
@@ -175,8 +177,7 @@ namespace GameServerStandIn {
         public void EndSeason() {
             lock (gate) {
                 foreach (Player p in players) {
-                    int card = p.league <= 10 ? DrawCard(3) : 0;
-                    p.seasonReward = "1=" + 50 * (21 - p.league) + ";2=" + Math.Max(0, 20 - p.maxLeague) + ";3=" + card;
+                    p.seasonReward = (50 * (21 - p.league), Math.Max(0, 20 - p.maxLeague), p.league <= 10 ? DrawCard(3) : 0);
                 }
             }
         }
@@ -188,7 +189,8 @@ namespace GameServerStandIn {
                 ["id"] = p.id.ToString(), ["nombre"] = p.name, ["league"] = p.league.ToString(), ["max_league"] = p.maxLeague,
                 ["stars"] = "0", ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
                 ["pending_packs_premium"] = p.pendingPacksPremium.ToString(), ["id_fb"] = p.idFB, ["pais"] = p.pais,
-                ["legend_rank"] = "0", ["rewards"] = p.seasonReward, ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
+                ["legend_rank"] = "0", ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
+                ["rewards"] = p.seasonReward is (int coins, int stars, int card) ? "1=" + coins + ";2=" + stars + ";3=" + card : "0",
                 ["season_data"] = new JsonObject {
                     ["season_start"] = Unix(seasonStart).ToString(), ["season_end"] = Unix(seasonStart.AddMonths(1)).ToString(),
                     ["next_season_start"] = Unix(seasonStart.AddMonths(1)).ToString(), ["season_id"] = (seasonStart.Year * 100 + seasonStart.Month).ToString()
@@ -204,7 +206,7 @@ namespace GameServerStandIn {
             if (!p.offerBought && offerLeft > TimeSpan.Zero)
                 profile["offer"] = new JsonObject {
                     ["product_id"] = "6", ["timer"] = ((int)offerLeft.TotalSeconds).ToString(), ["discount"] = "50", ["type"] = "1",
-                    ["items"] = new JsonArray(Reward(REWARD_PACKS, 5), Reward(REWARD_COINS, 2000), Reward(REWARD_PLAYER, StarterOfferCard))
+                    ["items"] = new JsonArray(Reward(REWARD_PACKS, OFFER_PACKS), Reward(REWARD_COINS, OFFER_COINS), Reward(REWARD_PLAYER, StarterOfferCard))
                 };
             return profile;
         }
@@ -378,8 +380,8 @@ namespace GameServerStandIn {
                 case PRODUCT_PACK_PREMIUM: p.pendingPacksPremium += packs; break;
                 case PRODUCT_OFFER:
                     p.offerBought = true;
-                    p.pendingPacks += 5;
-                    p.coins += 2000;
+                    p.pendingPacks += OFFER_PACKS;
+                    p.coins += OFFER_COINS;
                     AddCard(p, StarterOfferCard, false);
                     break;
                 case PRODUCT_TOURNAMENT:
