@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK (AdMob; not Google's code): plain ads that log what they are
 // asked. An interstitial is loaded at once; a rewarded video loads and, when shown, reports that it was
-// watched to the end by calling the given callback.
+// watched to the end by calling the given callback. A shown ad is used up until the next LoadAd.
 using System;
 using UnityEngine;
 
@@ -48,8 +48,9 @@ namespace GoogleMobileAds.Api {
         public void LoadAd(AdRequest request, string adUnitId) { Debug.Log("[Ads] rewarded video load " + adUnitId); loaded = true; }
         public bool IsLoaded() { return loaded; }
 
-        /// <summary>The video is watched to the end, so the reward callback runs.</summary>
+        /// <summary>A loaded video is watched to the end, so the reward callback runs; without one nothing shows.</summary>
         public void Show(Action onRewarded) {
+            if (!loaded) { Debug.Log("[Ads] rewarded video not loaded: nothing shown"); return; }
             Debug.Log("[Ads] rewarded video shown and watched to the end");
             loaded = false;
             if (onRewarded != null) onRewarded();

@@ -1,9 +1,10 @@
 // Stand-in for Photon PUN classic (not Photon's code): a single client with no server behind it.
 // Connecting succeeds and the PUN callbacks reach the live MonoBehaviours on the next frame. There are no
-// other players: a random join fails, a created room stays alone and a named room that was not created here
-// cannot be joined, so the game's own fallbacks run. While isMessageQueueRunning is false, callbacks and
-// events wait. The members marked "stand-in's own" are not PUN API: they let a test or the example host make
-// a remote player join the room, send events and leave.
+// other players: a random join fails, a created room stays alone and a named room that no remote player
+// opened cannot be joined, so the game's own fallbacks run. While isMessageQueueRunning is false, callbacks
+// and events wait. Each event the game raises is printed. The members marked "stand-in's own" are not PUN
+// API: they let a test or the example host make a remote player join the room, send events and leave, a
+// friend come online or go offline, and a friend open a room of their own.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,6 +123,9 @@ public class NetworkingPeer {
 public static class PhotonNetwork {
     static readonly Queue<Action> queue = new Queue<Action>();
     static bool running = true, pumping;
+    // What the stand-in's own methods set: the friends online (and the room each is in), the rooms remote players opened.
+    static readonly Dictionary<string, string> friendsOnline = new Dictionary<string, string>();
+    static readonly Dictionary<string, PhotonPlayer> openedRooms = new Dictionary<string, PhotonPlayer>();
 
     static PhotonNetwork() { Runtime.resets.Add(Reset); }
 
@@ -147,7 +151,7 @@ public static class PhotonNetwork {
     }
 
     static void Reset() {
-        queue.Clear();
+        queue.Clear(); friendsOnline.Clear(); openedRooms.Clear();
         running = true; pumping = false; OnEventCall = null;
         connectionState = ConnectionState.Disconnected; room = null; Friends = null; insideLobby = false;
         player = new PhotonPlayer(1, true); networkingPeer = new NetworkingPeer(); autoJoinLobby = true; gameVersion = null;
@@ -203,9 +207,16 @@ public static class PhotonNetwork {
         return CreateRoom(roomName, options, typedLobby);
     }
 
-    /// <summary>No other player has made a room, so joining one by name fails.</summary>
+    /// <summary>A room that a remote player opened is joined with that player in it; any other fails.</summary>
     public static bool JoinRoom(string roomName) {
         if (!connected || room != null) return false;
+        if (openedRooms.TryGetValue(roomName, out PhotonPlayer owner)) {
+            openedRooms.Remove(roomName);
+            Room joined = new Room(roomName, new RoomOptions { maxPlayers = 2 });
+            joined.others.Add(owner);
+            EnterRoom(joined, false);
+            return true;
+        }
         Post(() => Callback("OnPhotonJoinRoomFailed", new object[] { (short)32758, "Game does not exist" }));
         return true;
     }
@@ -249,25 +260,33 @@ public static class PhotonNetwork {
         return true;
     }
 
-    /// <summary>Nobody else is connected: every friend is reported offline.</summary>
+    /// <summary>A friend is online (and in a room) as the stand-in's own methods last set; else offline.</summary>
     public static bool FindFriends(string[] friendsToFind) {
         if (!connectedAndReady || friendsToFind == null) return false;
         Post(() => {
-            Friends = friendsToFind.Select(f => new FriendInfo { Name = f }).ToList();
+            Friends = friendsToFind.Select(f => new FriendInfo {
+                Name = f, IsOnline = friendsOnline.ContainsKey(f), IsInRoom = friendsOnline.TryGetValue(f, out string r) && r != null, Room = r
+            }).ToList();
             Callback("OnUpdatedFriendList");
         });
         return true;
     }
 
-    /// <summary>No other client receives the event (the only others are the stand-in's remote players).</summary>
+    /// <summary>No other client receives the event (the only others are the stand-in's remote players); it is printed.</summary>
     public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options) {
+        string content = eventContent is Hashtable table ? string.Join(" ", table.Select(kv => kv.Key + "=" + kv.Value)) : eventContent?.ToString();
+        Console.WriteLine("[Photon] event " + eventCode + " " + content + (inRoom ? "" : " (not in a room)"));
         return inRoom;
+    }
+
+    static PhotonPlayer RemotePlayer(string name, Hashtable customProperties) {
+        return new PhotonPlayer((room == null ? 0 : room.others.Count) + 2, false) { name = name, userId = name, customProperties = customProperties ?? new Hashtable() };
     }
 
     /// <summary>Stand-in's own: a remote player joins the current room.</summary>
     public static PhotonPlayer StandInRemotePlayerJoins(string name, Hashtable customProperties) {
         if (room == null) throw new InvalidOperationException("Not in a room");
-        PhotonPlayer remote = new PhotonPlayer(room.others.Count + 2, false) { name = name, userId = name, customProperties = customProperties ?? new Hashtable() };
+        PhotonPlayer remote = RemotePlayer(name, customProperties);
         room.others.Add(remote);
         Post(() => Callback("OnPhotonPlayerConnected", remote));
         return remote;
@@ -286,5 +305,16 @@ public static class PhotonNetwork {
         if (remote == null) return;
         room.others.Remove(remote);
         Post(() => Callback("OnPhotonPlayerDisconnected", remote));
+    }
+
+    /// <summary>Stand-in's own: a friend (by user id) is online, or goes offline; FindFriends reports it.</summary>
+    public static void StandInFriendOnline(string userId, bool online) {
+        if (online) friendsOnline[userId] = null; else friendsOnline.Remove(userId);
+    }
+
+    /// <summary>Stand-in's own: a friend opens a room of that name and waits in it, so JoinRoom finds it.</summary>
+    public static void StandInFriendOpensRoom(string userId, string roomName, Hashtable customProperties) {
+        friendsOnline[userId] = roomName;
+        openedRooms[roomName] = RemotePlayer(userId, customProperties);
     }
 }

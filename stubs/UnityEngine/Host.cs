@@ -28,6 +28,7 @@ namespace UnityEngine {
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Reload();
+            HasQuit = false;
         }
 
         /// <summary>Adds a scene to the table: build adds its root components (with Add).</summary>
@@ -98,30 +99,55 @@ namespace UnityEngine {
         /// <summary>Sends OnApplicationQuit to every live behaviour.</summary>
         public static void Quit() { Runtime.Broadcast("OnApplicationQuit"); }
 
+        /// <summary>Whether the game has called Application.Quit: the player closes.</summary>
+        public static bool HasQuit { get; internal set; }
+
+        /// <summary>A finger swipes from one screen point to another: it touches, moves and lifts, a frame each.</summary>
+        public static void Swipe(Vector2 from, Vector2 to) {
+            Input.Touch(new Touch { position = from, phase = TouchPhase.Began });
+            Input.Touch(new Touch { position = to, deltaPosition = to - from, phase = TouchPhase.Moved });
+            Input.Touch(new Touch { position = to, phase = TouchPhase.Ended });
+            for (int i = 0; i < 3; i++) Runtime.Step();
+        }
+
         /// <summary>Sends OnApplicationPause to every live behaviour.</summary>
         public static void Pause(bool paused) { Runtime.Broadcast("OnApplicationPause", paused); }
 
         /// <summary>The live object of the type (active ones first).</summary>
         public static T Find<T>() where T : Object { return (T)Find(typeof(T)); }
 
-        public static Object Find(Type type) {
+        public static Object Find(Type type) { return FindAll(type).FirstOrDefault(); }
+
+        /// <summary>The live components of the type: the active ones in Show's order, then the inactive ones.</summary>
+        public static List<Component> FindAll(Type type) {
             List<GameObject> live = Runtime.LiveObjects();
-            return live.Where(g => g.activeInHierarchy).Concat(live).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+            return live.Where(g => g.activeInHierarchy).Concat(live.Where(g => !g.activeInHierarchy)).SelectMany(g => g.components)
+                .Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToList();
         }
 
-        /// <summary>The live active objects with their texts, input fields, toggles and button states.</summary>
-        public static string Show() {
+        /// <summary>The live active objects with their texts, input fields, toggles and button states; a game component of
+        /// which several of its type are active shows its index among them ([TYPE#N]), and describe may add to a component.</summary>
+        public static string Show(Func<Component, string> describe = null) {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("scene " + Runtime.ActiveScene);
-            foreach (GameObject root in Runtime.LiveRoots()) Show(root.transform, 0, sb);
+            Dictionary<Component, int> index = new Dictionary<Component, int>();
+            foreach (IGrouping<Type, Component> group in Runtime.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+                    .Where(c => !c.destroyed && c.GetType().Assembly != typeof(Object).Assembly).GroupBy(c => c.GetType())) {
+                List<Component> all = group.ToList();
+                if (all.Count > 1) for (int i = 0; i < all.Count; i++) index[all[i]] = i;
+            }
+            foreach (GameObject root in Runtime.LiveRoots()) Show(root.transform, 0, sb, index, describe);
             return sb.ToString();
         }
 
-        static void Show(Transform t, int depth, StringBuilder sb) {
+        static void Show(Transform t, int depth, StringBuilder sb, Dictionary<Component, int> index, Func<Component, string> describe) {
             GameObject go = t.gameObject;
             if (!go.activeSelf) return;
             sb.Append(' ', depth * 2).Append(go.name);
             foreach (Component c in go.components) {
+                if (index.TryGetValue(c, out int i)) sb.Append(" [").Append(c.GetType().Name).Append('#').Append(i).Append(']');
+                string described = describe == null ? null : describe(c);
+                if (described != null) sb.Append(' ').Append(described);
                 switch (c) {
                     case Text text when !string.IsNullOrEmpty(text.text): sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"'); break;
                     case InputField input: sb.Append(" [input \"").Append(input.text).Append("\"]"); break;
@@ -130,7 +156,7 @@ namespace UnityEngine {
                 }
             }
             sb.AppendLine();
-            foreach (Transform child in t.children) Show(child, depth + 1, sb);
+            foreach (Transform child in t.children) Show(child, depth + 1, sb, index, describe);
         }
 
         internal static GameObject LoadPrefab(string path) {

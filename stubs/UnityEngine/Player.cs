@@ -49,18 +49,28 @@ namespace UnityEngine {
 
     public static class Input {
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        // One finger: the touches the host queues, one a frame.
+        static readonly Queue<Touch> queued = new Queue<Touch>();
+        static Touch[] current = new Touch[0];
 
         public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
+        public static int touchCount { get { return current.Length; } }
+        public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+        public static Touch GetTouch(int index) {
+            if (index < 0 || index >= current.Length) throw new ArgumentException("Index out of bounds.");
+            return current[index];
+        }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
         internal static void Press(KeyCode key) { pressed.Add(key); }
-        internal static void BeginFrame() { down.Clear(); down.UnionWith(pressed); pressed.Clear(); }
-        internal static void EndFrame() { down.Clear(); }
-        internal static void Reset() { pressed.Clear(); down.Clear(); }
+        internal static void Touch(Touch touch) { queued.Enqueue(touch); }
+        internal static void BeginFrame() {
+            down.Clear(); down.UnionWith(pressed); pressed.Clear();
+            current = queued.Count > 0 ? new[] { queued.Dequeue() } : new Touch[0];
+        }
+        internal static void EndFrame() { down.Clear(); current = new Touch[0]; }
+        internal static void Reset() { pressed.Clear(); down.Clear(); queued.Clear(); current = new Touch[0]; }
     }
 
     public enum SystemLanguage {
@@ -91,7 +101,7 @@ namespace UnityEngine {
 
         public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 
-        public static void Quit() { Console.WriteLine("[Application.Quit]"); Host.Quit(); }
+        public static void Quit() { Console.WriteLine("[Application.Quit]"); Host.Quit(); Host.HasQuit = true; }
 
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback) {
             callback("00000000-0000-0000-0000-000000000000", false, "");
