@@ -44,6 +44,7 @@ public static class GameHost {
         Host.Prefab("UI/Prefabs/PopupTorneoUI", () => {
             PopupOverlay popup = Host.Add<PopupOverlay>();
             popup.lockedBlock.SetActive(false);
+            popup.btnFree.SetActive(false);
             return popup.gameObject;
         });
         Host.Prefab("UI/Prefabs/Popups/PopupLimiteCoins", () => Host.Add<UIOverlayPRINOTRA>().gameObject);
@@ -106,7 +107,7 @@ public static class GameHost {
             card.cardPrefab = Template("Game/Card").GetComponent<CardUI>();
             return card.gameObject.AddComponent<Animator>().gameObject;
         });
-        Host.Prefab("UI/Prefabs/OfferItem", () => Host.Add<OfferItemController>("OfferItem").gameObject);
+        Host.Prefab("UI/Prefabs/OfferItem", () => OfferItemKinds(Host.Add<OfferItemController>("OfferItem")).gameObject);
         Host.Prefab("Game/Coin", () => {
             CtrlMoneda coin = Host.Add<CtrlMoneda>("Coin");
             coin.gameObject.AddComponent<Animator>();
@@ -116,6 +117,20 @@ public static class GameHost {
             coin.teamLogos.Add(new CtrlMoneda.ConfirmacionLogoPositionMoneda());
             return coin.gameObject;
         });
+        Host.Prefab("UI/Prefabs/FinalGame/FinalScreenFriends", () => {
+            FinalScreenFriends screen = Host.Add<FinalScreenFriends>();
+            foreach (Component off in new Component[] { screen.winMatch, screen.drawMatch, screen.loseMatch, screen.victoryText })
+                off.gameObject.SetActive(false);
+            screen.FbShareButton.SetActive(false);
+            screen.FbInviteFriendsButton.SetActive(false);
+            return screen.gameObject;
+        });
+        Host.Prefab("UI/Prefabs/OverlaySellCard", () => {
+            UIOverlaySellCard sale = Host.Add<UIOverlaySellCard>();
+            sale.cardUIPrefab = Template("Game/Card").GetComponent<CardUI>();
+            return sale.gameObject;
+        });
+        Host.Prefab("UI/Prefabs/OverlaySellRepeat", () => Host.Add<UIOverlaySellRepeat>().gameObject);
         Host.Prefab("UI/Prefabs/Congratulations", () => Host.Add<FinalScreenCongratulations>().gameObject);
         Host.Prefab("UI/Prefabs/FinalGame/FinalScreenNormal", () => {
             FinalScreenNormal screen = Host.Add<FinalScreenNormal>();
@@ -128,8 +143,17 @@ public static class GameHost {
 
         Host.Prefab("Tutorial/WelcomeLineUpTutorial", () => Host.Add<WelcomeLineUpMessage>().gameObject);
 
+        // The coin spins, shows who begins (its Animator's IsLila: 1 the player, -1 the rival) and goes before the match starts.
+        foreach (int side in new[] { 1, -1 }) {
+            Host.AnimationEvent("IsLila=" + side, "ActivarSonido", 0.5f);
+            Host.AnimationEvent("IsLila=" + side, side == 1 ? "EmpiezaJugador" : "EmpiezaRival", 4f);
+            Host.AnimationEvent("IsLila=" + side, "Eliminar_moneda", 6f);
+        }
         // A reward ball of the season screen bursts and gives what it holds.
         Host.AnimationEvent("Explosión_pelota", "Fin_animacion1", 0.5f);
+        // The star reward shows its stars and opens the star count; each star lit there hands on to the next.
+        Host.AnimationEvent("estaranimation", "Nex", 1f);
+        Host.AnimationEvent("isOn", "finalizada_animacion", 0.5f);
 
         // The tournament's welcome clip deals the sixteen cards of its line-up, then goes.
         for (int slot = 0; slot < 16; slot++) Host.AnimationEvent("TournamentWelcome", "CreateLineUp", 0.1f * (slot + 1), slot);
@@ -211,6 +235,48 @@ public static class GameHost {
         UserPlayer user = new GameObject("UserPlayer").AddComponent<UserPlayer>();
         RemotePlayer remote = new GameObject("RemotePlayer").AddComponent<RemotePlayer>();
         Match(Host.Add<GameManager>(), header, user, remote, canvas);
+        QuickChat();
+    }
+
+    /// <summary>
+    /// The quick chat: a menu of emoji and texts for each of the two sets the game chooses between, and where the
+    /// sent and the received ones show.
+    /// </summary>
+    static void QuickChat() {
+        EmojiMenuController chat = Host.Add<EmojiMenuController>();
+        foreach (GameObject menu in new[] { chat.EmojiMenu, chat.EmojiMenuBVB }) {
+            for (int i = 1; i <= 11; i++) {
+                EmojiButton button = Host.Add<EmojiButton>("Emoji" + i);
+                button.emoji = (EmojiMenuController.Emojis)i;
+                button.transform.SetParent(menu.transform, false);
+            }
+            menu.SetActive(false);
+        }
+        chat.SentEmojis = Emojis(chat.SentEmojisParent);
+        chat.SentEmojisBVB = Emojis(chat.SentEmojisParentBVB);
+        chat.ReceivedEmojis = Emojis(chat.ReceivedEmojisParent);
+        chat.ReceivedEmojisBVB = Emojis(chat.ReceivedEmojisParentBVB);
+        foreach (GameObject text in new[] { chat.SentText, chat.ReceivedText }) {
+            Host.Add<Text>("text").transform.SetParent(text.transform, false);
+            text.SetActive(false);
+        }
+        chat.TextHolaOptions = new[] { "chat_hello" };
+        chat.TextBienJugadoOptions = new[] { "chat_well_played" };
+        chat.TextGraciasOptions = new[] { "chat_thanks" };
+        chat.TextAmenazaOptions = new[] { "chat_threat" };
+        chat.TextUpsOptions = new[] { "chat_oops" };
+        chat.TextAdiosOptions = new[] { "chat_bye" };
+    }
+
+    /// <summary>The five emoji of a set, under its parent, hidden until one is shown.</summary>
+    static GameObject[] Emojis(GameObject parent) {
+        GameObject[] emojis = new GameObject[5];
+        for (int i = 0; i < emojis.Length; i++) {
+            emojis[i] = new GameObject(((EmojiMenuController.Emojis)(i + 1)).ToString());
+            emojis[i].transform.SetParent(parent.transform, false);
+        }
+        parent.SetActive(false);
+        return emojis;
     }
 
     /// <summary>
@@ -304,6 +370,8 @@ public static class GameHost {
         PriceLabels(packs.textPacksPremium, packs.premiumPacksPage, 5, 10);
         foreach (Animator doors in new[] { packs.animatorDoor, packs.puertasPremium }) Host.Add<AnimationEvent1>(doors.gameObject);
         // The reveal: five tokens side by side, each turning over when it comes into focus.
+        foreach (Component shown in new Component[] { vision._Nombre, vision._NombreEquipo, vision._Decoracion, vision.teamImage, vision.btnCerrar })
+            shown.transform.SetParent(vision._escenaFichas.transform, false);
         vision._escenaFichas.SetActive(false);
         vision._salida_fichas.SetActive(false);
         vision.tokensParent.gameObject.SetActive(false);
@@ -316,8 +384,9 @@ public static class GameHost {
     /// The album: three panels of card slots that slide in turn, and the sixteen slots of the line-up.
     /// </summary>
     static void AlbumScene() {
-        Transform canvas = Canvas();
+        // The line-up slots under the canvas read the scene's FaceLoader as they wake.
         Host.Add<FaceLoader>();
+        Transform canvas = Canvas();
         ImagenesAlineacion backs = Host.Add<ImagenesAlineacion>();
         backs.imagenesAlineacionSprite = new Sprite[7];
         for (int rarity = 0; rarity < 7; rarity++) backs.imagenesAlineacionSprite[rarity] = Resources.Load<Sprite>("Alineacion/back_" + rarity);
@@ -330,7 +399,9 @@ public static class GameHost {
         album.prevPageCards = Slots(album.prevAlbumPanel, album.pageSize);
         album.nextPageCards = Slots(album.nextAlbumPanel, album.pageSize);
         album.lineUpCards = LineUpSlots(canvas);
-        album.selectionTutorial.gameObject.SetActive(false);
+        SelectionTutorial tutorial = album.selectionTutorial;
+        foreach (GameObject phase in new[] { tutorial.phaseOne, tutorial.phaseTwo, tutorial.phaseThree, tutorial.phaseFour, tutorial.phaseFive }) phase.SetActive(false);
+        tutorial.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -343,6 +414,7 @@ public static class GameHost {
         offer.gameObject.AddComponent<Animator>();
         offer.btnContinue.AddComponent<Image>();
         offer.btnContinue.SetActive(false);
+        OfferItemKinds(offer.item1);
         offer.item1.gameObject.SetActive(false);
         offer.playerTokenPrefab = Template("Game/TokenFace").GetComponent<TokenTextureController>();
         offer.offerItemPrefab = Template("UI/Prefabs/OfferItem").GetComponent<OfferItemController>();
@@ -352,7 +424,19 @@ public static class GameHost {
             Host.Add<Animator>("tick_starter").transform.SetParent(floating.transform, false);
             place.gameObject.SetActive(false);
         }
-        Host.Add<CountdownOffer>();
+        CountdownOffer countdown = Host.Add<CountdownOffer>();
+        foreach (string unit in new[] { "Days", "Hours", "Minutes", "Seconds" }) {
+            Text time = Host.Add<Text>(unit);
+            time.transform.SetParent(countdown.transform, false);
+            countdown.elements.Add(time);
+        }
+    }
+
+    /// <summary>What an offer item names for each kind of reward.</summary>
+    static OfferItemController OfferItemKinds(OfferItemController item) {
+        foreach (RewardTypes type in new[] { RewardTypes.Coins, RewardTypes.Packs, RewardTypes.Player })
+            item.typeItems.Add(new OfferItemController.TypeItem { type = type, name = type.ToString().ToUpper() });
+        return item;
     }
 
     /// <summary>
@@ -360,8 +444,8 @@ public static class GameHost {
     /// its welcome, and the end-of-tournament overlay.
     /// </summary>
     static void TorneoScene() {
-        Transform canvas = Canvas();
         Host.Add<FaceLoader>();
+        Transform canvas = Canvas();
         ImagenesAlineacion backs = Host.Add<ImagenesAlineacion>();
         backs.imagenesAlineacionSprite = new Sprite[7];
         ImagenesTorneo images = Host.Add<ImagenesTorneo>();
@@ -490,6 +574,10 @@ public static class GameHost {
         home.popupFacebook.SetActive(false);
         home.backButton.SetActive(false);
         Logos(home.gameObject);
+        Host.Add<Intersitial>();
+        CountdownOfferHome countdown = Host.Add<CountdownOfferHome>(home.offerButton.gameObject);
+        countdown.elements.Add(Host.Add<Text>("countdown"));
+        countdown.elements[0].transform.SetParent(home.offerButton.transform, false);
         // The daily missions open from their button on Home.
         Host.Add<DailyRewardsHomeButton>();
         Logos(Host.Add<DailyRewardOverlayController>().gameObject);
@@ -497,5 +585,6 @@ public static class GameHost {
         HomeEmailController email = Host.Add<HomeEmailController>();
         email.transform.SetParent(home.accountParent.transform, false);
         email.politica.SetActive(false);
+        email.btnEnviar.interactable = false;
     }
 }

@@ -7,6 +7,7 @@
 //   call TYPE METHOD [ARGS]     call a public method on the live object of that type, as a button does
 //   input TYPE FIELD TEXT       type into the InputField held by that field
 //   key NAME                    press a key for a frame
+//   select TYPE                 tap the object of that type: the event system selects it, as a button press does
 //   swipe left|right            a finger swipes across the screen
 //   remote join NAME TEAM LEAGUE [FBID]   a remote player joins the current Photon room
 //   remote send CODE VALUE|KEY=VALUE...   the remote player sends an event: one value, or byte-keyed values
@@ -67,6 +68,11 @@ public static class Program {
                 Host.PressKey(Enum.Parse<KeyCode>(words[1], true));
                 Host.Step();
                 Console.WriteLine("> key " + words[1]);
+                return true;
+            case "select":
+                GameObject tapped = ((Component)Live(words[1])).gameObject;
+                Host.Call(() => UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(tapped));
+                Console.WriteLine("> selected " + tapped.name);
                 return true;
             case "swipe":
                 float from = words[1] == "left" ? 0.8f : words[1] == "right" ? 0.2f : throw new ArgumentException("swipe left or right");

@@ -175,8 +175,16 @@ namespace UnityEngine {
         /// <summary>The last state played (the stand-in's own record).</summary>
         public string state { get; private set; } = "";
 
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        /// <summary>Setting a bool sends the events named for it (the clip it starts); an integer those named NAME=VALUE.</summary>
+        public void SetBool(string name, bool value) {
+            parameters[name] = value;
+            if (value) SendEvent(name);
+        }
+
+        public void SetInteger(string name, int value) {
+            parameters[name] = value;
+            SendEvent(name + "=" + value);
+        }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void ResetTrigger(string name) { parameters.Remove(name); }
 
