@@ -25,10 +25,17 @@ namespace Tests {
             Host.Run(0.5f);
             Assert.DoesNotContain(User.instance.dailyRewardsData.missions, m => m.id == replaced);
 
-            // The missions done, the reward is collected and the next ones come tomorrow.
-            foreach (DailyRewardMission mission in User.instance.dailyRewardsData.missions) mission.quantity = mission.quantityRequired;
+            // Matches move the missions on the server: two draws, then three wins that move every other kind.
+            Report(6, 6);
+            Report(6, 6);
+            for (int i = 0; i < 3; i++) Report(8, 0, 2, 1, tournament: true, friend: true);
+
+            // Kept after a restart, the missions done, the reward is collected and the next ones come tomorrow.
+            Relaunch("Home");
+            overlay = DailyRewardOverlayController.instance;
+            Assert.True(User.instance.dailyRewardsData.AreAllCompleted());
             int coins = User.coins + User.instance.dailyRewardsData.GetTotalRewardCoins();
-            Host.Call(() => overlay.Reload());
+            Host.Call(() => Live<DailyRewardsHomeButton>().OpenRewardsOverlay());
             Assert.True(overlay.RecogerBlock.activeSelf);
             Host.Call(() => overlay.GetReward());
             Host.Run(0.5f);

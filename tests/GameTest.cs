@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using ExitGames.Client.Photon;
 using GameServerStandIn;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 namespace Tests {
 
@@ -57,6 +59,54 @@ namespace Tests {
             for (float t = 0; t < seconds && Host.ActiveScene != scene; t += 0.1f) Host.Run(0.1f);
             Host.Run(0.5f);
             if (Host.ActiveScene != scene) throw new Exception("Still in " + Host.ActiveScene + ", not " + scene + "\n" + Host.Show());
+        }
+
+        /// <summary>Runs until the condition holds; fails when it does not within the time.</summary>
+        protected static void RunUntil(Func<bool> condition, float seconds = 10f) {
+            for (float t = 0; t < seconds && !condition(); t += 0.1f) Host.Run(0.1f);
+            Assert.True(condition(), Host.Show());
+        }
+
+        /// <summary>
+        /// Plays the match on the player's side to its end (failing if it does not end): each turn the player drops the
+        /// first card of the hand on a free cell. When rivalValue is given, a rival joins the searching room through Photon
+        /// and plays each of its turns a card with that value on all four sides, next to a token of the player where it can.
+        /// </summary>
+        protected static void PlayMatch(int? rivalValue = null) {
+            GameManager game = GameManager.instance;
+            if (rivalValue != null) {
+                RunUntil(() => PhotonNetwork.inRoom, 60f);
+                PhotonNetwork.StandInRemotePlayerJoins("Rival", new Hashtable { { "name", "Rival" }, { "team", 65 }, { "league", 19 }, { "fbId", "" }, { "userId", "77" } });
+            }
+            RunUntil(() => game.gameStarted, 90f);
+            for (float t = 0; !game.gameEnded; t += 0.5f) {
+                Assert.True(t < 300f, "The match did not end\n" + Host.Show());
+                CardUI card = game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
+                if (game.IsPlayerTurn(game.userPlayer) && card != null) {
+                    Cell cell = game.board.getRandomEmptyCell();
+                    Host.Call(() => card.DropOnCell(cell.row, cell.column));
+                } else if (rivalValue != null && game.IsPlayerTurn(game.remotePlayer)) {
+                    Cell cell = game.board.GetComponentsInChildren<Cell>().Where(c => c.getPlayerToken() == null)
+                        .OrderBy(c => game.board.getNeighbours(c).Any(n => n.getPlayerToken() != null && n.getPlayerToken().owner == game.userPlayer) ? 0 : 1).First();
+                    int v = rivalValue.Value;
+                    PhotonNetwork.StandInRemotePlayerSends(NetworkManager.EvTileClick, new Hashtable {
+                        { (byte)1, 120 }, { (byte)2, cell.row }, { (byte)3, cell.column }, { (byte)4, v }, { (byte)5, v }, { (byte)6, v }, { (byte)7, v }, { (byte)8, 0 } });
+                }
+                Host.Run(0.5f);
+            }
+        }
+
+        /// <summary>Reports a league match's result to the server as the game's Services.storeMatchResult does.</summary>
+        protected static void Report(int localScore, int awayScore, int doubleFlips = 0, int tripleFlips = 0, bool tournament = false, bool friend = false) {
+            DailyRewardsManager.MatchStatisticsForRewards stats = new DailyRewardsManager.MatchStatisticsForRewards {
+                localScore = localScore, awayScore = awayScore, doubleFlips = doubleFlips, tripleFlips = tripleFlips,
+                isTorneo = tournament, isUltimaRondaTorneo = tournament, isFriend = friend
+            };
+            WWWForm form = new WWWForm();
+            form.AddField("stats", CryptManager.instance.Encrypt(stats.ToJSON()));
+            form.AddField("has_left", "0");
+            Host.Call(() => Services.instance.GetService("Matches", "storeMatchResult", form, null));
+            Host.Run(0.2f);
         }
 
         protected static T Live<T>() where T : UnityEngine.Object {

@@ -16,11 +16,6 @@ namespace Tests {
             RunUntilScene("Game");
         }
 
-        void RunUntil(System.Func<bool> condition, float seconds) {
-            for (float t = 0; t < seconds && !condition(); t += 0.1f) Host.Run(0.1f);
-            Assert.True(condition(), Host.Show());
-        }
-
         /// <summary>The player drops the first card of the hand on the first free cell.</summary>
         void PlayFromHand() {
             CardUI card = Game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
@@ -30,11 +25,8 @@ namespace Tests {
         }
 
         /// <summary>The player plays each turn until the board is full, and the end screen comes.</summary>
-        void PlayToTheEnd() {
-            while (!Game.gameEnded) {
-                if (Game.IsPlayerTurn(Game.userPlayer)) PlayFromHand();
-                Host.Run(0.5f);
-            }
+        void PlayToTheEnd(int? rivalValue = null) {
+            PlayMatch(rivalValue);
             RunUntil(() => Live<FinalScreenNormal>() != null, 10f);
         }
 
@@ -57,6 +49,24 @@ namespace Tests {
             int user = Game.userPlayer.getScore(), rival = Game.remotePlayer.getScore();
             Assert.Equal(user > rival ? "Victory!" : user < rival ? "Defeat" : "Draw", final.victoryText.text);
             Assert.Equal((user * Config.coinsFlip).ToString(), final.rewardCoinsFlips.text);
+        }
+
+        [Fact]
+        public void AWonLeagueMatchIsKeptAfterARestart() {
+            StartMatch();
+            // A rival whose cards are worth nothing: every card the player sets beside one of them takes it.
+            PlayToTheEnd(0);
+            Assert.Equal("Victory!", Live<FinalScreenNormal>().victoryText.text);
+            int coins = 1000 + Game.userPlayer.score * Config.coinsFlip + Config.coinsWin;
+            Assert.Equal(coins, User.coins);
+            Assert.Equal(1, User.stars);
+            int[] missions = User.instance.dailyRewardsData.missions.Select(m => m.quantity).ToArray();
+
+            Relaunch("Home");
+            Assert.Equal(coins, User.coins);
+            Assert.Equal(1, User.stars);
+            Assert.Equal(missions, User.instance.dailyRewardsData.missions.Select(m => m.quantity));
+            Assert.Equal(1, Live<UserHeaderInfo>().divStars.GetComponentsInChildren<Image>().Count(i => i.name == "Star(Clone)"));
         }
 
         [Fact]

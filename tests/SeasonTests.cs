@@ -6,32 +6,40 @@ namespace Tests {
     public class SeasonTests : GameTest {
 
         [Fact]
-        public void AtTheEndOfASeasonTheRewardIsOpenedOnHome() {
+        public void AtTheEndOfASeasonTheRewardForTheDivisionReachedIsOpenedOnHome() {
             RegisterGuest("Tester");
-            int coins = User.coins;
+            // Three wins in division 20 reach division 19.
+            for (int i = 0; i < 3; i++) Report(3, 0);
             Server.EndSeason();
 
             Relaunch("Home");
+            Assert.Equal(19, User.maxLeague);
+            int coins = User.coins;
             SeasonRewardCtrl season = SeasonRewardCtrl.instance;
-            Assert.Equal(50, season.cantidadCoins);
-            Assert.Equal(0, season.cantidadEstrellas);
+            Assert.True(season.cantidadEstrellas > 0);
+            int reward = season.cantidadCoins;
 
             Host.Call(() => season.ChargeReward());
             Host.Call(() => season.Abrir_Recompensa_1());
+            Host.Call(() => season.Abrir_Recompensa_2());
             Host.Run(1f);
-            Assert.Equal("50", Live<RewardCoins>().Text_valor.text);
+            Assert.Equal(reward.ToString(), Live<RewardCoins>().Text_valor.text);
             Assert.True(season._boton_Continuar.activeSelf);
+            // The stars fly one by one into the divisions they fill, counted from division 20.
             Host.Call(() => season.Continuar());
-            Assert.True(season._levelUp.botonFinal.activeSelf);
+            RunUntil(() => season._levelUp.botonFinal.activeSelf);
             Host.Call(() => season.ComenzarTemporada());
-            Host.Step();
+            RunUntilScene("Home");
+            int league = User.league, stars = User.stars;
+            Assert.Equal(coins + reward, User.coins);
+            Assert.True(stars > 0);
 
-            Assert.Equal(coins + 50, User.coins);
-            Assert.Null(Live<SeasonRewardCtrl>());
-            // The reward is given once, and the server keeps it.
+            // The reward is given once, and the server keeps it and the new season's division.
             Relaunch("Home");
             Assert.Null(Live<SeasonRewardCtrl>());
-            Assert.Equal(coins + 50, User.coins);
+            Assert.Equal(coins + reward, User.coins);
+            Assert.Equal(league, User.league);
+            Assert.Equal(stars, User.stars);
         }
     }
 }

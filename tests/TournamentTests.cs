@@ -6,13 +6,19 @@ namespace Tests {
 
     public class TournamentTests : GameTest {
 
-        static void RunUntil(System.Func<bool> condition, float seconds) {
-            for (float t = 0; t < seconds && !condition(); t += 0.1f) Host.Run(0.1f);
-            Assert.True(condition(), Host.Show());
+        /// <summary>Plays the bracket's next match against a rival whose cards are worth rivalValue, and goes back to the bracket.</summary>
+        void PlayRound(int rivalValue) {
+            Host.Call(() => TournamentController.instance.PlayMatch());
+            RunUntilScene("Game");
+            Assert.True(PhotonManager.IsTournamentMatch());
+            PlayMatch(rivalValue);
+            RunUntil(() => Live<FinalScreenTournament>() != null, 10f);
+            Host.Call(() => Live<FinalScreenTournament>().BackTorneo());
+            RunUntilScene("Torneo");
         }
 
         [Fact]
-        public void AnOpenTournamentIsEnteredForFreeAndItsFirstMatchPlayed() {
+        public void AnOpenTournamentIsEnteredForFreeItsRoundsPlayedAndItsRewardCollected() {
             RegisterGuest("Tester");
             // A player who has climbed to the division where tournaments open.
             User.league = Config.tournamentMinLeague;
@@ -31,24 +37,20 @@ namespace Tests {
             Assert.All(bracket.lineUpCards, slot => Assert.True(User.tournamentLineUpCards.ContainsKey(slot.data.Id)));
             Assert.Equal("3 PACKS", bracket.rewardUIList[1].textField.text);
 
-            Host.Call(() => bracket.PlayMatch());
-            RunUntilScene("Game");
-            GameManager game = GameManager.instance;
-            Assert.True(PhotonManager.IsTournamentMatch());
-            RunUntil(() => game.gameStarted, 90f);
-            while (!game.gameEnded) {
-                CardUI card = game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
-                if (game.IsPlayerTurn(game.userPlayer) && card != null) {
-                    Cell cell = game.board.getRandomEmptyCell();
-                    Host.Call(() => card.DropOnCell(cell.row, cell.column));
-                }
-                Host.Run(0.5f);
-            }
-            RunUntil(() => Live<FinalScreenTournament>() != null, 10f);
+            // The quarter-final won against a rival whose cards are worth nothing, the semi-final lost to one who takes every card.
+            PlayRound(0);
+            Assert.Equal("Semi-final", TournamentController.instance.phaseText.text);
+            PlayRound(10);
+            Assert.Equal(TournamentRoundStatus.lost, Tournament.roundStatus);
+            int packs = User.pendingPacks;
+            Assert.True(TournamentController.instance.recogerRecompensa.gameObject.activeSelf);
+            Host.Call(() => TournamentController.instance.GetReward());
+            Host.Run(0.5f);
+            Assert.Equal("You reached the semi-finals.", TournamentController.instance.OFT.subtitulo.text);
+            Assert.Equal(packs + 1, User.pendingPacks);
 
-            Host.Call(() => Live<FinalScreenTournament>().BackTorneo());
-            RunUntilScene("Torneo");
-            Assert.Equal("Quarter-finals", TournamentController.instance.phaseText.text);
+            Relaunch("Home");
+            Assert.Equal(packs + 1, User.pendingPacks);
         }
     }
 }

@@ -10,11 +10,6 @@ namespace Tests {
             return Host.All<T>().Single();
         }
 
-        static void RunUntil(System.Func<bool> condition, float seconds = 10f) {
-            for (float t = 0; t < seconds && !condition(); t += 0.1f) Host.Run(0.1f);
-            Assert.True(condition(), Host.Show());
-        }
-
         /// <summary>The player drops the one card the step leaves free on the cell it points at.</summary>
         static void PlayTheFreeCard(int row, int column) {
             CardUI card = GameManager.instance.userPlayer.GetComponentsInChildren<CardUI>().First(c => !c.blocked);
@@ -54,10 +49,7 @@ namespace Tests {
             RunUntil(() => game.board.GetComponentsInChildren<PlayerToken>().Length == 4);
             Assert.False(User.IsTutorialActive());
 
-            while (!game.gameEnded) {
-                if (game.IsPlayerTurn(game.userPlayer)) PlayTheFreeCard(game.board.getRandomEmptyCell().row, game.board.getRandomEmptyCell().column);
-                Host.Run(0.5f);
-            }
+            PlayMatch();
             Assert.Equal(16, game.board.GetComponentsInChildren<PlayerToken>().Length);
             Host.Call(() => Live<FinalScreenCongratulations>().GoHome());
             RunUntilScene("Home");

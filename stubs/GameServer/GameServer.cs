@@ -2,17 +2,20 @@
 // 127.0.0.1 that keeps its players in memory and answers every request that Services and the
 // Services* classes send (POST SERVER/Service/method, form fields, "ticket" for the session), in the
 // shape their callbacks read, with status 200 for success. Packs, rival and tournament line-ups are
-// drawn from the card data file. Match statistics arrive encrypted and are not read: match results are
-// kept by the client only.
+// drawn from the card data file. Match statistics arrive encrypted as the game's CryptManager sends them;
+// they are decrypted with the game's key and kept by the game's own rules (Config, DivisionData, User's
+// star rules, DailyRewardsManager): coins, stars and division, tournament rounds, mission progress.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
+using MatchStatistics = DailyRewardsManager.MatchStatisticsForRewards;
 
 namespace GameServerStandIn {
 
@@ -24,13 +27,17 @@ namespace GameServerStandIn {
         // RewardTypes and Payments.TypeProduct as the game numbers them.
         const int REWARD_COINS = 0, REWARD_PACKS = 1, REWARD_PLAYER = 2;
         const int PRODUCT_PACK = 1, PRODUCT_PACK_PREMIUM = 2, PRODUCT_OFFER = 3, PRODUCT_TOURNAMENT = 4;
+        // TournamentRound and TournamentRoundStatus as the game numbers them.
+        const int FINAL = 3, NOT_PLAYED = 0, WON = 1, LOST = 2;
+        // What a mission of each type (DailyRewardsManager.ProgressMission's 1 to 15) asks for.
+        static readonly int[] missionRequired = { 0, 3, 1, 2, 2, 1, 2, 2, 1, 20, 10, 10, 6, 3, 1, 2 };
 
         class Card { public int id, rarity; }
 
-        class Mission { public int id, type, required, rewardType, rewardQuantity; }
+        class Mission { public int id, type, required, rewardType, rewardQuantity, quantity; }
 
         class Player {
-            public int id, league = 20, maxLeague = 20, coins = 1000, pendingPacks = 1, pendingPacksPremium, franchise, freeTournament;
+            public int id, league = 20, maxLeague = 20, stars, coins = 1000, pendingPacks = 1, pendingPacksPremium, franchise, freeTournament;
             public string secret, name, idFB = "", email, pais = "", deviceToken;
             // The reward of the season that ended, until it is shown; null when there is none.
             public (int coins, int stars, int card)? seasonReward;
@@ -46,6 +53,8 @@ namespace GameServerStandIn {
         static readonly JsonArray products = new JsonArray(
             Product(1, 5, PRODUCT_PACK), Product(2, 10, PRODUCT_PACK), Product(3, 25, PRODUCT_PACK),
             Product(4, 5, PRODUCT_PACK_PREMIUM), Product(5, 10, PRODUCT_PACK_PREMIUM), Product(6, 0, PRODUCT_OFFER), Product(7, 0, PRODUCT_TOURNAMENT));
+        // The reward of each round won: the quarter-final, the semi-final and the final.
+        static readonly JsonArray tournamentRewards = new JsonArray(Reward(REWARD_PACKS, 1), Reward(REWARD_PACKS, 3), Reward(REWARD_PACKS, 5));
 
         readonly HttpListener listener = new HttpListener();
         readonly List<Card> cards;
@@ -70,13 +79,13 @@ namespace GameServerStandIn {
                 ["Users/logout"] = Logout, ["Users/storeEmail"] = StoreEmail, ["Users/storeDeviceToken"] = StoreDeviceToken,
                 ["Users/videoSeen"] = VideoSeen, ["Users/storeSelection"] = StoreSelection,
                 ["Matches/sendMatchRequest"] = (p, f) => Ok(), ["Matches/getRival"] = GetRival,
-                ["Matches/startMatch"] = StartMatch, ["Matches/storeMatchResult"] = (p, f) => StoreMatchResult("Matches"),
+                ["Matches/startMatch"] = StartMatch, ["Matches/storeMatchResult"] = (p, f) => StoreMatchResult(p, f, "Matches"),
                 ["Packs/buyPack"] = (p, f) => BuyPack(p, false), ["Packs/buyPremiumPack"] = (p, f) => BuyPack(p, true),
                 ["Packs/openPack"] = (p, f) => OpenPack(p, false), ["Packs/openPackPremium"] = (p, f) => OpenPack(p, true),
                 ["Collection/destroyCard"] = DestroyCard,
                 ["InAPPPurchases/insertTemporalPayment"] = InsertTemporalPayment, ["InAPPPurchases/validatePayment"] = ValidatePayment,
                 ["Tournaments/getData"] = TournamentData, ["Tournaments/register"] = TournamentRegister,
-                ["Tournaments/startMatch"] = StartMatch, ["Tournaments/storeMatchResult"] = (p, f) => StoreMatchResult("Tournaments"),
+                ["Tournaments/startMatch"] = StartMatch, ["Tournaments/storeMatchResult"] = (p, f) => StoreMatchResult(p, f, "Tournaments"),
                 ["Tournaments/getTournamentReward"] = TournamentReward,
                 ["DailyRewards/getData"] = (p, f) => DailyRewards(p), ["DailyRewards/replace"] = ReplaceMission,
                 ["DailyRewards/getReward"] = DailyReward,
@@ -161,12 +170,27 @@ namespace GameServerStandIn {
             reply["secret"] = p.secret;
             reply["Users"] = Profile(p);
             // A season's reward is shown once, and given once shown (the client adds it to what it shows).
-            if (p.seasonReward is (int coins, _, int card)) {
+            if (p.seasonReward is (int coins, int stars, int card)) {
                 p.coins += coins;
                 if (card > 0) AddCard(p, card, false);
+                if (stars > 0) StartSeason(p, stars);
                 p.seasonReward = null;
             }
             return reply;
+        }
+
+        /// <summary>
+        /// The next season starts where the season's stars reach, counted from division 20 as LevelUpReward counts
+        /// them and SeasonRewardCtrl.ComenzarTemporada keeps them.
+        /// </summary>
+        static void StartSeason(Player p, int stars) {
+            int division = 20, lit = 0;
+            for (; stars > 0; stars--) {
+                if (lit >= DivisionData.GetNumStarsInLeague(division)) { division--; lit = 0; }
+                lit++;
+            }
+            p.league = p.maxLeague = division;
+            p.stars = lit;
         }
 
         /// <summary>
@@ -187,7 +211,7 @@ namespace GameServerStandIn {
             DateTime seasonStart = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, 1, 0, 0, 0, DateTimeKind.Utc);
             JsonObject profile = new JsonObject {
                 ["id"] = p.id.ToString(), ["nombre"] = p.name, ["league"] = p.league.ToString(), ["max_league"] = p.maxLeague,
-                ["stars"] = "0", ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
+                ["stars"] = p.stars.ToString(), ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
                 ["pending_packs_premium"] = p.pendingPacksPremium.ToString(), ["id_fb"] = p.idFB, ["pais"] = p.pais,
                 ["legend_rank"] = "0", ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
                 ["rewards"] = p.seasonReward is (int coins, int stars, int card) ? "1=" + coins + ";2=" + stars + ";3=" + card : "0",
@@ -220,7 +244,7 @@ namespace GameServerStandIn {
             reply["config"] = new JsonObject {
                 ["config_advertisement_active"] = 1, ["packPrice"] = PACK_PRICE, ["premiumPackPrice"] = PREMIUM_PACK_PRICE,
                 ["tournamentRegisterPrice"] = TOURNAMENT_PRICE, ["products"] = products.DeepClone(),
-                ["tournament_rewards"] = new JsonArray(Reward(REWARD_PACKS, 1), Reward(REWARD_PACKS, 3), Reward(REWARD_PACKS, 5)),
+                ["tournament_rewards"] = tournamentRewards.DeepClone(),
             };
             return reply;
         }
@@ -304,10 +328,70 @@ namespace GameServerStandIn {
             return reply;
         }
 
-        static JsonObject StoreMatchResult(string service) {
+        /// <summary>
+        /// The match statistics as the game's CryptManager sends them: base64 of the IV and the AES-256-CBC cipher text,
+        /// with the game's key.
+        /// </summary>
+        static MatchStatistics Statistics(string encrypted) {
+            byte[] message = Convert.FromBase64String(encrypted);
+            using (Aes aes = Aes.Create()) {
+                aes.Key = Encoding.UTF8.GetBytes(Config.cryptKey);
+                byte[] plain = aes.DecryptCbc(message.AsSpan(16), message.AsSpan(0, 16), PaddingMode.PKCS7);
+                return JsonSerializer.Deserialize<MatchStatistics>(plain, new JsonSerializerOptions { IncludeFields = true });
+            }
+        }
+
+        /// <summary>
+        /// Keeps what the match changes, as the end screens count it: the flips' coins always; in the league the win or
+        /// draw bonus and a star won or lost; in a tournament the round; the missions of a match played to its end. A
+        /// match left or forfeited (has_left above 0) is the loss the game shows.
+        /// </summary>
+        JsonObject StoreMatchResult(Player p, Dictionary<string, string> f, string service) {
+            MatchStatistics stats;
+            try { stats = Statistics(Get(f, "stats")); } catch (Exception) { return Status(REFUSED); }
+            int.TryParse(Get(f, "has_left"), out int hasLeft);
+            bool left = hasLeft > 0, won = !left && stats.PartidoGanado, drawn = !left && stats.PartidoEmpatado;
+            p.coins += stats.localScore * Config.coinsFlip;
+            if (service == "Tournaments") {
+                // As Tournament.WinMatch: a round won leads to the next, the final won is kept; a draw is played again.
+                if (won && p.round < FINAL) { p.round++; p.roundStatus = NOT_PLAYED; }
+                else p.roundStatus = won ? WON : drawn ? NOT_PLAYED : LOST;
+            } else if (!stats.isFriend) {
+                p.coins += won ? Config.coinsWin : drawn ? Config.coinsDraw : 0;
+                if (won) IncreaseStars(p);
+                else if (!drawn) ReduceStars(p);
+            }
+            if (!left) {
+                DailyRewardsManager missions = new DailyRewardsManager(SimpleJSON.JSON.Parse(DailyRewardsData(p).ToJsonString()));
+                missions.ProgressMissions(stats);
+                for (int i = 0; i < p.missions.Count; i++) p.missions[i].quantity = missions.missions[i].quantity;
+            }
             JsonObject reply = Ok();
             reply[service] = new JsonObject { ["coins_limit_reached"] = false, ["coins_limit_just_reached"] = false };
             return reply;
+        }
+
+        // User.IncreaseStars and User.IncreaseDivisionLeague: past the league's stars the player goes up a division.
+        static void IncreaseStars(Player p) {
+            if (p.league <= 0) { p.stars--; return; }
+            p.stars++;
+            if (p.stars > DivisionData.GetNumStarsInLeague(p.league)) {
+                p.league--;
+                if (p.league > DivisionManager.LEGEND_DIVISION) p.stars = 1;
+                p.maxLeague = Math.Min(p.maxLeague, p.league);
+            }
+        }
+
+        // User.ReduceStars and User.ReduceDivisionLeague: no star is lost from division 16 up, no division from 15 up.
+        static void ReduceStars(Player p) {
+            if (p.league >= 16) return;
+            p.stars--;
+            if (p.stars < 0) {
+                p.stars = 0;
+                if (p.league >= 15) return;
+                p.league++;
+                p.stars = DivisionData.GetNumStarsInLeague(p.league) - 1;
+            }
         }
 
         // ---- Packs and collection ----
@@ -431,32 +515,36 @@ namespace GameServerStandIn {
             return reply;
         }
 
+        // The reward of the last round won (none before a win), its packs credited.
         JsonObject TournamentReward(Player p, Dictionary<string, string> f) {
             if (!p.inTournament) return Status(NOT_REGISTERED);
             p.inTournament = false;
-            int quantity = new[] { 0, 1, 3, 5 }[Math.Min(3, p.round - (p.roundStatus == 1 ? 0 : 1))];
-            p.pendingPacks += quantity;
+            int wins = p.round - (p.roundStatus == WON ? 0 : 1);
+            JsonObject reward = wins == 0 ? Reward(REWARD_PACKS, 0) : (JsonObject)tournamentRewards[wins - 1].DeepClone();
+            if ((int)reward["type"] == REWARD_PACKS) p.pendingPacks += (int)reward["quantity"];
             JsonObject reply = Ok();
-            reply["Tournaments"] = Reward(REWARD_PACKS, quantity);
+            reply["Tournaments"] = reward;
             return reply;
         }
 
         // ---- Daily rewards ----
 
-        Mission NewMission(int id) {
-            int type = random.Next(1, 4);
-            bool player = random.Next(3) == 0;
-            return new Mission { id = id, type = type, required = type == 1 ? 3 : 2, rewardType = player ? REWARD_PLAYER : REWARD_COINS, rewardQuantity = player ? DrawCard(2) : 100 };
+        // Of any type that the game counts; a card reward only where the set has none, as the client reads one.
+        Mission NewMission(int id, IEnumerable<Mission> others) {
+            int type = random.Next(1, missionRequired.Length);
+            bool player = random.Next(3) == 0 && !others.Any(m => m.rewardType == REWARD_PLAYER);
+            return new Mission { id = id, type = type, required = missionRequired[type], rewardType = player ? REWARD_PLAYER : REWARD_COINS, rewardQuantity = player ? DrawCard(2) : 100 };
         }
 
         void NewMissions(Player p) {
-            p.missions = Enumerable.Range(1, 3).Select(i => NewMission(i)).ToList();
+            p.missions = new List<Mission>();
+            for (int i = 1; i <= 3; i++) p.missions.Add(NewMission(i, p.missions));
         }
 
         JsonObject DailyRewardsData(Player p) {
             return new JsonObject {
                 ["missions"] = new JsonArray(p.missions.Select(m => (JsonNode)new JsonObject {
-                    ["id"] = m.id, ["level"] = 1, ["type"] = m.type, ["quantity_required"] = m.required, ["quantity"] = 0,
+                    ["id"] = m.id, ["level"] = 1, ["type"] = m.type, ["quantity_required"] = m.required, ["quantity"] = m.quantity,
                     ["reward"] = Reward(m.rewardType, m.rewardQuantity), ["is_special"] = false, ["first_time"] = false
                 }).ToArray()),
                 ["next_day"] = Math.Max(0, (p.nextDay - DateTime.UtcNow).TotalSeconds),
@@ -474,14 +562,14 @@ namespace GameServerStandIn {
         JsonObject ReplaceMission(Player p, Dictionary<string, string> f) {
             int index = p.missions.FindIndex(m => m.id.ToString() == Get(f, "id"));
             if (index < 0 || DateTime.UtcNow < p.nextReplace) return Status(REFUSED);
-            p.missions[index] = NewMission(p.missions.Max(m => m.id) + 1);
+            p.missions[index] = NewMission(p.missions.Max(m => m.id) + 1, p.missions.Where((m, i) => i != index));
             p.nextReplace = DateTime.UtcNow.AddDays(1);
             return DailyRewards(p);
         }
 
-        // The client counts the missions' progress; the reward is paid and the next set comes tomorrow.
+        // Once every mission of the set is done, its reward is paid and the next set comes tomorrow.
         JsonObject DailyReward(Player p, Dictionary<string, string> f) {
-            if (p.missions.Count == 0) return Status(REFUSED);
+            if (p.missions.Count == 0 || p.missions.Any(m => m.quantity < m.required)) return Status(REFUSED);
             foreach (Mission m in p.missions) {
                 if (m.rewardType == REWARD_COINS) p.coins += m.rewardQuantity;
                 else AddCard(p, m.rewardQuantity, false);
