@@ -19,9 +19,9 @@ public static class GameHost {
         // The scenes of the other screens, reached from Home.
         Host.Scene("Tutorial", TutorialScene);
         Host.Scene("Packs", PacksScene);
-        // The album with the line-up: the line-up screen, and the collection that shows it too.
-        Host.Scene("Selection", AlbumScene);
-        Host.Scene("Collection", AlbumScene);
+        // The album with the line-up: the line-up screen, and the collection that shows it too and sells repeated cards.
+        Host.Scene("Selection", () => AlbumScene(false));
+        Host.Scene("Collection", () => AlbumScene(true));
         Host.Scene("Offer", OfferScene);
         Host.Scene("Friends", FriendsScene);
         Host.Scene("Torneo", TorneoScene);
@@ -60,7 +60,7 @@ public static class GameHost {
         Host.Prefab("Game/Card", () => {
             CardUI card = Host.Add<CardUI>("Card");
             card.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
-            foreach (GameObject off in new[] { card.lockedCover, card.shinyEffect, card.glow, card.skillGlow }) off.SetActive(false);
+            foreach (GameObject off in new[] { card.lockedCover, card.shinyEffect, card.glow, card.skillGlow, card.sellButton }) off.SetActive(false);
             return card.gameObject;
         });
         Host.Prefab("Game/Token", () => {
@@ -383,7 +383,7 @@ public static class GameHost {
     /// <summary>
     /// The album: three panels of card slots that slide in turn, and the sixteen slots of the line-up.
     /// </summary>
-    static void AlbumScene() {
+    static void AlbumScene(bool sellCards) {
         // The line-up slots under the canvas read the scene's FaceLoader as they wake.
         Host.Add<FaceLoader>();
         Transform canvas = Canvas();
@@ -391,6 +391,7 @@ public static class GameHost {
         backs.imagenesAlineacionSprite = new Sprite[7];
         for (int rarity = 0; rarity < 7; rarity++) backs.imagenesAlineacionSprite[rarity] = Resources.Load<Sprite>("Alineacion/back_" + rarity);
         albumController album = Host.Add<albumController>();
+        album.sellCards = sellCards;
         album.padreBarra.transform.SetParent(canvas, false);
         album.barraCoinsPrefab = Template("UI/Prefabs/Header");
         album.cardPrefab = Template("Game/Card");

@@ -11,7 +11,7 @@ public class AccountManager : MonoBehaviour {
     public GameObject facebookConnectButton;
     public GameObject facebookDisconnectButton;
 
-    bool hadFacebook;
+    bool hadFacebook, changed;
 
     void Start() {
         userName.text = User.name;
@@ -20,14 +20,15 @@ public class AccountManager : MonoBehaviour {
     }
 
     public void UpdateFacebookButtons() {
+        changed |= User.HasFacebook() != hadFacebook;
         facebookConnectButton.SetActive(!User.HasFacebook());
         facebookDisconnectButton.SetActive(User.HasFacebook());
     }
 
     /// <summary>
-    /// The account was linked or unlinked since Home was built, or the buttons no longer match it.
+    /// The account was linked or unlinked since Home was built, even if it is back as it was.
     /// </summary>
     public bool ShouldResetHome() {
-        return User.HasFacebook() != hadFacebook || facebookDisconnectButton.activeSelf != User.HasFacebook();
+        return changed || User.HasFacebook() != hadFacebook;
     }
 }

@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Asks the device for its advertising id at boot and keeps it in adsUUID.
+/// Asks the device for its advertising id at boot, for the log.
 /// </summary>
 public static class AdsUUIDGet {
-    public static string adsUUID;
-
     public static void RequestAdsUUID() {
         Application.RequestAdvertisingIdentifierAsync((string advertisingId, bool trackingEnabled, string error) => {
-            adsUUID = advertisingId;
+            Debug.Log("Advertising id " + advertisingId);
         });
     }
 }

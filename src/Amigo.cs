@@ -118,12 +118,11 @@ public class Amigo : MonoBehaviour
         {
             cancelar.SetActive(false);
             retar.gameObject.SetActive(true);
+            retado = false;
 
             FriendManager.instance.DesactivarReto(ID, false);
 
             FriendRequestManager.GetInstance().CancelRequest();
-
-            retado = false;
 
             if (transportCoroutine != null) StopCoroutine(transportCoroutine);
             matchLaunch = false;

@@ -96,6 +96,13 @@ public class BoardManager : MonoBehaviour {
         return empty.Count == 0 ? null : empty[Random.Range(0, empty.Count)];
     }
 
+    /// <summary>
+    /// Whether the player may drop a card on the cell.
+    /// </summary>
+    public virtual bool Accepts(Cell cell) {
+        return true;
+    }
+
     bool IsFull() {
         return getRandomEmptyCell() == null;
     }

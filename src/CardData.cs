@@ -38,6 +38,13 @@ public class CardData {
         get { return Top + Bottom + Left + Right; }
     }
 
+    /// <summary>
+    /// The copies owned.
+    /// </summary>
+    public int Counter {
+        get { return counter; }
+    }
+
     public void setCounter(int value) {
         counter = value;
     }

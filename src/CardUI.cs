@@ -21,6 +21,7 @@ public class CardUI : MonoBehaviour {
     public GameObject shinyEffect;
     public GameObject glow;
     public GameObject skillGlow;
+    public GameObject sellButton;
 
     CardData data;
     Player owner;
@@ -45,11 +46,14 @@ public class CardUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// A card outside a match; a card the player does not own shows locked.
+    /// A card outside a match; a card the player does not own shows locked. In the album of the collection screen a card
+    /// held more than once offers its sale.
     /// </summary>
     public void Init(CardData cardData, bool bigView = false, bool isOwned = true, int teamID = 0) {
         owner = null;
         Show(cardData, isOwned, teamID);
+        albumController album = albumController.instance;
+        sellButton.SetActive(!bigView && isOwned && data != null && data.Counter > 1 && album != null && album.sellCards);
     }
 
     void Show(CardData cardData, bool isOwned, int teamID) {
@@ -142,12 +146,6 @@ public class CardUI : MonoBehaviour {
     #endregion
 
     #region Input
-    public void BeginDrag() {
-        if (!blocked && hand != null) {
-            HandManager.isDraggingCard = true;
-        }
-    }
-
     /// <summary>
     /// The end of a drag over the board cell (row, column): the card is played there, or goes back to
     /// the hand when it cannot be.
@@ -156,11 +154,18 @@ public class CardUI : MonoBehaviour {
         HandManager.isDraggingCard = false;
         BoardManager board = gameManager == null ? null : gameManager.GetBoardManager();
         Cell cell = board == null ? null : board.getCell(row, column);
-        if (blocked || cell == null || cell.getPlayerToken() != null || !gameManager.IsPlayerTurn(owner)) {
+        if (blocked || cell == null || cell.getPlayerToken() != null || !board.Accepts(cell) || !gameManager.IsPlayerTurn(owner)) {
             MoveToHand();
             return;
         }
         board.PlayCard(this, cell);
+    }
+
+    /// <summary>
+    /// The card's sell button: the sale of one copy, for what the server pays.
+    /// </summary>
+    public void Sell() {
+        UIOverlayManager.CreateTextOverlaySellCard(data.Id, Config.cardSellPrice * data.Rarity);
     }
 
     /// <summary>

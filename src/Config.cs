@@ -12,6 +12,8 @@ public static class Config {
     public static int packPrice = 300;
     public static int premiumPackPrice = 1000;
     public static int tournamentRegisterPrice = 500;
+    // Coins paid for a sold repeated card, per rarity level.
+    public static int cardSellPrice = 50;
     // Tournaments open from this league up (lower leagues are better divisions).
     public static int tournamentMinLeague = 15;
 

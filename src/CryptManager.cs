@@ -19,7 +19,8 @@ public class CryptManager : MonoBehaviour {
         using (Aes aes = Aes.Create()) {
             aes.Key = Encoding.UTF8.GetBytes(Config.cryptKey);
             aes.GenerateIV();
-            byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(plain), aes.IV, PaddingMode.PKCS7);
+            byte[] bytes = Encoding.UTF8.GetBytes(plain);
+            byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(bytes, 0, bytes.Length);
             byte[] message = new byte[aes.IV.Length + cipher.Length];
             Buffer.BlockCopy(aes.IV, 0, message, 0, aes.IV.Length);
             Buffer.BlockCopy(cipher, 0, message, aes.IV.Length, cipher.Length);

@@ -112,7 +112,8 @@ public class FriendManager : MonoBehaviour
 
 	public void ActualizaState()
     {
-        foreach(Amigo amigo in objetosAmigos)
+        // A row may withdraw its challenge here, which refreshes and sorts the rows again: iterate over a copy.
+        foreach(Amigo amigo in objetosAmigos.ToArray())
         {
             var amigoData = FacebookFacade.GetFriendData(amigo.GetID());
             ActualizaObjetosDelEstado(amigo, amigoData.status);

@@ -690,6 +690,7 @@ public class GameManager : MonoBehaviour {
 
 			win = MATCH_LOST;
 			abandonado = 1;
+			StoreMatchResult ();
 
 			// Players at league 0 who are not in a private or tournament match get the legend end
 			// screen. Everyone else gets the regular defeat screen. The same split appears in
@@ -772,6 +773,7 @@ public class GameManager : MonoBehaviour {
         // idling; any value above 0 counts as having left. It is sent along with the stored
         // result.
         abandonado = 2;
+        StoreMatchResult ();
     }
 
     virtual public void PlayCard(CardUI card, Cell cell)
@@ -1102,6 +1104,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	private void GoBackScene () {
+		NetworkManager.instance.LeaveRoom();
 		FriendRequestManager.GetInstance().FinishRequest();
 		ClearFacebookPictureRival ();
 

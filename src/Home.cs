@@ -440,6 +440,7 @@ public class Home : MonoBehaviour {
 		if(User.HasFacebook()) {
 			FacebookFacade.LogOut();
 			Services.instance.logout();
+			AccountManager.UpdateFacebookButtons();
 		} else {
 			FacebookFacade facade = FacebookFacade.instance;
 			facade.AddObserver(FacebookFacade.Events.DoServerLogin, InitFacebook);
@@ -663,6 +664,13 @@ public class Home : MonoBehaviour {
 	}
 
 	public void GoToSupport() {
+		Application.OpenURL(SupportURL());
+	}
+
+	/// <summary>
+	/// The support page in the player's language; the rate window sends players there too.
+	/// </summary>
+	public static string SupportURL() {
 		string culture = String.Empty;
 
 		string url = "https://support.studio.example/hc/{0}/requests/new";
@@ -684,7 +692,7 @@ public class Home : MonoBehaviour {
 				break;
 		}
 
-		Application.OpenURL(string.Format(url, culture));
+		return string.Format(url, culture);
 	}
 
 	public void GoToWebPRINOTRA() {

@@ -12,6 +12,8 @@ public class NewRateWindow : MonoBehaviour {
 
 	public void LikeButton()
 	{
+		Application.OpenURL("market://details?id=" + Application.identifier);
+		IntentaloMasTarde();
 	}
 
 	public void DontLikeButton()
@@ -22,6 +24,8 @@ public class NewRateWindow : MonoBehaviour {
 
 	public void IrASoporte()
 	{
+		Application.OpenURL(Home.SupportURL());
+		IntentaloMasTarde();
 	}
 
 	public void IntentaloMasTarde()

@@ -220,12 +220,12 @@ public class Packs : MonoBehaviour {
     void SetupPremium()
     {
         puertasPremium.SetBool("HasPacks", User.instance.pendingPacksPremium != 0);
+        BotonSobresComprobacionDisponibilidad();
 
         if (User.instance.pendingPacksPremium != 0)
         {
             pendingPacksPremium.text = User.instance.pendingPacksPremium.ToString();
-            // Calls the same EsperaparaActivar as the basic page, and that one checks only basic
-            // pending packs.
+            // Calls the same EsperaparaActivar as the basic page, which checks the packs of the page shown.
             Invoke("EsperaparaActivar", 0.5f);
         }
 
@@ -452,11 +452,11 @@ public class Packs : MonoBehaviour {
     }
 
     /// <summary>
-    /// Looks only at basic pending packs, even on the premium page.
+    /// Counts the pending packs of the page shown.
     /// </summary>
     public void BotonSobresComprobacionDisponibilidad()
     {
-        if (User.pendingPacks > 0)
+        if ((estoyEnPremium ? User.instance.pendingPacksPremium : User.pendingPacks) > 0)
             BotonSobresOnEnable();
         else
             BotonSobresOnDisable();

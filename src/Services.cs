@@ -218,6 +218,8 @@ public class Services : MonoBehaviour {
         form.AddField("email", email);
         form.AddField("pais", pais);
         form.AddField("franchise_id", (int)currentFranchise);
+        // The push token arrived before there was a session to store it with.
+        form.AddField("device_token", User.deviceToken ?? "");
         GetService("Users", "register", form, RegisterNewUserCB);
     }
 
@@ -243,6 +245,7 @@ public class Services : MonoBehaviour {
         form.AddField("id_fb", idFB);
         form.AddField("nombre", name);
         form.AddField("franchise_id", (int)currentFranchise);
+        form.AddField("device_token", User.deviceToken ?? "");
         GetService("Users", "loginFacebook", form, (JSONNode response) => {
             bool logged = IsCorrectStatus(response["status"].AsInt);
             if (logged) {

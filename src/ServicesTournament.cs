@@ -157,6 +157,7 @@ public class ServicesTournament
 		if (reward.GetTypeReward () == RewardTypes.Packs) {
 			User.pendingPacks += reward.GetQuantity ();
 		}
+		Tournament.CollectReward ();
 		TournamentController.instance.RewardOverlay (reward);
 	}
 

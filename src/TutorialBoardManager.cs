@@ -10,6 +10,13 @@ public class TutorialBoardManager : BoardManager {
         cell.SetSelected();
     }
 
+    /// <summary>
+    /// While a step highlights its cell, the card is dropped only there.
+    /// </summary>
+    public override bool Accepts(Cell cell) {
+        return selectedCell == null || !selectedCell.selectedHighlight.activeSelf || cell == selectedCell;
+    }
+
     public void ClearSelectedCell() {
         if (selectedCell != null) {
             selectedCell.SetUnselected();

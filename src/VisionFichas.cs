@@ -333,10 +333,10 @@ public class VisionFichas : MonoBehaviour
         _Decoracion.color = FranchiseUtil.GetColorPrincipalTeam(_playerData.TeamID);
 
         // The team label and image are hidden for cards from a team other than the current
-        // franchise. Nothing here turns the image back on.
+        // franchise, and shown again for the franchise's own cards.
+        teamImage.gameObject.SetActive(_playerData.TeamID == (int)Services.instance.currentFranchise);
         if (_playerData.TeamID != (int)Services.instance.currentFranchise)
         {
-            teamImage.gameObject.SetActive(false);
             _NombreEquipo.text = string.Empty;
         }
         ControlColorRareza(_playerData.Rarity, _playerData.Shiny);

@@ -63,6 +63,8 @@ public class albumController : MonoBehaviour {
 
 	public bool corutinaOcupada=false;
 	public bool swipeBlocked = false;
+	// The collection screen sells repeated cards; the line-up screen does not.
+	public bool sellCards = false;
 	public SelectionTutorial selectionTutorial;
 	private SoundManager sound;
 	private bool paginaVacia;
@@ -158,7 +160,7 @@ public class albumController : MonoBehaviour {
 	/// Both lists sort by rarity and power, highest first, then by name. The lineup is rebuilt from
 	/// User.lineUpCards every time, so it always matches the real lineup.
 	/// </summary>
-	void SortLists() {
+	public void SortLists() {
 
 		//almacenamos en una lista local las cartas de la colección de la usuario
 		//y le asignamos sus respectivos valores
@@ -525,6 +527,30 @@ public class albumController : MonoBehaviour {
 				selectionTutorial.PhaseFive();
 			}
 
+		}
+	}
+
+	/// <summary>
+	/// Offers the sale of every repeated copy, counted by rarity; the last copy of each card is kept.
+	/// </summary>
+	public void SellRepeated() {
+		int[] repeated = new int[6];
+		int coins = 0;
+		foreach (CardData card in User.collection.Values) {
+			repeated[card.Rarity] += card.Counter - 1;
+			coins += (card.Counter - 1) * card.Rarity * Config.cardSellPrice;
+		}
+		string message = I18NDictionary.Get(coins > 0 ? "sell_repeated" : "sell_repeated_none").Replace("$$$", coins.ToString());
+		UIOverlayManager.CreateTextOverlaySellRepeat(message, coins > 0, repeated[5], repeated[4], repeated[3], repeated[2], repeated[1], SellNextRepeated);
+	}
+
+	/// <summary>
+	/// Sells one repeated copy, and the next once the server has answered, so each answer's coins are the latest.
+	/// </summary>
+	void SellNextRepeated() {
+		CardData card = User.collection.Values.FirstOrDefault(c => c.Counter > 1);
+		if (card != null) {
+			CollectionServices.GetInstance().DestroyCard(card.Id, SellNextRepeated);
 		}
 	}
 

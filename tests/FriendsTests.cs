@@ -8,15 +8,18 @@ namespace Tests {
 
     public class FriendsTests : GameTest {
 
-        [Fact]
-        public void TheFriendsScreenListsTheFacebookFriendsAndAChallengeCanBeRejected() {
+        void EnterFriends() {
             Boot("Register");
             Host.Call(() => Live<Register>().RegisterUserFB());
             Host.Call(() => Live<Register>().RegisterUserFB());
             RunUntilScene("Home");
             Host.Call(() => Live<Home>().LoadFriends());
             RunUntilScene("Friends");
+        }
 
+        [Fact]
+        public void TheFriendsScreenListsTheFacebookFriendsAndAChallengeCanBeRejected() {
+            EnterFriends();
             List<Amigo> rows = FriendManager.instance.objetosAmigos;
             Assert.Equal(new[] { "SAM RIVERA", "JO KIM", "MAX BERG" }.OrderBy(n => n), rows.Select(r => r.nombre.text).OrderBy(n => n));
             Assert.All(rows, r => Assert.Equal("Offline", r.Status.text));
@@ -29,6 +32,29 @@ namespace Tests {
             Host.PressKey(KeyCode.Escape);
             Host.Step();
             Assert.Null(UIOverlayHasSidoRetado.instance);
+            Assert.Equal("Friends", Host.ActiveScene);
+        }
+
+        [Fact]
+        public void AChallengeDeclinedByAFriendWhoThenGoesOfflineIsWithdrawn() {
+            EnterFriends();
+            PhotonNetwork.StandInFriendOnline("100000000000002", true);
+            Amigo sam = FriendManager.instance.objetosAmigos.Single(r => r.nombre.text == "SAM RIVERA");
+            RunUntil(() => sam.IsOnline());
+            Assert.Equal("1", FriendManager.instance.numeroAmigos.text);
+
+            Host.Call(() => sam.RetarAmigo());
+            Host.Run(0.5f);
+            Assert.True(sam.retado);
+            Assert.True(PhotonNetwork.inRoom);
+
+            // The friend declines (a push of type 2), which leaves the private room, and goes offline.
+            NotificationService.StandInDeliverRemoteNotification(new Dictionary<string, string> { { "type", "2" }, { "idFB", "100000000000002" } });
+            PhotonNetwork.StandInFriendOnline("100000000000002", false);
+            RunUntil(() => !sam.IsOnline());
+            Assert.False(sam.retado);
+            Assert.False(PhotonNetwork.inRoom);
+            Assert.Equal("Offline", sam.Status.text);
             Assert.Equal("Friends", Host.ActiveScene);
         }
     }

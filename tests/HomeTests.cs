@@ -111,6 +111,7 @@ namespace Tests {
             Host.Run(0.5f);
             Assert.False(User.HasFacebook());
             Assert.False(FacebookFacade.IsLoggedIn());
+            Assert.True(Live<AccountManager>().facebookConnectButton.activeSelf);
 
             HomeEmailController email = Live<HomeEmailController>();
             Host.Call(() => email.inEmail.text = "not an address");

@@ -10,8 +10,8 @@ namespace Tests {
 
         GameManager Game { get { return GameManager.instance; } }
 
-        void StartMatch() {
-            RegisterGuest("Tester");
+        void StartMatch(bool register = true) {
+            if (register) RegisterGuest("Tester");
             Host.Call(() => Live<Home>().LoadGame());
             RunUntilScene("Game");
         }
@@ -84,8 +84,14 @@ namespace Tests {
         }
 
         [Fact]
-        public void TheOptionsSwitchTheSoundsAndQuittingLosesTheMatch() {
-            StartMatch();
+        public void TheOptionsSwitchTheSoundsAndQuittingLosesTheMatchAndAStar() {
+            // A player in division 15, where a defeat costs a star.
+            RegisterGuest("Tester");
+            for (int i = 0; i < 11; i++) Report(3, 0);
+            Relaunch("Home");
+            Assert.Equal(15, User.league);
+            int stars = User.stars;
+            StartMatch(false);
             RunUntil(() => Game.gameStarted, 60f);
             OptionsManager options = OptionsManager.instance;
 
@@ -102,6 +108,22 @@ namespace Tests {
             RunUntil(() => Live<FinalScreenNormal>() != null, 10f);
             Assert.Equal("Defeat", Live<FinalScreenNormal>().victoryText.text);
             Assert.True(Game.playerHasLeft());
+            // The server was told of the match left, and keeps the star lost.
+            Relaunch("Home");
+            Assert.Equal(stars - 1, User.stars);
+        }
+
+        [Fact]
+        public void AfterASearchIsCancelledTheNextOneFindsAMatch() {
+            StartMatch();
+            Host.Run(1f);
+            Assert.True(PhotonNetwork.inRoom);
+            Host.PressKey(KeyCode.Escape);
+            Host.Step();
+            RunUntilScene("Home");
+
+            StartMatch(false);
+            RunUntil(() => Game.gameStarted, 60f);
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace GameServerStandIn {
 
     public class GameServer : IDisposable {
         const int OK = 200, SESSION_LOST = 401, NOT_ENOUGH_COINS = 402, NOT_FOUND = 404, REFUSED = 409, NOT_REGISTERED = 501;
-        const int PACK_PRICE = 300, PREMIUM_PACK_PRICE = 1000, TOURNAMENT_PRICE = 500;
+        const int PACK_PRICE = 300, PREMIUM_PACK_PRICE = 1000, TOURNAMENT_PRICE = 500, CARD_SELL_PRICE = 50;
         // What the starter offer gives, besides a card.
         const int OFFER_PACKS = 5, OFFER_COINS = 2000;
         // RewardTypes and Payments.TypeProduct as the game numbers them.
@@ -243,7 +243,7 @@ namespace GameServerStandIn {
             JsonObject reply = Ok();
             reply["config"] = new JsonObject {
                 ["config_advertisement_active"] = 1, ["packPrice"] = PACK_PRICE, ["premiumPackPrice"] = PREMIUM_PACK_PRICE,
-                ["tournamentRegisterPrice"] = TOURNAMENT_PRICE, ["products"] = products.DeepClone(),
+                ["tournamentRegisterPrice"] = TOURNAMENT_PRICE, ["cardSellPrice"] = CARD_SELL_PRICE, ["products"] = products.DeepClone(),
                 ["tournament_rewards"] = tournamentRewards.DeepClone(),
             };
             return reply;
@@ -266,6 +266,7 @@ namespace GameServerStandIn {
             Player p = NewPlayer(Get(f, "nombre").Trim(), f);
             p.idFB = Get(f, "id_fb");
             p.email = Get(f, "email");
+            KeepDeviceToken(p, Get(f, "device_token"));
             return Session(p);
         }
 
@@ -280,6 +281,7 @@ namespace GameServerStandIn {
             if (idFB == "") return Status(REFUSED);
             Player p = players.FirstOrDefault(x => x.idFB == idFB) ?? current ?? NewPlayer(Get(f, "nombre"), f);
             p.idFB = idFB;
+            KeepDeviceToken(p, Get(f, "device_token"));
             return Session(p);
         }
 
@@ -287,7 +289,14 @@ namespace GameServerStandIn {
 
         JsonObject StoreEmail(Player p, Dictionary<string, string> f) { p.email = Get(f, "email"); return Ok(); }
 
-        JsonObject StoreDeviceToken(Player p, Dictionary<string, string> f) { p.deviceToken = Get(f, "token"); return Ok(); }
+        JsonObject StoreDeviceToken(Player p, Dictionary<string, string> f) { KeepDeviceToken(p, Get(f, "token")); return Ok(); }
+
+        // The token that the push service gave the player's device, for the pushes sent to it.
+        static void KeepDeviceToken(Player p, string token) {
+            if (token == "") return;
+            p.deviceToken = token;
+            Console.WriteLine("[GameServer] player " + p.id + " device token " + token);
+        }
 
         JsonObject VideoSeen(Player p, Dictionary<string, string> f) {
             int.TryParse(Get(f, "coins"), out int coins);
@@ -351,6 +360,7 @@ namespace GameServerStandIn {
             try { stats = Statistics(Get(f, "stats")); } catch (Exception) { return Status(REFUSED); }
             int.TryParse(Get(f, "has_left"), out int hasLeft);
             bool left = hasLeft > 0, won = !left && stats.PartidoGanado, drawn = !left && stats.PartidoEmpatado;
+            Console.WriteLine("[GameServer] player " + p.id + " " + service + " result " + stats.localScore + "-" + stats.awayScore + " has_left " + hasLeft);
             p.coins += stats.localScore * Config.coinsFlip;
             if (service == "Tournaments") {
                 // As Tournament.WinMatch: a round won leads to the next, the final won is kept; a draw is played again.
@@ -429,12 +439,12 @@ namespace GameServerStandIn {
             return reply;
         }
 
-        // A repeated copy sells for 50 coins per rarity level; the last copy cannot be sold.
+        // A repeated copy sells for CARD_SELL_PRICE coins per rarity level; the last copy cannot be sold.
         JsonObject DestroyCard(Player p, Dictionary<string, string> f) {
             int.TryParse(Get(f, "id"), out int id);
             if (!p.collection.TryGetValue(id, out var owned) || owned.quantity <= 1) return Status(REFUSED);
             p.collection[id] = (owned.quantity - 1, owned.shiny);
-            p.coins += 50 * cards.First(c => c.id == id).rarity;
+            p.coins += CARD_SELL_PRICE * cards.First(c => c.id == id).rarity;
             JsonObject reply = Ok();
             reply["Collection"] = new JsonObject { ["id"] = id, ["coins"] = p.coins, ["quantity"] = owned.quantity - 1 };
             return reply;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (not Unity's code): WWW, WWWForm and UnityWebRequest doing real HTTP with
-// HttpClient. A coroutine that yields one resumes once the reply is in (the frame waits for it).
+// Stand-in for the Unity engine (not Unity's code): WWW and WWWForm doing real HTTP with HttpClient. A
+// coroutine that yields one resumes once the reply is in (the frame waits for it). Social reports success.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -46,64 +46,23 @@ namespace UnityEngine {
     }
 }
 
-namespace UnityEngine.Networking {
-
-    public class UnityWebRequestAsyncOperation : AsyncOperation { }
-
-    public class DownloadHandler {
-        internal WWW www;
-        public string text { get { return www.text; } }
-    }
-
-    public class UnityWebRequest : IDisposable {
-        readonly string url;
-        readonly WWWForm form;
-        WWW www;
-
-        UnityWebRequest(string url, WWWForm form) { this.url = url; this.form = form; }
-
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, null); }
-        public static UnityWebRequest Post(string uri, WWWForm formData) { return new UnityWebRequest(uri, formData); }
-
-        public DownloadHandler downloadHandler { get; private set; }
-        public string error { get { return www == null ? null : www.error; } }
-        public bool isNetworkError { get { return www != null && www.error != null && !www.error.Contains(" "); } }
-        public bool isHttpError { get { return www != null && www.error != null && www.error.Contains(" "); } }
-
-        public UnityWebRequestAsyncOperation SendWebRequest() {
-            www = form == null ? new WWW(url) : new WWW(url, form);
-            downloadHandler = new DownloadHandler { www = www };
-            www.Wait();
-            return new UnityWebRequestAsyncOperation { isDone = true, progress = 1f };
-        }
-
-        public void Dispose() { }
-    }
-}
-
-namespace UnityEngine.SocialPlatforms {
-
-    public interface ILocalUser {
-        bool authenticated { get; }
-    }
-}
+// Namespaces the scripts import and use nothing from: one empty marker type each, as stubs/Imports does.
+namespace UnityEngine.Networking { public static class ImportOnly { } }
+namespace UnityEngine.SocialPlatforms { public static class ImportOnly { } }
 
 namespace UnityEngine {
 
     /// <summary>
-    /// Unity's Social API on no platform: it records what it is sent (in Reports, the stand-in's own) and
-    /// reports success.
+    /// Unity's Social API on no platform: it logs what it is sent and reports success.
     /// </summary>
     public static class Social {
-        public static readonly System.Collections.Generic.List<string> Reports = new System.Collections.Generic.List<string>();
-
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
-            Reports.Add("progress " + achievementID + " " + progress);
+            Debug.Log("[Social] progress " + achievementID + " " + progress);
             if (callback != null) callback(true);
         }
 
         public static void ReportScore(long score, string board, Action<bool> callback) {
-            Reports.Add("score " + board + " " + score);
+            Debug.Log("[Social] score " + board + " " + score);
             if (callback != null) callback(true);
         }
     }

@@ -99,6 +99,9 @@ namespace UnityEngine {
         }
 
 
+        /// <summary>The app's bundle identifier, as the player settings give it.</summary>
+        public static string identifier { get { return "com.example.program"; } }
+
         public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 
         public static void Quit() { Console.WriteLine("[Application.Quit]"); Host.Quit(); Host.HasQuit = true; }

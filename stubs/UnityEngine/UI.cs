@@ -1,22 +1,9 @@
-// Stand-in for the Unity engine (not Unity's code): the UI components, UnityEvent and the event system.
-// They hold their values; nothing is drawn. A button's onClick runs its listeners when invoked; the
-// event system's selected object is set by whoever presses a button (the stand-in's own setter).
+// Stand-in for the Unity engine (not Unity's code): the UI components and the event system. They hold
+// their values; nothing is drawn. The event system's selected object is set by whoever taps an object.
 using System;
-using System.Collections.Generic;
 
-namespace UnityEngine.Events {
-
-    public delegate void UnityAction();
-
-    [Serializable]
-    public class UnityEvent {
-        List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
-}
+// A namespace the scripts import and use nothing from: one empty marker type, as stubs/Imports does.
+namespace UnityEngine.Events { public static class ImportOnly { } }
 
 namespace UnityEngine.EventSystems {
 
@@ -36,7 +23,6 @@ namespace UnityEngine.EventSystems {
 }
 
 namespace UnityEngine.UI {
-    using UnityEngine.Events;
     using UnityEngine.EventSystems;
 
     public class Graphic : UIBehaviour {
@@ -68,11 +54,7 @@ namespace UnityEngine.UI {
         public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
     }
 
-    public class Button : Selectable {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-    }
+    public class Button : Selectable { }
 
     public class Toggle : Selectable {
         public bool isOn { get; set; }

@@ -53,20 +53,16 @@ namespace VoxelBusters.NativePlugins {
     public class Billing {
         public delegate void RequestForBillingProductsCompletion(BillingProduct[] _regProductsList, string _error);
         public delegate void BuyProductCompletion(BillingTransaction _transaction);
-        public delegate void RestoreCompletedTransactionsCompletion(BillingTransaction[] _transactions, string _error);
 
         public static event RequestForBillingProductsCompletion DidFinishProductsRequestEvent;
         public static event BuyProductCompletion DidFinishProductPurchaseEvent;
-        public static event RestoreCompletedTransactionsCompletion DidFinishRestoringPurchasesEvent;
 
         static int paidPurchases, transactions;
 
-        static Billing() { Runtime.resets.Add(() => { paidPurchases = 0; DidFinishProductsRequestEvent = null; DidFinishProductPurchaseEvent = null; DidFinishRestoringPurchasesEvent = null; }); }
+        static Billing() { Runtime.resets.Add(() => { paidPurchases = 0; DidFinishProductsRequestEvent = null; DidFinishProductPurchaseEvent = null; }); }
 
         /// <summary>Stand-in's own: the next purchase succeeds. Only a test calls this.</summary>
         public static void StandInPayNextPurchase() { paidPurchases++; }
-
-        public bool IsAvailable() { return true; }
 
         public void RequestForBillingProducts(BillingProduct[] products) {
             BillingProduct[] found = (products ?? new BillingProduct[0]).ToArray();
@@ -88,10 +84,6 @@ namespace VoxelBusters.NativePlugins {
             Runtime.NextFrame(() => { if (DidFinishProductPurchaseEvent != null) DidFinishProductPurchaseEvent(t); });
         }
 
-        /// <summary>Nothing was ever bought here: there is nothing to restore.</summary>
-        public void RestorePurchases() {
-            Runtime.NextFrame(() => { if (DidFinishRestoringPurchasesEvent != null) DidFinishRestoringPurchasesEvent(new BillingTransaction[0], null); });
-        }
     }
 
     [Flags]
