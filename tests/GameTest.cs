@@ -76,24 +76,39 @@ namespace Tests {
             GameManager game = GameManager.instance;
             if (rivalValue != null) {
                 RunUntil(() => PhotonNetwork.inRoom, 60f);
-                PhotonNetwork.StandInRemotePlayerJoins("Rival", new Hashtable { { "name", "Rival" }, { "team", 65 }, { "league", 19 }, { "fbId", "" }, { "userId", "77" } });
+                RivalJoins();
             }
             RunUntil(() => game.gameStarted, 90f);
             for (float t = 0; !game.gameEnded; t += 0.5f) {
                 Assert.True(t < 300f, "The match did not end\n" + Host.Show());
-                CardUI card = game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
-                if (game.IsPlayerTurn(game.userPlayer) && card != null) {
-                    Cell cell = game.board.getRandomEmptyCell();
-                    Host.Call(() => card.DropOnCell(cell.row, cell.column));
+                if (game.IsPlayerTurn(game.userPlayer)) {
+                    PlayFromHand();
                 } else if (rivalValue != null && game.IsPlayerTurn(game.remotePlayer)) {
-                    Cell cell = game.board.GetComponentsInChildren<Cell>().Where(c => c.getPlayerToken() == null)
-                        .OrderBy(c => game.board.getNeighbours(c).Any(n => n.getPlayerToken() != null && n.getPlayerToken().owner == game.userPlayer) ? 0 : 1).First();
-                    int v = rivalValue.Value;
-                    PhotonNetwork.StandInRemotePlayerSends(NetworkManager.EvTileClick, new Hashtable {
-                        { (byte)1, 120 }, { (byte)2, cell.row }, { (byte)3, cell.column }, { (byte)4, v }, { (byte)5, v }, { (byte)6, v }, { (byte)7, v }, { (byte)8, 0 } });
+                    RivalPlays(game.board.GetComponentsInChildren<Cell>().Where(c => c.getPlayerToken() == null)
+                        .OrderBy(c => game.board.getNeighbours(c).Any(n => n.getPlayerToken() != null && n.getPlayerToken().owner == game.userPlayer) ? 0 : 1).First(), rivalValue.Value);
                 }
                 Host.Run(0.5f);
             }
+        }
+
+        /// <summary>The player drops the first card of the hand on a free cell.</summary>
+        protected static void PlayFromHand() {
+            GameManager game = GameManager.instance;
+            CardUI card = game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
+            if (card == null) return;
+            Cell cell = game.board.getRandomEmptyCell();
+            Host.Call(() => card.DropOnCell(cell.row, cell.column));
+        }
+
+        /// <summary>A rival joins the current Photon room with the properties the game reads.</summary>
+        protected static void RivalJoins() {
+            PhotonNetwork.StandInRemotePlayerJoins("Rival", new Hashtable { { "name", "Rival" }, { "team", 65 }, { "league", 19 }, { "fbId", "" }, { "userId", "77" } });
+        }
+
+        /// <summary>The rival plays card 120 on the cell, with this value on all four sides, as NetworkManager sends a play.</summary>
+        protected static void RivalPlays(Cell cell, int value) {
+            PhotonNetwork.StandInRemotePlayerSends(NetworkManager.EvTileClick, new Hashtable {
+                { (byte)1, 120 }, { (byte)2, cell.row }, { (byte)3, cell.column }, { (byte)4, value }, { (byte)5, value }, { (byte)6, value }, { (byte)7, value }, { (byte)8, 0 } });
         }
 
         /// <summary>Reports a league match's result to the server as the game's Services.storeMatchResult does.</summary>

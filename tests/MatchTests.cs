@@ -1,5 +1,4 @@
 using System.Linq;
-using ExitGames.Client.Photon;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,14 +13,6 @@ namespace Tests {
             if (register) RegisterGuest("Tester");
             Host.Call(() => Live<Home>().LoadGame());
             RunUntilScene("Game");
-        }
-
-        /// <summary>The player drops the first card of the hand on the first free cell.</summary>
-        void PlayFromHand() {
-            CardUI card = Game.userPlayer.GetComponentsInChildren<CardUI>().FirstOrDefault();
-            if (card == null) return;
-            Cell cell = Game.board.getRandomEmptyCell();
-            Host.Call(() => card.DropOnCell(cell.row, cell.column));
         }
 
         /// <summary>The player plays each turn until the board is full, and the end screen comes.</summary>
@@ -132,7 +123,7 @@ namespace Tests {
             Host.Run(1f);
             Assert.True(NetworkManager.instance.IsAloneAtRoom());
 
-            PhotonNetwork.StandInRemotePlayerJoins("Rival", new Hashtable { { "name", "Rival" }, { "team", 65 }, { "league", 19 }, { "fbId", "" }, { "userId", "77" } });
+            RivalJoins();
             RunUntil(() => Game.gameStarted, 30f);
 
             Assert.True(NetworkManager.instance.IsReadyToStartMatch());
@@ -146,9 +137,7 @@ namespace Tests {
             }
             Assert.True(Game.IsPlayerTurn(Game.remotePlayer));
             Cell free = Game.board.getRandomEmptyCell();
-            CardData card = CardRepository.GetCardData(120);
-            PhotonNetwork.StandInRemotePlayerSends(NetworkManager.EvTileClick, new Hashtable {
-                { (byte)1, card.Id }, { (byte)2, free.row }, { (byte)3, free.column }, { (byte)4, 9 }, { (byte)5, 9 }, { (byte)6, 9 }, { (byte)7, 9 }, { (byte)8, 0 } });
+            RivalPlays(free, 9);
             Host.Step();
 
             Assert.Equal(Game.remotePlayer, free.getPlayerToken().owner);
