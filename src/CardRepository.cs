@@ -26,7 +26,7 @@ public static class CardRepository {
         allCards = new Dictionary<int, CardData>();
         TextAsset file = (TextAsset)Resources.Load("Cards", typeof(TextAsset));
         foreach (JSONNode card in JSON.Parse(file.text)["cards"].Childs) {
-            CardData data = new CardData(card["id"].AsInt, card["name"].Value, 1, card["rarity"].AsInt,
+            CardData data = new CardData(card["id"].AsInt, card["name"].Value, 0, card["rarity"].AsInt,
                 card["top"].AsInt, card["bottom"].AsInt, card["left"].AsInt, card["right"].AsInt,
                 false, card["position"].Value, card["shiny"].AsBool, card["team"].AsInt);
             allCards.Add(data.Id, data);

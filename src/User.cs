@@ -203,6 +203,7 @@ public class User {
 		CardData card;
 		if (!hasCard (playerID)) {
 			card = CardRepository.GetCardData (playerID);
+			card.setCounter (1);
 			collection.Add (card.Id, card);
             AddNewCard(card.Id);
 		} else {

@@ -63,7 +63,12 @@ namespace Tests {
             RunUntilScene("Collection");
             int coins = User.coins;
 
-            // A card held twice offers its sale, for what the server pays.
+            // A card held twice offers its sale, for what the server pays; the player turns the pages to it.
+            for (int page = 0; !Host.All<CardUI>().Any(c => c.sellButton.activeSelf); page++) {
+                Assert.True(page < 10, "No card of the album offers its sale");
+                Host.Call(() => Live<albumController>().GoRight());
+                Host.Run(1f);
+            }
             CardUI card = Host.All<CardUI>().First(c => c.sellButton.activeSelf);
             CardData sold = card.getCardData();
             int copies = sold.Counter;
