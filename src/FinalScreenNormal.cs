@@ -113,6 +113,11 @@ public class FinalScreenNormal : MonoBehaviour
     public void BackHome()
     {
         NetworkManager.instance.LeaveRoom();
+        if (User.JustAllowAccessTournaments())
+        {
+            GameManager.instance.DisplayScreenAllowAccessTournament();
+            return;
+        }
         // Pauses Photon message dispatch before the scene loads.
         PhotonNetwork.isMessageQueueRunning = false;
         SceneManager.LoadScene("Home");

@@ -168,7 +168,8 @@ public class FriendManager : MonoBehaviour
 		else if (estado == 1) 
 		{
 			amigo.Amigo_Offline.gameObject.SetActive (false);
-			amigo.retar.gameObject.SetActive (true);
+			// While a challenge is out no row offers another.
+			amigo.retar.gameObject.SetActive (!objetosAmigos.Exists (a => a.retado));
 			amigo.Status.color = new Color(0.922f, 0.922f, 0.922f);
 			amigo.Status.text = I18NDictionary.Get("friend_online");
 			amigo.nombre.color = new Color(0.365f, 0.788f, 1f);

@@ -125,7 +125,9 @@ public class FriendRequestManager
 
         if(!PhotonManager.isPrivateMatch && UIOverlayHasSidoRetado.instance != null)
         {
-            UIOverlayHasSidoRetado.instance.gameObject.SetActive(false);
+            // Goes as a declined challenge does, which cancels the request.
+            UIOverlayHasSidoRetado.instance.RechazarReto();
+            return;
         } 
 
         PhotonManager photonManager = PhotonManager.instance;

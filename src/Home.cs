@@ -96,6 +96,7 @@ public class Home : MonoBehaviour {
 	/// Static so Photon is initialised only once per app run, not on every return to Home.
 	/// </summary>
 	private static bool photonLoaded = false;
+	private static bool facebookLoaded = false;
 	private bool mostrarBanner = true;
 
 	/// <summary>
@@ -131,7 +132,13 @@ public class Home : MonoBehaviour {
 		EstadoAnteriorBotonAmigos ();
 		if (User.HasFacebook ()) {
 			FacebookFacade facade = FacebookFacade.instance;
-			facade.AddObserver(FacebookFacade.Events.DoLogin, InitFacebook);
+			// Logged in before Home (in Register, or at launch): the friends are loaded at once, once a run.
+			if (!FacebookFacade.IsLoggedIn ()) {
+				facade.AddObserver(FacebookFacade.Events.DoLogin, InitFacebook);
+			} else if (!facebookLoaded) {
+				facebookLoaded = true;
+				InitFacebook ();
+			}
 		}
 		isAccountOpen = false;
 		AnalyticsPRINOTRA.Log_Home();

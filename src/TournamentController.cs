@@ -177,7 +177,7 @@ public class TournamentController : MonoBehaviour
 		jugarPartido.gameObject.SetActive (false);
 		//Si no ha ganado nigún match mostramos el botón de Continue
 		if(!HasWonAnyReward())
-			recogerRecompensa.GetComponentInChildren<I18N>().key = "bt_continue";
+			recogerRecompensa.GetComponentInChildren<I18N>(true).key = "bt_continue";
 
 		recogerRecompensa.gameObject.SetActive (true);
 	}

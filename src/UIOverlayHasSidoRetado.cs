@@ -33,13 +33,13 @@ public class UIOverlayHasSidoRetado : MonoBehaviour
 
     public void RechazarReto()
     {
+        // Cleared first so the next challenge creates a fresh overlay and CancelRequest does not decline this one again.
+        UIOverlayHasSidoRetado.instance = null;
         FriendRequestManager.GetInstance().CancelRequest();
         //DEVOLVEMOS EL BANNER AL RECHAZAR PARTIDA
         if (Banner.instance != null) {           
             Banner.instance.MostrarBanner();
         }
-        // Cleared before the destroy so the next challenge creates a fresh overlay.
-        UIOverlayHasSidoRetado.instance = null;
         Destroy(this.gameObject);
     }
 

@@ -17,6 +17,11 @@ namespace Tests {
             RunUntilScene("Friends");
         }
 
+        static void Push(string type, string fbId) {
+            NotificationService.StandInDeliverRemoteNotification(new Dictionary<string, string> { { "type", type }, { "idFB", fbId } });
+            Host.Step();
+        }
+
         [Fact]
         public void TheFriendsScreenListsTheFacebookFriendsAndAChallengeCanBeRejected() {
             EnterFriends();
@@ -25,10 +30,14 @@ namespace Tests {
             Assert.All(rows, r => Assert.Equal("Offline", r.Status.text));
             Assert.Equal("0", FriendManager.instance.numeroAmigos.text);
 
-            // A friend's challenge arrives as a push: it is shown with the friend's name.
-            NotificationService.StandInDeliverRemoteNotification(new Dictionary<string, string> { { "type", "1" }, { "idFB", "100000000000003" } });
-            Host.Step();
+            // A friend's challenge arrives as a push: it is shown with the friend's name. Withdrawn (a push of type 2), it
+            // goes, and another friend's challenge shows that friend.
+            Push("1", "100000000000003");
             Assert.Equal("Jo Kim", Live<UIOverlayHasSidoRetado>().nombreUsuario.text);
+            Push("2", "100000000000003");
+            Assert.Null(Live<UIOverlayHasSidoRetado>());
+            Push("1", "100000000000002");
+            Assert.Equal("Sam Rivera", Live<UIOverlayHasSidoRetado>().nombreUsuario.text);
             Host.PressKey(KeyCode.Escape);
             Host.Step();
             Assert.Null(UIOverlayHasSidoRetado.instance);
@@ -49,7 +58,7 @@ namespace Tests {
             Assert.True(PhotonNetwork.inRoom);
 
             // The friend declines (a push of type 2), which leaves the private room, and goes offline.
-            NotificationService.StandInDeliverRemoteNotification(new Dictionary<string, string> { { "type", "2" }, { "idFB", "100000000000002" } });
+            Push("2", "100000000000002");
             PhotonNetwork.StandInFriendOnline("100000000000002", false);
             RunUntil(() => !sam.IsOnline());
             Assert.False(sam.retado);

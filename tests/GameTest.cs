@@ -35,7 +35,8 @@ namespace Tests {
 
         /// <summary>The statics a launch of the app starts from, which earlier tests in this process changed.</summary>
         static void NewProcess() {
-            typeof(Home).GetField("photonLoaded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
+            foreach (string loaded in new[] { "photonLoaded", "facebookLoaded" })
+                typeof(Home).GetField(loaded, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
             PhotonManager.isFriendsLoaded = PhotonManager.isPrivateMatch = PhotonManager.isTournamentMatch = false;
             FacebookFacade.userFBId = null;
             Services.userTicket = null;

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests {
@@ -51,6 +52,36 @@ namespace Tests {
 
             Relaunch("Home");
             Assert.Equal(packs + 1, User.pendingPacks);
+        }
+
+        [Fact]
+        public void ATournamentLostInTheQuarterFinalEndsAndANewOneCanBeEntered() {
+            RegisterGuest("Tester");
+            User.league = Config.tournamentMinLeague;
+            Host.Call(() => Live<Home>().LoadTorneo());
+            Host.Run(0.5f);
+            Host.Call(() => Live<PopupOverlay>().PagarCoins());
+            RunUntilScene("Torneo");
+
+            PlayRound(10);
+            TournamentController bracket = TournamentController.instance;
+            Assert.True(bracket.crossIzquierdo.activeSelf);
+            Assert.Equal("Continue", bracket.recogerRecompensa.GetComponentInChildren<Text>().text);
+            int packs = User.pendingPacks;
+            Host.Call(() => bracket.GetReward());
+            Host.Run(0.5f);
+            Assert.Equal("You were knocked out in the quarter-finals.", bracket.OFT.subtitulo.text);
+            Assert.Equal(packs, User.pendingPacks);
+
+            Host.Call(() => bracket.OFT.SalirMenuPrincipal());
+            RunUntilScene("Home");
+            Host.Call(() => Live<Home>().LoadTorneo());
+            Host.Run(0.5f);
+            PopupOverlay entry = Live<PopupOverlay>();
+            Assert.True(entry.btnCoins.gameObject.activeSelf);
+            Host.Call(() => entry.PagarCoins());
+            RunUntilScene("Torneo");
+            Assert.Equal("Quarter-finals", TournamentController.instance.phaseText.text);
         }
     }
 }
