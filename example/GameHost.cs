@@ -140,6 +140,13 @@ public static class GameHost {
             Host.Add<Text>(screen.btn_Continuar).gameObject.AddComponent<I18N>().key = "bt_continue";
             return screen.gameObject;
         });
+        // The legend division's end screen: the place in its ranking shows once counted.
+        Host.Prefab("UI/Prefabs/FinalGame/FinalScreenLegend", () => {
+            FinalScreenLegend screen = Host.Add<FinalScreenLegend>();
+            foreach (GameObject off in new[] { screen.btn_Compuesto, screen.btn_2XCoins, screen.rankingText.gameObject, screen.newRanking.gameObject }) off.SetActive(false);
+            Host.Add<Text>(screen.btn_Continuar).gameObject.AddComponent<I18N>().key = "bt_continue";
+            return screen.gameObject;
+        });
 
         Host.Prefab("Tutorial/WelcomeLineUpTutorial", () => Host.Add<WelcomeLineUpMessage>().gameObject);
 
@@ -158,6 +165,10 @@ public static class GameHost {
         // The tournament's welcome clip deals the sixteen cards of its line-up, then goes.
         for (int slot = 0; slot < 16; slot++) Host.AnimationEvent("TournamentWelcome", "CreateLineUp", 0.1f * (slot + 1), slot);
         Host.AnimationEvent("TournamentWelcome", "DestroyWelcome", 2f);
+        // The tournament's medal turns, then the end overlay shows the reward.
+        Host.AnimationEvent("MedallaAlfa", "CambiarEscena", 1f);
+        // A quick-chat message's clip hides it as it ends.
+        Host.ClipHidesItsObject("ChatMessage", 3f);
 
         // The friends button's clip ends by going to the Friends scene.
         Host.AnimationEvent("Animacion_Amigos", "GoFriends");
@@ -260,6 +271,9 @@ public static class GameHost {
             Host.Add<Text>("text").transform.SetParent(text.transform, false);
             text.SetActive(false);
         }
+        // Their clip shows a sent or received emoji or text for a few seconds.
+        foreach (GameObject shown in new[] { chat.SentEmojisParent, chat.SentEmojisParentBVB, chat.SentText, chat.ReceivedEmojisParent, chat.ReceivedEmojisParentBVB, chat.ReceivedText })
+            shown.AddComponent<Animator>().defaultState = "ChatMessage";
         chat.TextHolaOptions = new[] { "chat_hello" };
         chat.TextBienJugadoOptions = new[] { "chat_well_played" };
         chat.TextGraciasOptions = new[] { "chat_thanks" };
@@ -467,7 +481,13 @@ public static class GameHost {
         }
         foreach (GameObject off in new[] { tournament.ticIzquierdo, tournament.crossIzquierdo, tournament.ticCentral, tournament.crossCentral,
                 tournament.ticDerecho, tournament.crossDerecho, tournament.recogerRecompensa.gameObject, tournament.OFT.gameObject }) off.SetActive(false);
-        Host.Add<Text>(tournament.recogerRecompensa.gameObject).gameObject.AddComponent<I18N>().key = "bt_continue";
+        Host.Add<Text>(tournament.recogerRecompensa.gameObject).gameObject.AddComponent<I18N>().key = "bt_collect";
+        // The end overlay: the medal's clip moves on to the reward view, which holds the packs.
+        OverlayFinalTorneo end = tournament.OFT;
+        end.win.AddComponent<Animator>();
+        end.win.AddComponent<MedallaAS>();
+        end.numPacks.transform.SetParent(end.rewardObject.transform, false);
+        end.rewardObject.SetActive(false);
         WelcomeToTheTournament welcome = tournament.welcomeAnimationRoot;
         welcome.cardInstantiate = Template("Game/Card");
         welcome.soundWelcome.clip = Resources.Load<AudioClip>("Sounds/welcome_tournament");
@@ -570,6 +590,8 @@ public static class GameHost {
         }
         home.animacionAmigos.gameObject.AddComponent<AnimationEvent>();
         home.barraCoinsPrefab = Template("UI/Prefabs/Header");
+        // The legend division gives the menu's buttons their own images.
+        foreach (Button button in new[] { home.btPlay, home.btShop, home.btLineup, home.btCollection, home.btTorneo }) button.gameObject.AddComponent<Image>();
         home.accountParent.SetActive(false);
         home.popupObject.SetActive(false);
         home.popupFacebook.SetActive(false);

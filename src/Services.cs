@@ -344,6 +344,9 @@ public class Services : MonoBehaviour {
         }
         User.coinsLimitJustReached = response["Matches"]["coins_limit_just_reached"].AsBool;
         User.coinsLimitReached = !User.coinsLimitJustReached && response["Matches"]["coins_limit_reached"].AsBool;
+        // The legend division's end screen counts from the place before the match to the one after it.
+        User.previousLegendRank = User.legendRank;
+        User.legendRank = response["Matches"]["legend_rank"].AsInt;
         GameManager.instance.ShowFinalScreenUI();
     }
     #endregion

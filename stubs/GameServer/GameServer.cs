@@ -4,7 +4,8 @@
 // shape their callbacks read, with status 200 for success. Packs, rival and tournament line-ups are
 // drawn from the card data file. Match statistics arrive encrypted as the game's CryptManager sends them;
 // they are decrypted with the game's key and kept by the game's own rules (Config, DivisionData, User's
-// star rules, DailyRewardsManager): coins, stars and division, tournament rounds, mission progress.
+// star rules, DailyRewardsManager): coins, stars and division, tournament rounds, mission progress. A legend
+// player's place (legend_rank) is counted among its legend players.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -213,7 +214,7 @@ namespace GameServerStandIn {
                 ["id"] = p.id.ToString(), ["nombre"] = p.name, ["league"] = p.league.ToString(), ["max_league"] = p.maxLeague,
                 ["stars"] = p.stars.ToString(), ["coins"] = p.coins.ToString(), ["pending_packs"] = p.pendingPacks.ToString(),
                 ["pending_packs_premium"] = p.pendingPacksPremium.ToString(), ["id_fb"] = p.idFB, ["pais"] = p.pais,
-                ["legend_rank"] = "0", ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
+                ["legend_rank"] = LegendRank(p).ToString(), ["tournament"] = p.freeTournament.ToString(), ["ultimo_pago"] = p.payer ? 1 : 0,
                 ["rewards"] = p.seasonReward is (int coins, int stars, int card) ? "1=" + coins + ";2=" + stars + ";3=" + card : "0",
                 ["season_data"] = new JsonObject {
                     ["season_start"] = Unix(seasonStart).ToString(), ["season_end"] = Unix(seasonStart.AddMonths(1)).ToString(),
@@ -377,8 +378,14 @@ namespace GameServerStandIn {
                 for (int i = 0; i < p.missions.Count; i++) p.missions[i].quantity = missions.missions[i].quantity;
             }
             JsonObject reply = Ok();
-            reply[service] = new JsonObject { ["coins_limit_reached"] = false, ["coins_limit_just_reached"] = false };
+            reply[service] = new JsonObject { ["coins_limit_reached"] = false, ["coins_limit_just_reached"] = false, ["legend_rank"] = LegendRank(p) };
             return reply;
+        }
+
+        // A legend player's place among the legend players, by the counter User's rules keep there (a win lowers it); 0 outside.
+        int LegendRank(Player p) {
+            if (p.league != DivisionManager.LEGEND_DIVISION) return 0;
+            return 1 + players.Count(o => o.league == DivisionManager.LEGEND_DIVISION && (o.stars < p.stars || o.stars == p.stars && o.id < p.id));
         }
 
         // User.IncreaseStars and User.IncreaseDivisionLeague: past the league's stars the player goes up a division.

@@ -15,6 +15,7 @@ namespace UnityEngine {
         static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static readonly Dictionary<string, List<(string method, float delay, object arg)>> animationEvents = new Dictionary<string, List<(string, float, object)>>();
+        internal static readonly Dictionary<string, float> clipsThatHide = new Dictionary<string, float>();
 
         /// <summary>Exceptions thrown by the game's code since the last Reset (the engine logs them and goes on).</summary>
         public static IReadOnlyList<Exception> Exceptions { get { return Runtime.errors; } }
@@ -25,6 +26,7 @@ namespace UnityEngine {
             prefabBuilders.Clear();
             prefabs.Clear();
             animationEvents.Clear();
+            clipsThatHide.Clear();
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Reload();
@@ -48,6 +50,11 @@ namespace UnityEngine {
         public static void AnimationEvent(string stateOrTrigger, string method, float delay = 0f, object argument = null) {
             if (!animationEvents.ContainsKey(stateOrTrigger)) animationEvents[stateOrTrigger] = new List<(string, float, object)>();
             animationEvents[stateOrTrigger].Add((method, delay, argument));
+        }
+
+        /// <summary>The clip of the state animates its object's active state off as it ends, length seconds after it starts.</summary>
+        public static void ClipHidesItsObject(string state, float length) {
+            clipsThatHide[state] = length;
         }
 
         /// <summary>Adds a root object with the component, as a scene file holds it, and fills its serialized fields (the wiring).</summary>

@@ -199,9 +199,15 @@ namespace UnityEngine {
         public void Play(string stateName, int layer, float normalizedTime) {
             state = stateName;
             SendEvent(stateName);
+            int play = ++plays;
+            GameObject target = gameObject;
+            if (Host.clipsThatHide.TryGetValue(stateName, out float length))
+                Runtime.Schedule(() => { if (target && play == plays) target.SetActive(false); }, length);
         }
 
-        /// <summary>The state an enabled Animator starts in (the stand-in's own: the host names it).</summary>
+        int plays;
+
+        /// <summary>The state an enabled Animator starts in when it is enabled or its object shown (the stand-in's own: the host names it).</summary>
         public string defaultState { get; set; }
 
         internal override void EnabledChanged() {

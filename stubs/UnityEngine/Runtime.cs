@@ -167,6 +167,7 @@ namespace UnityEngine {
                 if (mb.destroyed || !go.activeInHierarchy) continue;
                 Awaken(mb);
             }
+            foreach (Animator animator in go.components.OfType<Animator>().ToList()) animator.EnabledChanged();
             foreach (Transform child in go.transform.children.ToList()) Activate(child.gameObject);
         }
 
