@@ -18,19 +18,29 @@ namespace Tests {
             RunUntilScene("Torneo");
         }
 
+        /// <summary>Opens the tournament's entry popup from Home.</summary>
+        static PopupOverlay OpenEntry() {
+            Host.Call(() => Live<Home>().LoadTorneo());
+            Host.Run(0.5f);
+            return Live<PopupOverlay>();
+        }
+
+        /// <summary>Pays the entry the popup offers and waits for the bracket.</summary>
+        void Enter(PopupOverlay entry) {
+            Host.Call(() => entry.PagarCoins());
+            RunUntilScene("Torneo");
+        }
+
         [Fact]
         public void AnOpenTournamentIsEnteredForFreeItsRoundsPlayedAndItsRewardCollected() {
             RegisterGuest("Tester");
             // A player who has climbed to the division where tournaments open.
             User.league = Config.tournamentMinLeague;
-            Host.Call(() => Live<Home>().LoadTorneo());
-            Host.Run(0.5f);
-            PopupOverlay entry = Live<PopupOverlay>();
+            PopupOverlay entry = OpenEntry();
             Assert.Equal("1 PACKS", entry.recompensa1.text);
             Assert.True(entry.btnFree.activeSelf);
 
-            Host.Call(() => entry.PagarCoins());
-            RunUntilScene("Torneo");
+            Enter(entry);
             TournamentController bracket = TournamentController.instance;
             Assert.Equal("Quarter-finals", bracket.phaseText.text);
             Assert.Equal(16, User.tournamentLineUpCards.Count);
@@ -58,10 +68,7 @@ namespace Tests {
         public void ATournamentLostInTheQuarterFinalEndsAndANewOneCanBeEntered() {
             RegisterGuest("Tester");
             User.league = Config.tournamentMinLeague;
-            Host.Call(() => Live<Home>().LoadTorneo());
-            Host.Run(0.5f);
-            Host.Call(() => Live<PopupOverlay>().PagarCoins());
-            RunUntilScene("Torneo");
+            Enter(OpenEntry());
 
             PlayRound(10);
             TournamentController bracket = TournamentController.instance;
@@ -75,12 +82,9 @@ namespace Tests {
 
             Host.Call(() => bracket.OFT.SalirMenuPrincipal());
             RunUntilScene("Home");
-            Host.Call(() => Live<Home>().LoadTorneo());
-            Host.Run(0.5f);
-            PopupOverlay entry = Live<PopupOverlay>();
+            PopupOverlay entry = OpenEntry();
             Assert.True(entry.btnCoins.gameObject.activeSelf);
-            Host.Call(() => entry.PagarCoins());
-            RunUntilScene("Torneo");
+            Enter(entry);
             Assert.Equal("Quarter-finals", TournamentController.instance.phaseText.text);
         }
     }
