@@ -16,6 +16,7 @@
 //   friend room FBID NAME TEAM LEAGUE     the friend opens the private room of a challenge to this player
 //   push TYPE FBID              a remote notification arrives with that payload
 //   reminders                   the local notifications scheduled, with their time and text
+//   pause on|off                the app goes to the background, or comes back from it
 //   quit
 using System;
 using System.Collections.Generic;
@@ -95,6 +96,11 @@ public static class Program {
             case "reminders":
                 foreach (CrossPlatformNotification n in NotificationService.StandInScheduledNotifications.OrderBy(n => n.FireDate))
                     Console.WriteLine("  " + n.FireDate.ToString("yyyy-MM-dd HH:mm") + " \"" + n.AlertBody + "\"");
+                return true;
+            case "pause":
+                Host.Pause(words[1] == "on");
+                Host.Step();
+                Console.WriteLine("> pause " + words[1]);
                 return true;
             case "quit":
                 return false;

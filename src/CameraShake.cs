@@ -10,6 +10,9 @@ public class CameraShake : MonoBehaviour
     public float duration = 0.5f;
     public float magnitudeScale = 1;
     float magnitude = 0.1f;
+    // The camera's resting position, taken by the first of overlapping shakes.
+    Vector3 originalCamPos;
+    int shakes;
 
     /// <summary>
     /// Rarity 1 sets duration to zero, so the routine only waits and then restores the position.
@@ -49,7 +52,7 @@ public class CameraShake : MonoBehaviour
         yield return new WaitForSeconds(0.42f);
         float elapsed = 0.0f;
 
-        Vector3 originalCamPos = c.transform.localPosition;
+        if (shakes++ == 0) originalCamPos = c.transform.localPosition;
 
         while (elapsed < duration)
         {
@@ -73,5 +76,6 @@ public class CameraShake : MonoBehaviour
 
         // Restores the starting position so the random offsets never accumulate.
         c.transform.localPosition = originalCamPos;
+        shakes--;
     }
 }

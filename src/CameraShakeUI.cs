@@ -10,6 +10,9 @@ public class CameraShakeUI : MonoBehaviour
     public float duration = 0.5f;
     public float magnitudeScale = 1;
     float magnitude = 0.1f;
+    // The node's resting position, taken by the first of overlapping shakes.
+    Vector3 originalNodePos;
+    int shakes;
 
     /// <summary>
     /// Same as CameraShake but on a RectTransform, so magnitudes are ten times larger to suit UI
@@ -48,7 +51,7 @@ public class CameraShakeUI : MonoBehaviour
         yield return new WaitForSeconds(0.42f); //no queria hacerlo asi pero hay que sincronizar la animacion con la del efecto 
         float elapsed = 0.0f;
 
-        Vector3 originalNodePos = c.transform.localPosition;
+        if (shakes++ == 0) originalNodePos = c.transform.localPosition;
 
         while (elapsed < duration)
         {
@@ -72,5 +75,6 @@ public class CameraShakeUI : MonoBehaviour
 
         // Puts the node back exactly where it started.
         c.transform.localPosition = originalNodePos;
+        shakes--;
     }
 }

@@ -321,9 +321,9 @@ public class GameManager : MonoBehaviour {
 		net.JoinLobby();
 		remotePlayer.StartBot();
 		isOnlineGame = false;
-		// If the opponent left during the match, the bot continues from the current board. It
-		// plays immediately, because it is the bot's move at this point.
-		if (!gameEnded) {
+		// If the opponent left during the match, the bot continues from the current board. On its
+		// own move it plays immediately; on the user's, it plays once the user has played.
+		if (!gameEnded && IsPlayerTurn (remotePlayer)) {
 			remotePlayer.PlayCard ();
 		}
     }
@@ -522,17 +522,16 @@ public class GameManager : MonoBehaviour {
     void CheckWhoStart()
     {
         // A value at or below 0.5 gives turn -1, which is the remote player's turn under
-        // IsPlayerTurn. Even so, empiezaPrimero is set true on this branch, so the flag means
-        // "turn started at -1" and does not mean the local user moves first.
+        // IsPlayerTurn, so empiezaPrimero (the local user moves first) is false on this branch.
         if (UnityEngine.Random.value <= 0.5)
         {
 			turn = -1;
-			empiezaPrimero = true;
+			empiezaPrimero = false;
         }
         else
         {
             turn = 1;
-			empiezaPrimero = false;
+			empiezaPrimero = true;
         }
 
 		// The flipping side sends its own turn value. The receiver negates it in SetFirstUserTurn,
@@ -917,7 +916,7 @@ public class GameManager : MonoBehaviour {
 				AnalyticsPRINOTRA.Event_Game_Won_Begin_First ();
 			}
 		} else if (win == MATCH_LOST) {
-			// Against a bot that started second, a loss is logged under the same won-first event.
+			// A bot logs nothing of its own, so a bot that began first and won is logged here.
 			if (remotePlayer.playAsBot && !empiezaPrimero) {
 				AnalyticsPRINOTRA.Event_Game_Won_Begin_First ();
 			}

@@ -113,10 +113,13 @@ public class HandManager : MonoBehaviour
     IEnumerator InitDrawAnim(CardUI card, float delay)
     {
         yield return new WaitForSeconds(delay);
-        if (!gameManager.gameEnded)
+        if (gameManager == null || !gameManager.gameEnded)
         {
             card.StartEntradaConFlip();
-            sound.PlayFx("robo", 0.1f);     
+            if (sound != null)
+            {
+                sound.PlayFx("robo", 0.1f);
+            }
         }
     }
 

@@ -485,7 +485,10 @@ public class NetworkManager : Photon.PunBehaviour
     {
         base.OnPhotonPlayerDisconnected(otherPlayer);
 
-        gm.ExecuteOpponnentLeft();
+        if (gm != null)
+        {
+            gm.ExecuteOpponnentLeft();
+        }
     }
 
     public override void OnConnectionFail(DisconnectCause cause)

@@ -31,8 +31,8 @@ public class OptionsManager : MonoBehaviour {
             musicON = false;
             musicBtn.GetComponent<UnityEngine.UI.Image>().sprite = btnOFF;
             backgroundSound.SetActive(false);
-            // The radar object is turned off with the music only here; SwitchMusic never toggles
-            // it.
+            // The radar object is turned off with the music only here; SwitchMusic turns it back
+            // on with the music.
             radar.SetActive(false);
         }
         if (!SoundManager.IsEffectsActive()) {
@@ -58,6 +58,7 @@ public class OptionsManager : MonoBehaviour {
             musicBtn.GetComponent<UnityEngine.UI.Image>().sprite = btnON;
             musicON = true;
             backgroundSound.SetActive(true);     
+            radar.SetActive(true);
         }
         //SOUND
         SoundManager.SetMusicActive(musicON);

@@ -18,6 +18,7 @@ public class PhotonManager : MonoBehaviour
     public static bool isPrivateMatch = false;
     public static bool isTournamentMatch = false;
     public bool isInitialized = false;
+    private bool connectOnDisconnected = false;
 
     public enum Events
     {
@@ -81,11 +82,22 @@ public class PhotonManager : MonoBehaviour
         }
         if (PhotonNetwork.connected)
         {
+            // Connect only works once the disconnect has finished: OnDisconnectedFromPhoton does it then.
+            connectOnDisconnected = true;
             PhotonNetwork.Disconnect();
         }
 
         isInitialized = true;
         Connect();
+    }
+
+    void OnDisconnectedFromPhoton()
+    {
+        if (connectOnDisconnected)
+        {
+            connectOnDisconnected = false;
+            Connect();
+        }
     }
 
     /// <summary>

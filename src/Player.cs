@@ -17,6 +17,8 @@ public class Player : MonoBehaviour {
     private string facebookID;
     private string userID;
     private Sprite sprite;
+    // One generator for every draw: generators made in the same clock tick give the same numbers.
+    private static System.Random rand = new System.Random();
 
     void Start () {
         LoadLineUp();
@@ -59,7 +61,6 @@ public class Player : MonoBehaviour {
         {
             return null;
         }
-        System.Random rand = new System.Random();
         List<CardData> cards = remainingLineUpCards.Values.ToList();
         int count = remainingLineUpCards.Count;
         return cards[rand.Next(count)];

@@ -177,6 +177,11 @@ public class PlayerToken : MonoBehaviour
 
     public IEnumerator HighlightRoutine(string side, bool enemyFace)
     {
+        // The enemy face lights its own attack renderers.
+        MeshRenderer topAttackRenderer = enemyFace ? enemyTopAttackRenderer : this.topAttackRenderer;
+        MeshRenderer leftAttackRenderer = enemyFace ? enemyLeftAttackRenderer : this.leftAttackRenderer;
+        MeshRenderer bottomAttackRenderer = enemyFace ? enemyBottomAttackRenderer : this.bottomAttackRenderer;
+        MeshRenderer rightAttackRenderer = enemyFace ? enemyRightAttackRenderer : this.rightAttackRenderer;
         yield return new WaitForSeconds(0.5f);
         if (side == "top")
         {

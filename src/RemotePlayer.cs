@@ -107,7 +107,10 @@ public class RemotePlayer : Player
         Cell cellChosen = null;
 
         //Metodo de bot que calcula la mejor casilla donde poner la carta con mejores efectos y devuelve tanto CD como carta
+        List<CardUI> hand = new List<CardUI>(handCards);
         ai.ChoosePlay(handCards, out cardToPlayData, out cellChosen);
+        // The chosen card leaves the hand, and its object goes with it.
+        foreach (CardUI card in hand) if (!handCards.Contains(card)) Destroy(card.gameObject);
 
 
 
@@ -116,9 +119,10 @@ public class RemotePlayer : Player
 
         gameManager.GetBoardManager().PlayCard(cardUIToPlay, cellChosen);
 
-        // This takes CardUI from the same object that was just played, so the drawn card
-        // re-initialises the played one rather than a new instance.
-        CardUI cardUI = cardToPlay.GetComponent<CardUI>();
+        // The drawn card gets a new instance, as the played one goes with the play.
+        GameObject drawnCard = (GameObject)Instantiate(cardPrefab, transform.position, Quaternion.identity);
+        drawnCard.transform.SetParent(transform);
+        CardUI cardUI = drawnCard.GetComponent<CardUI>();
         cardUI.Init(this, DrawCard(), 0);
         handCards.Add(cardUI);
 

@@ -39,6 +39,7 @@ public class TimeBar : MonoBehaviour {
     public void FinishTurn() {
         // Cancels the pending reveal so it can't show during the next player's turn.
         CancelInvoke("WaitingTimeFinish");
+        StopCoroutine("ProgressionBar");
         piezasVisibilidad.SetActive(false);
         sparks.gameObject.SetActive(false);
     }

@@ -38,7 +38,7 @@ public class TokenTextureController : MonoBehaviour
     /// <param name="shiny">Si es shine o no (-> indica fondo y 'color' de la cara)</param>
     public void asignaTextura(int id, int Top, int bottom, int left, int right, int rareza, bool shiny)
     {
-
+        rar = rareza;
         MaterialReload("Rareza");
         // Rarity is 1-based here, hence rareza - 1 for the colour lookup.
         CurrentMaterial.color = RarityDontDestroy.instance.getColorRarezaToken(rareza - 1, shiny);

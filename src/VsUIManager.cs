@@ -94,7 +94,7 @@ public class VsUIManager : MonoBehaviour
         Image backDivision = divisionContainer.transform.Find("Background").GetComponent<Image>();
         if( divisionManager.IsMaxDivision( userDivision ) )
         {
-            divisionContainer.gameObject.SetActive( false );
+            divisionContainer.enabled = false;
             divisionText.gameObject.SetActive( false );
             backDivision.gameObject.SetActive( true );
         }else{

@@ -33,9 +33,23 @@ namespace Tests {
             Assert.True(Game.remotePlayer.playAsBot);
             Assert.Equal(5, Game.userPlayer.GetComponentsInChildren<CardUI>().Length);
 
+            // Two plays close together shake the camera and the board twice at once; both come back to rest.
+            Vector3 camera = Live<CameraShake>().c.transform.localPosition, node = Live<CameraShakeUI>().c.transform.localPosition;
+            Host.Call(() => Game.playsAnimationManager.PlayAnimation(0, 4));
+            Host.Run(0.3f);
+            Host.Call(() => Game.playsAnimationManager.PlayAnimation(0, 4));
+            Host.Run(2f);
+            Assert.Equal(camera, Live<CameraShake>().c.transform.localPosition);
+            Assert.Equal(node, Live<CameraShakeUI>().c.transform.localPosition);
+
             PlayToTheEnd();
 
             Assert.Equal(16, Tokens());
+            // Each card the bot drew after a play is a card of its own in its hand.
+            var botHand = (System.Collections.Generic.List<CardUI>)typeof(RemotePlayer)
+                .GetField("handCards", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Game.remotePlayer);
+            Assert.All(botHand, card => Assert.True(card));
+            Assert.Equal(5, Game.remotePlayer.GetComponentsInChildren<CardUI>().Length);
             FinalScreenNormal final = Live<FinalScreenNormal>();
             int user = Game.userPlayer.getScore(), rival = Game.remotePlayer.getScore();
             Assert.Equal(user > rival ? "Victory!" : user < rival ? "Defeat" : "Draw", final.victoryText.text);

@@ -14,6 +14,10 @@ namespace Tests {
             RegisterGuest("Tester");
             PhotonManager photon = PhotonManager.instance;
             Assert.True(photon.IsConnectedAndReady());
+            // Back from the background outside a match, Photon connects again.
+            Host.Pause(false);
+            Host.Run(0.5f);
+            Assert.True(photon.IsConnectedAndReady());
             int joined = 0;
 
             Host.Call(() => photon.AddObserver(PhotonManager.Events.JoinedRoom, () => joined++));

@@ -247,8 +247,14 @@ namespace UnityEngine {
 
         public Coroutine StartCoroutine(string methodName, object value) {
             object result = Runtime.CallMethod(this, methodName, value, true);
-            return result is IEnumerator e ? Runtime.StartCoroutine(this, e) : null;
+            if (!(result is IEnumerator e)) return null;
+            Coroutine started = Runtime.StartCoroutine(this, e);
+            if (started != null) started.methodName = methodName;
+            return started;
         }
+
+        /// <summary>Stops the coroutines started by that method's name, as Unity does.</summary>
+        public void StopCoroutine(string methodName) { Runtime.StopCoroutines(this, c => c.methodName == methodName); }
 
         public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutines(this, c => c == routine); }
 

@@ -14,6 +14,7 @@ namespace UnityEngine {
 
     public sealed class Coroutine : YieldInstruction {
         internal MonoBehaviour owner;
+        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal float until;
