@@ -271,10 +271,11 @@ public class DailyRewardOverlayController : MonoBehaviour
         DailyRewardsManager data = User.instance.dailyRewardsData;
         txTiempoRestanteEspera.text = data.nextDay.RemainingToCompactString(); 
 
-        // When the countdown ends, fresh data is fetched and the blocks are hidden. The reload
-        // happens in the service callback.
+        // When the countdown ends, fresh data is fetched once and the blocks are hidden. The
+        // reload happens in the service callback.
         if (data.nextDay < System.DateTime.Now)
         {
+            currentSection = Sections.None;
             ServicesDailyRewards.GetData();
             UIOverlayManager.CreateTimedSpinner();
             HideBlocks();
@@ -332,7 +333,7 @@ public class DailyRewardOverlayController : MonoBehaviour
     /// <summary>
     /// Incomplete missions fill the slots from the front, and one slot per completed mission is
     /// hidden from the back. With missions A done, B and C open: slots 0 and 1 show B (number 2)
-    /// and C (number 3), and slot 2 is hidden. Hidden slots are never turned back on here.
+    /// and C (number 3), and slot 2 is hidden. A slot hidden before is shown again when it is filled.
     /// </summary>
     void SetupMisionesReemplazar()
     {
@@ -348,6 +349,7 @@ public class DailyRewardOverlayController : MonoBehaviour
         {
             if (!mission.completa)
             {
+                slotsReemplazo[slot].gameObject.SetActive(true);
                 slotsReemplazo[slot++].Init(mission, index + 1, true);
             } else
             {

@@ -136,7 +136,7 @@ public class FinalScreenLegend : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 		newRanking.gameObject.SetActive(true);
 
-		// A positive rankVar shows the displayed number counting down toward the new rank.
+		// The displayed number counts from the previous rank toward the new one.
 		int previousRank = User.previousLegendRank;
 		int actualrank = previousRank + rankvar;
 		int step = 0;
@@ -171,12 +171,12 @@ public class FinalScreenLegend : MonoBehaviour {
 			while (actualrank != previousRank)
 			{
 				yield return new WaitForEndOfFrame();
-				previousRank -= step;
+				previousRank += step;
 				maxFrames--;
 
 				// Clamps overshoot from larger steps; e.g. a 100 rank climb at step 2 ends after
 				// 50 frames.
-				if (previousRank < actualrank || maxFrames <= 0)
+				if (previousRank > actualrank || maxFrames <= 0)
 				{
 					previousRank = actualrank;
 				}
@@ -187,10 +187,10 @@ public class FinalScreenLegend : MonoBehaviour {
 			while (actualrank != previousRank)
 			{
 				yield return new WaitForEndOfFrame();
-				previousRank += step;
+				previousRank -= step;
 				maxFrames--;
 
-				if (previousRank > actualrank || maxFrames<=0)
+				if (previousRank < actualrank || maxFrames<=0)
 				{
 					previousRank = actualrank;
 				}

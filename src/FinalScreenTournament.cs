@@ -74,9 +74,8 @@ public class FinalScreenTournament : MonoBehaviour
     public void LoseMatch(int flips)
     {
         loseMatch.SetActive(true);
-        // Matches the pay rule in SetData only while the coin limit has not been reached; past the
-        // limit the button can still appear even though no flip coins were paid.
-        if (flips * Config.coinsFlip > 0)
+        // Matches the pay rule in SetData: past the coin limit no flip coins were paid to double.
+        if (flips * Config.coinsFlip > 0 && !User.coinsLimitReached)
         {
             this.ShowButton2xCoins();
         }

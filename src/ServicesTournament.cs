@@ -123,7 +123,7 @@ public class ServicesTournament
 				AnalyticsPRINOTRA.Enter_Tournament_Coins (User.legendRank);
 			}
 		} else {
-			User.FreeTournament = true;
+			User.FreeTournament = false;
 			AnalyticsPRINOTRA.Enter_Tournament_Free();
 
 		}

@@ -73,9 +73,6 @@ public static class UIOverlayManager
         overlay.SetCancelKey( "btn_no" );
     }
 
-    /// <summary>
-    /// The cancelCallback parameter is accepted but never forwarded to the overlay.
-    /// </summary>
     private static UIOverlayWithCancel GenerateUIOverlayWithCancel( string title, string message, Action acceptCallback=null, Action cancelCallback=null )
     {
         GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("UI/Prefabs/OverlayMessageWithCancel"));
@@ -88,6 +85,7 @@ public static class UIOverlayManager
         myOver.SetTitle(title);
         myOver.SetMessage(message);
         myOver.SetCallBack(acceptCallback);
+        myOver.SetCancelCallBack(cancelCallback);
 
         return myOver;
     }

@@ -2,13 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A question with two buttons: accept runs the callback and closes, cancel only closes. instance is
+/// A question with two buttons: accept runs the callback and closes, cancel runs its own and closes. instance is
 /// the one open, null when there is none.
 /// </summary>
 public class UIOverlayWithCancel : MonoBehaviour {
     public static UIOverlayWithCancel instance;
 
     public System.Action CallBackFunction;
+    public System.Action CancelCallBackFunction;
 
     public Text title;
     public Text message;
@@ -33,6 +34,9 @@ public class UIOverlayWithCancel : MonoBehaviour {
     }
 
     public void Cancel() {
+        if (CancelCallBackFunction != null) {
+            CancelCallBackFunction();
+        }
         Destroy(gameObject);
     }
 
@@ -46,6 +50,10 @@ public class UIOverlayWithCancel : MonoBehaviour {
 
     public void SetCallBack(System.Action newCallback) {
         CallBackFunction = newCallback;
+    }
+
+    public void SetCancelCallBack(System.Action newCallback) {
+        CancelCallBackFunction = newCallback;
     }
 
     public void SetAcceptKey(string key) {

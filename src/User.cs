@@ -127,8 +127,8 @@ public class User {
 	}
 
 	/// <summary>
-	/// Tops the line-up up to 16 with cards in the collection's enumeration order. It needs a
-	/// non-empty collection.
+	/// Tops the line-up up to 16 with collection cards not in it yet, in the collection's enumeration
+	/// order. It needs a non-empty collection; a smaller one leaves the line-up short.
 	/// </summary>
 	void CheckLineUp(){
 		if (lineUpCards.Count >= 16)
@@ -140,10 +140,10 @@ public class User {
 		}
 
 		Dictionary<int, CardData>.Enumerator it = collection.GetEnumerator();
-		for (int i = lineUpCards.Count; i < 16; i++){
-			it.MoveNext();
+		while (lineUpCards.Count < 16 && it.MoveNext()){
 			KeyValuePair<int, CardData> card = it.Current;
-			lineUpCards.Add (card.Key, card.Value);
+			if (!lineUpCards.ContainsKey (card.Key))
+				lineUpCards.Add (card.Key, card.Value);
 		}
 	}
 
@@ -169,7 +169,7 @@ public class User {
 
     /// <summary>
     /// Tutorial collection is ids 1 to 17, skipping ids the repository lacks. The line-up is ids 1
-    /// to 16.
+    /// to 16, skipping them too.
     /// </summary>
     public static void InitForTutorial()
     {
@@ -190,6 +190,8 @@ public class User {
 
         for (int i = 1; i < 17; i++){
             CardData card = CardRepository.GetCardData(initialCollection[i-1]);
+            if(card == null)
+                continue;
             if(!lineUpCards.ContainsKey(card.Id))
                 lineUpCards.Add(card.Id, card);
         }
@@ -394,7 +396,7 @@ public class User {
 	public static bool FreeTournament{
 		// A server value of 0 means a free tournament is available.
 		get { return freeTournament == 0; }
-		set { freeTournament = System.Convert.ToInt32 (value); }
+		set { freeTournament = value ? 0 : 1; }
 	}
 
 	public static void SetAsPayer(){
@@ -509,7 +511,7 @@ public class User {
 		if (User.league == previousDivisionLeague || previousDivisionLeague == 0) {
 			return false;
 		}
-		if (User.league != Config.tournamentMinLeague &&
+		if (User.league != Config.tournamentMinLeague ||
 			previousDivisionLeague != Config.tournamentMinLeague + 1) {
 			return false;
 		}

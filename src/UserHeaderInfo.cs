@@ -44,7 +44,7 @@ public class UserHeaderInfo : MonoBehaviour
 
     /// <summary>
     /// Polls every frame, and when the countdown passes DateTime.Now it switches the reward icon
-    /// from waiting to ready.
+    /// from waiting to ready, in Home only as SetupDailyRewards does.
     /// </summary>
     private void Update()
     {
@@ -55,7 +55,7 @@ public class UserHeaderInfo : MonoBehaviour
         DailyRewardsManager dailyRewards = User.instance.dailyRewardsData;
         if( dailyRewards.IsWaiting() ){
             dailyRewardsRemainingTime.text = dailyRewards.nextDay.RemainingToCompactString();
-            if( dailyRewards.nextDay < System.DateTime.Now ){
+            if( dailyRewards.nextDay < System.DateTime.Now && SceneManager.GetActiveScene().name.Equals( "Home" ) ){
                 dailyRewardsReady.SetActive(true);
                 dailyRewardsWaiting.SetActive(false);
             }

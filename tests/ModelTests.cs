@@ -38,6 +38,19 @@ namespace Tests {
         }
     }
 
+    public class UserTests : EngineTest {
+
+        [Fact]
+        public void ALineUpShortOfSixteenIsToppedUpWithTheOtherCardsOfTheCollection() {
+            new User(SimpleJSON.JSON.Parse(@"{""id"":""7"",""nombre"":""Tester"",""league"":""20"",""stars"":""0"",""coins"":""0"",""pending_packs"":""0"",
+                ""pending_packs_premium"":""0"",""legend_rank"":""0"",""tournament"":""0"",""fecha_alta"":""2026-01-01"",
+                ""season_data"":{""season_start"":""0"",""season_end"":""0"",""next_season_start"":""0"",""season_id"":""1""},
+                ""coleccion"":[{""id"":1,""quantity"":1,""status"":1},{""id"":2,""quantity"":1,""status"":1},{""id"":3,""quantity"":1,""status"":0}]}"));
+
+            Assert.Equal(new[] { 1, 2, 3 }, User.lineUpCards.Keys.OrderBy(id => id));
+        }
+    }
+
     public class DivisionManagerTests : EngineTest {
 
         [Fact]
