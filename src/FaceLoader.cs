@@ -61,19 +61,18 @@ public class FaceLoader : MonoBehaviour {
 			}
 			return shirtsSprite [franquicia];
 		} else {
-			// Goalkeeper shirts are cached under team id + 1. That key matches the outfield key of
-			// team id + 1.
-			if (!shirtsSprite.ContainsKey (franquicia+1)) {
+			// Goalkeeper shirts are cached under -(team id + 1), a key no outfield shirt uses.
+			if (!shirtsSprite.ContainsKey (-franquicia-1)) {
 				if (!AddShirtTeam (franquicia, portero)) {
 					return null;
 				}
 			}
-			return shirtsSprite [franquicia+1];
+			return shirtsSprite [-franquicia-1];
 		}
 	}
 
 	public Texture2D GetPlayerShirtTexture(int teamID, bool portero = false){
-		int key = portero ? teamID + 1 : teamID;
+		int key = portero ? -teamID - 1 : teamID;
  		if (!shirts.ContainsKey (key)) {
 			if (!AddShirtTeam (teamID, portero)) {
 				return null;
@@ -150,7 +149,7 @@ public class FaceLoader : MonoBehaviour {
 		}
 		// Paths use the real team id. Only the cache key is shifted.
 		if (portero)
-			teamID++;
+			teamID = -teamID - 1;
 
 		shirts.Add (teamID, temporalResource);
 		shirtsSprite.Add (teamID, s);

@@ -133,7 +133,7 @@ public static class FranchiseUtil
         config.mainMatchColor = "#BE251DFF";
         config.secundaryColor = "#142D6EFF";
         config.secundaryMatchColor = "#142D6EFF";
-        config.mainConstractColor = "#18388AF";
+        config.mainConstractColor = "#18388AFF";
         config.secundaryConstractColor = "#FFFFFFFF";
         config.acronymTeam = "ATM";
         config.firstNameTeam = "Atlético";

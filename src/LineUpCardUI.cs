@@ -207,7 +207,7 @@ public class LineUpCardUI : MonoBehaviour {
             pos = transform.position;
             dragAdjustApplicable = GetScaledValue(dragAdjust, dragAdjustRate3_4);
         } else {
-            dragAdjustApplicable = dragAdjust;
+            dragAdjustApplicable = GetScaledValue(dragAdjust, dragAdjustRate3_4);
         }
 
         if (!IsOnTournamentScene()) {

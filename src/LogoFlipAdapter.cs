@@ -48,16 +48,15 @@ public class LogoFlipAdapter : MonoBehaviour {
         this.teamLogo.sprite = teamLogo.sourceImage;
         if (this.teamLogo.sprite == null)
         {
-            teamLogo.franquicia = Services.instance.currentFranchise;
+            teamLogo = teamLogos.Find(logo => logo.franquicia == Services.instance.currentFranchise);
             this.teamLogo.sprite = teamLogo.sourceImage;
         }
         this.teamLogo.rectTransform.anchoredPosition = new Vector2(teamLogo.posX, teamLogo.posY);
 
-        if (teamLogo.width == 0)
+        if (teamLogo.width != 0)
         {
-            return;
+            this.teamLogo.rectTransform.sizeDelta = new Vector2(teamLogo.width, teamLogo.width);
         }
-        this.teamLogo.rectTransform.sizeDelta = new Vector2(teamLogo.width, teamLogo.width);
 
         if (color != null)
         {
@@ -65,16 +64,18 @@ public class LogoFlipAdapter : MonoBehaviour {
         }
         if (teamId == (int)Franchises.Malaga)
         {
-            color = Color.white;
+            this.teamLogo.color = Color.white;
         }
     }
 
     private void PonerEquipos()
     {
+        List<TeamSelectorConfirmacionLogoPosition> configured = new List<TeamSelectorConfirmacionLogoPosition>(teamLogos);
         teamLogos.Clear();
         foreach (Franchises team in Enum.GetValues(typeof(Franchises)))
         {
-            TeamSelectorConfirmacionLogoPosition teamLogoPosition = new TeamSelectorConfirmacionLogoPosition();
+            // Keeps the position and width set for the franchise in the inspector.
+            TeamSelectorConfirmacionLogoPosition teamLogoPosition = configured.Find(logo => logo.franquicia == team);
 
             teamLogoPosition.franquicia = team;
 

@@ -300,19 +300,21 @@ public class Packs : MonoBehaviour {
     }
 
     /// <summary>
-    /// Adds the bought packs to the counter of whichever page is active when the callback fires,
-    /// not when the purchase started.
+    /// Adds the bought packs to the counter of the product's kind, whichever page is shown.
     /// </summary>
     void BuyPackRealMoneyCB(PRINOTRAProduct temporalProduct, SimpleJSON.JSONNode response)
     {
-        if (estoyEnPremium)
+        if (temporalProduct.GetTypeProduct() == Payments.TypeProduct.PackPremium)
             User.instance.pendingPacksPremium += temporalProduct.GetPacks();
         else
             User.pendingPacks += temporalProduct.GetPacks();
 
         UpdatePendingPacks();
-        botonSobresDisponibles.gameObject.SetActive(true);
-        botonSobresDisponibles.interactable = true;
+        if (!destroying)
+        {
+            botonSobresDisponibles.gameObject.SetActive(true);
+            botonSobresDisponibles.interactable = true;
+        }
         
         AnalyticsPRINOTRA.Event_Buyed_pack_Cash(temporalProduct.GetPacks(), User.league);
     }

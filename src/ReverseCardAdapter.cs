@@ -48,16 +48,15 @@ public class ReverseCardAdapter : MonoBehaviour
         this.teamLogo.sprite = teamLogo.sourceImage;
         if (this.teamLogo.sprite == null)
         {
-            teamLogo.franquicia = Services.instance.currentFranchise;
+            teamLogo = teamLogos.Find(logo => logo.franquicia == Services.instance.currentFranchise);
             this.teamLogo.sprite = teamLogo.sourceImage;
         }
         this.teamLogo.rectTransform.anchoredPosition = new Vector2(teamLogo.posX, teamLogo.posY);
 
-        if (teamLogo.width == 0)
+        if (teamLogo.width != 0)
         {
-            return;
+            this.teamLogo.rectTransform.sizeDelta = new Vector2(teamLogo.width, teamLogo.width);
         }
-        this.teamLogo.rectTransform.sizeDelta = new Vector2(teamLogo.width, teamLogo.width);
 
         if (color != null)
         {
@@ -65,7 +64,7 @@ public class ReverseCardAdapter : MonoBehaviour
         }
         if (teamId == (int)Franchises.Malaga)
         {
-            color = Color.white;
+            this.teamLogo.color = Color.white;
         }
     }
 

@@ -15,7 +15,7 @@ public class RewardCard : MonoBehaviour {
 
     public void RemoveRewardMessage()
     {
-        Destroy(this);
+        Destroy(gameObject);
     }
 
     private void Init(int id) {

@@ -50,7 +50,7 @@ public class TeamLogoAdapter : MonoBehaviour {
         this.teamLogo.sprite = teamLogo.sourceImage;
         if(this.teamLogo.sprite == null)
         {
-            teamLogo.franquicia = Services.instance.currentFranchise;
+            teamLogo = teamLogos.Find(logo => logo.franquicia == Services.instance.currentFranchise);
             this.teamLogo.sprite = teamLogo.sourceImage;
         }
         this.teamLogo.rectTransform.anchoredPosition = new Vector2(teamLogo.posX,teamLogo.posY);

@@ -299,9 +299,9 @@ public class VisionFichas : MonoBehaviour
 
     IEnumerator AnimationShowBlackBackground()
     {
-        // Fades alpha from 0 to 0.9 over about 1 s (the speed is 1). The loop stops once alpha is
-        // above 0.9.
-        while (_fondo_negro.color.a <= .9f)
+        // Fades alpha from 0 to 0.9 over about 1 s (the speed is 1). The loop stops once alpha
+        // reaches 0.9.
+        while (_fondo_negro.color.a < .9f)
         {
             yield return new WaitForEndOfFrame();
             float _colorTime = (Time.time - _starTime) * _velocidad_de_transicion_de_color;

@@ -211,6 +211,8 @@ public class albumController : MonoBehaviour {
 					// The swipe must cover a tenth of the screen width, in whole pixels. For
 					// example, 1080 / 10 = 108 px.
 					if ((Mathf.Abs (difX) >= (Screen.width / 10))) {
+						// The next page needs a new swipe from here.
+						swipeIni = Input.touches [0].position;
 						if (difX < 0 && page < pages - 1) {
 							
 							GoRight ();
@@ -640,8 +642,9 @@ public class albumController : MonoBehaviour {
 			bool isOwned = User.hasCard (localCollection.ElementAt(i).Value.Id);
 			if (!isOwned) {
 				// Cards the user doesn't own with rarity 5 or more are not shown. Their slot is
-				// still counted, so it keeps whatever it showed before.
+				// still counted, and left empty.
 				if (localCollection.ElementAt(i).Value.Rarity >= 5) {
+					gapsToFill [count].SetActive (false);
 					continue;
 				}
 			}

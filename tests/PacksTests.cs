@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using VoxelBusters.NativePlugins;
 using Xunit;
 
 namespace Tests {
@@ -56,6 +57,16 @@ namespace Tests {
             User.coins = Config.packPrice - 1;
             Host.Call(() => Live<Packs>().buyPack());
             Assert.Equal("You don't have enough coins.", Live<UIOverlayPRINOTRA>().message.text);
+            Assert.Equal(2, User.pendingPacks);
+            Host.Call(() => Live<UIOverlayPRINOTRA>().Close());
+
+            // Premium packs bought with money are premium packs, though the player turns back to the basic page meanwhile.
+            Host.Call(() => Live<Packs>().ToPremiumPacks());
+            Billing.StandInPayNextPurchase();
+            Host.Call(() => Live<Packs>().BuyProduct(5));
+            Host.Call(() => Live<Packs>().ToBasicPacks());
+            Host.Run(0.5f);
+            Assert.Equal(5, User.instance.pendingPacksPremium);
             Assert.Equal(2, User.pendingPacks);
         }
     }
