@@ -187,9 +187,9 @@ public class Amigo : MonoBehaviour
                 this.LoadPictureEnumerator(friend.img,
                     (pictureTexture) =>
                     {
-                        // Always takes a 128x128 region from the bottom-left of the downloaded
+                        // Takes at most a 128x128 region from the bottom-left of the downloaded
                         // texture.
-                        this.foto.sprite = Sprite.Create(pictureTexture, new Rect(0, 0, 128, 128), new Vector2(0,0));    
+                        this.foto.sprite = Sprite.Create(pictureTexture, new Rect(0, 0, Mathf.Min(128, pictureTexture.width), Mathf.Min(128, pictureTexture.height)), new Vector2(0,0));    
                     }
                 )
             );
@@ -200,7 +200,8 @@ public class Amigo : MonoBehaviour
     {
         WWW www = new WWW (url);
         yield return www;
-        callback (www.texture);
+        if (string.IsNullOrEmpty(www.error))
+            callback (www.texture);
     }
 
     public void SetPosition(Transform reference)

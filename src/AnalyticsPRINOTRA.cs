@@ -99,7 +99,7 @@ public class AnalyticsPRINOTRA : MonoBehaviour
 
     public static void Event_Finish_Tutorial_Step(string name_step) 
     {
-        googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Onboarding").SetEventAction("Begin_Tutorial_Step").SetEventLabel(name_step).SetEventValue(0));
+        googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Onboarding").SetEventAction("Finish_Tutorial_Step").SetEventLabel(name_step).SetEventValue(0));
         if (log) Debug.Log("Event_Finish_Tutorial_Step: " + name_step);
     }
     

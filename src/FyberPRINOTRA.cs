@@ -32,9 +32,9 @@ public class FyberPRINOTRA : MonoBehaviour
         // The analytics event reports the league when it is positive and the legend rank
         // otherwise.
         if (User.league>0) {
-            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game(Config.coinsWin/2,User.league);
+            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game(COINS,User.league);
         } else {
-            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game(Config.coinsWin/2,User.legendRank);
+            AnalyticsPRINOTRA.Event_Coins_Won_double_finish_game(COINS,User.legendRank);
         }
 	}
 	

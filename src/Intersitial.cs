@@ -53,6 +53,12 @@ public class Intersitial : MonoBehaviour  {
 
 	}
 
+	// The ad is released with the scene that showed it.
+	void OnDestroy(){
+		if (interstitial != null)
+			interstitial.Destroy();
+	}
+
 	public static void DisableAdvertisement(){
 		active = false;
 	}

@@ -17,13 +17,14 @@ public class PushServiceManager : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
 	{
-		instance = this;
-		DontDestroyOnLoad(gameObject);
 		//Destruir repetidos, solo debe existir uno en toda la aplicación
 		if (FindObjectsOfType(GetType()).Length > 1)
 		{
-			Destroy(FindObjectsOfType(GetType())[0]);
+			Destroy(gameObject);
+			return;
 		}
+		instance = this;
+		DontDestroyOnLoad(gameObject);
 		// Registration waits until Services.userTicket is set; see IniciarPushes.
 		StartCoroutine(IniciarPushes());
 	}
@@ -96,11 +97,11 @@ public class PushServiceManager : MonoBehaviour
 			
 			// Payload "type" "1" is a match request with the sender in "idFB", and "2" cancels the
 			// pending request. Any other value is ignored.
-			if(_notification.UserInfo["type"].ToString() == "1")
+			if(Convert.ToString(_notification.UserInfo["type"]) == "1")
 			{
 				requestManager.ReceiveMatchRequest(_notification.UserInfo["idFB"].ToString());
 			}
-			if(_notification.UserInfo["type"].ToString() == "2")
+			if(Convert.ToString(_notification.UserInfo["type"]) == "2")
 			{
 				requestManager.CancelRequest();
 			}
@@ -191,7 +192,7 @@ public class PushServiceManager : MonoBehaviour
 
 
 		//Push_5: Te quedan 3 días para reclamar los premios de fase previa.
-		if (Config.localPushes_5 && nowDate - User.season_start < (dayInSeconds * 5))
+		if (Config.localPushes_5 && nowDate - User.season_start < (dayInSeconds * 5) - (3 * hourInSeconds))
 		{
 			// Push_5 to Push_9 fire at season_start plus N days minus 3 h. With N = 5 that is 117
 			// h after season start.
@@ -220,7 +221,7 @@ public class PushServiceManager : MonoBehaviour
 		}
 
 		//Push_7: Te quedan X días para reclamar los premios de fase previa.
-		if(Config.localPushes_7 && nowDate - User.season_start < (dayInSeconds * 10))
+		if(Config.localPushes_7 && nowDate - User.season_start < (dayInSeconds * 10) - (3 * hourInSeconds))
 		{
 			CrossPlatformNotification push_7_p = LocalPush ((long)(User.season_start + (dayInSeconds * 10) - (3 * hourInSeconds) - nowDate), 
 				eNotificationRepeatInterval.NONE, 
@@ -231,7 +232,7 @@ public class PushServiceManager : MonoBehaviour
 		}
 
 		//Push_8: El sorteo de fase previa se produce a las 3 AM.
-		if (Config.localPushes_8 && nowDate - User.season_start < (dayInSeconds * 12))
+		if (Config.localPushes_8 && nowDate - User.season_start < (dayInSeconds * 12) - (3 * hourInSeconds))
 		{
 			CrossPlatformNotification push_8_p = LocalPush ((long)(User.season_start + (dayInSeconds * 12) - (3 * hourInSeconds) - nowDate), 
 				eNotificationRepeatInterval.NONE, 
@@ -261,10 +262,10 @@ public class PushServiceManager : MonoBehaviour
 		if (Config.localPushes_10 && is3daysOld) 
 		{
 			double push_10_horasEP = User.season_end - nowDate;
-			if (push_10_horasEP >= (dayInSeconds * 10)) 
+			if (push_10_horasEP >= (dayInSeconds * 10) + (3 * hourInSeconds)) 
 			{
 				// Push_10 to Push_13 fire N days plus 3 h before season_end, and only while at
-				// least N days remain. With season_end 12 days away and N = 10, that is 48 - 3 =
+				// least that remains. With season_end 12 days away and N = 10, that is 48 - 3 =
 				// 45 h from now.
 				CrossPlatformNotification push_10_p = LocalPush ((long)(push_10_horasEP - (dayInSeconds * 10) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
@@ -280,7 +281,7 @@ public class PushServiceManager : MonoBehaviour
 		if (Config.localPushes_11 && is3daysOld)
 		{
 			double push_11_horasEP = User.season_end - nowDate;
-			if (push_11_horasEP >= (dayInSeconds * 7))
+			if (push_11_horasEP >= (dayInSeconds * 7) + (3 * hourInSeconds))
 			{
 				CrossPlatformNotification push_11_p = LocalPush ((long)(push_11_horasEP - (dayInSeconds * 7) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
@@ -295,7 +296,7 @@ public class PushServiceManager : MonoBehaviour
 		if (Config.localPushes_12 && is3daysOld) 
 		{
 			double push_12_horasEP = User.season_end - nowDate;
-			if (push_12_horasEP >= (dayInSeconds * 3)) 
+			if (push_12_horasEP >= (dayInSeconds * 3) + (3 * hourInSeconds)) 
 			{
 				CrossPlatformNotification push_12_p = LocalPush ((long)(push_12_horasEP - (dayInSeconds * 3) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
@@ -310,7 +311,7 @@ public class PushServiceManager : MonoBehaviour
 		if (Config.localPushes_13 && is3daysOld) 
 		{
 			double push_13_horasEP = User.season_end - nowDate;
-			if (push_13_horasEP >= (dayInSeconds * 1)) 
+			if (push_13_horasEP >= (dayInSeconds * 1) + (3 * hourInSeconds)) 
 			{
 				CrossPlatformNotification p = LocalPush ((long)(push_13_horasEP - (dayInSeconds * 1) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 

@@ -48,14 +48,18 @@ namespace Tests {
         public void AChallengeDeclinedByAFriendWhoThenGoesOfflineIsWithdrawn() {
             EnterFriends();
             PhotonNetwork.StandInFriendOnline("100000000000002", true);
+            PhotonNetwork.StandInFriendOnline("100000000000003", true);
             Amigo sam = FriendManager.instance.objetosAmigos.Single(r => r.nombre.text == "SAM RIVERA");
+            Amigo jo = FriendManager.instance.objetosAmigos.Single(r => r.nombre.text == "JO KIM");
             RunUntil(() => sam.IsOnline());
-            Assert.Equal("1", FriendManager.instance.numeroAmigos.text);
+            Assert.Equal("2", FriendManager.instance.numeroAmigos.text);
 
             Host.Call(() => sam.RetarAmigo());
             Host.Run(0.5f);
             Assert.True(sam.retado);
             Assert.True(PhotonNetwork.inRoom);
+            // While the challenge is out, no other friend can be challenged.
+            Assert.False(jo.retar.gameObject.activeSelf);
 
             // The friend declines (a push of type 2), which leaves the private room, and goes offline.
             Push("2", "100000000000002");
@@ -64,6 +68,7 @@ namespace Tests {
             Assert.False(sam.retado);
             Assert.False(PhotonNetwork.inRoom);
             Assert.Equal("Offline", sam.Status.text);
+            Assert.True(jo.retar.gameObject.activeSelf);
             Assert.Equal("Friends", Host.ActiveScene);
         }
     }
