@@ -40,6 +40,20 @@ namespace Tests {
             Host.Call(() => reveal.FondoNegroOnDisable());
             Assert.False(reveal.IsTokenOverlayActive());
             Assert.True(Live<Packs>().backButton.interactable);
+
+            // Premium packs bought with money are premium packs, though the player turns back to the basic page meanwhile;
+            // on the premium page they can be opened, with no basic pack left.
+            Packs shop = Live<Packs>();
+            Host.Call(() => shop.ToPremiumPacks());
+            Billing.StandInPayNextPurchase();
+            Host.Call(() => shop.BuyProduct(5));
+            Host.Call(() => shop.ToBasicPacks());
+            Host.Run(0.5f);
+            Assert.Equal(5, User.instance.pendingPacksPremium);
+            Assert.Equal(0, User.pendingPacks);
+            Host.Call(() => shop.ToPremiumPacks());
+            Host.Run(1f);
+            Assert.True(shop.botonSobresDisponibles.gameObject.activeSelf);
             // The first pack opened leads to the line-up, with a welcome.
             Host.Call(() => Live<WelcomeLineUpMessage>().Close());
             RunUntilScene("Selection");
@@ -58,16 +72,7 @@ namespace Tests {
             Host.Call(() => Live<Packs>().buyPack());
             Assert.Equal("You don't have enough coins.", Live<UIOverlayPRINOTRA>().message.text);
             Assert.Equal(2, User.pendingPacks);
-            Host.Call(() => Live<UIOverlayPRINOTRA>().Close());
 
-            // Premium packs bought with money are premium packs, though the player turns back to the basic page meanwhile.
-            Host.Call(() => Live<Packs>().ToPremiumPacks());
-            Billing.StandInPayNextPurchase();
-            Host.Call(() => Live<Packs>().BuyProduct(5));
-            Host.Call(() => Live<Packs>().ToBasicPacks());
-            Host.Run(0.5f);
-            Assert.Equal(5, User.instance.pendingPacksPremium);
-            Assert.Equal(2, User.pendingPacks);
         }
     }
 }
