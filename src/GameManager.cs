@@ -322,8 +322,9 @@ public class GameManager : MonoBehaviour {
 		remotePlayer.StartBot();
 		isOnlineGame = false;
 		// If the opponent left during the match, the bot continues from the current board. On its
-		// own move it plays immediately; on the user's, it plays once the user has played.
-		if (!gameEnded && IsPlayerTurn (remotePlayer)) {
+		// own move it plays immediately; on the user's, PlayCard plays nothing and the bot plays
+		// once the user has played.
+		if (!gameEnded) {
 			remotePlayer.PlayCard ();
 		}
     }

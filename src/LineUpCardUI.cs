@@ -205,10 +205,8 @@ public class LineUpCardUI : MonoBehaviour {
         // In the tournament scene the card does not follow the finger; it is pinned at the origin.
         if(IsOnTournamentScene()) {
             pos = transform.position;
-            dragAdjustApplicable = GetScaledValue(dragAdjust, dragAdjustRate3_4);
-        } else {
-            dragAdjustApplicable = GetScaledValue(dragAdjust, dragAdjustRate3_4);
         }
+        dragAdjustApplicable = GetScaledValue(dragAdjust, dragAdjustRate3_4);
 
         if (!IsOnTournamentScene()) {
             bigCard.transform.position = pos + dragAdjustApplicable;

@@ -109,8 +109,6 @@ public class RemotePlayer : Player
         //Metodo de bot que calcula la mejor casilla donde poner la carta con mejores efectos y devuelve tanto CD como carta
         List<CardUI> hand = new List<CardUI>(handCards);
         ai.ChoosePlay(handCards, out cardToPlayData, out cellChosen);
-        // The chosen card leaves the hand, and its object goes with it.
-        foreach (CardUI card in hand) if (!handCards.Contains(card)) Destroy(card.gameObject);
 
 
 
@@ -119,10 +117,8 @@ public class RemotePlayer : Player
 
         gameManager.GetBoardManager().PlayCard(cardUIToPlay, cellChosen);
 
-        // The drawn card gets a new instance, as the played one goes with the play.
-        GameObject drawnCard = (GameObject)Instantiate(cardPrefab, transform.position, Quaternion.identity);
-        drawnCard.transform.SetParent(transform);
-        CardUI cardUI = drawnCard.GetComponent<CardUI>();
+        // The drawn card takes the place of the chosen one in the hand, as the played object goes with the play.
+        CardUI cardUI = hand.Find(card => !handCards.Contains(card));
         cardUI.Init(this, DrawCard(), 0);
         handCards.Add(cardUI);
 
