@@ -60,7 +60,7 @@ public class EmojiMenuController : MonoBehaviour {
             EmojiMenu = EmojiMenuBVB;
         }
 
-        if (GameManager.instance.remotePlayer.GetTeamID() == 50) {
+        if (GameManager.instance.remotePlayer.GetTeamID() == (int)Franchises.Borussia) {
             ReceivedEmojisParent = ReceivedEmojisParentBVB;
             ReceivedEmojis = ReceivedEmojisBVB;
         }
@@ -127,7 +127,7 @@ public class EmojiMenuController : MonoBehaviour {
     private void ShowSentText(Emojis em)
 	{
         SentText.SetActive(true);
-        SentText.GetComponentInChildren<Text>().text = ChooseRandomText(em);;
+        SentText.GetComponentInChildren<Text>().text = ChooseRandomText(em);
     }
 
 	private void ShowSentEmoji(Emojis em)
@@ -143,7 +143,7 @@ public class EmojiMenuController : MonoBehaviour {
 	private void ShowReceivedText(Emojis em)
 	{
         ReceivedText.SetActive(true);
-        ReceivedText.GetComponentInChildren<Text>().text = ChooseRandomText(em);;
+        ReceivedText.GetComponentInChildren<Text>().text = ChooseRandomText(em);
     }
 
 	public void ShowReceivedEmoji(Emojis em)

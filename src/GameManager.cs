@@ -91,9 +91,6 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void Start () {
-		if(PhotonManager.IsTournamentMatch()){
-		}
-
 		NetworkManager.instance.gm = this;
 
 		SetUserLocalData ();
@@ -148,10 +145,10 @@ public class GameManager : MonoBehaviour {
         remotePlayer.SetUsername(response["Matches"]["name"].Value);
         remotePlayer.SetUserID("0");
         remotePlayer.SetTeamID(FranchiseUtil.GetRandomTeamID());
-        // The random division is drawn from MAX_TIME_NETWORK_ERROR (20) up to the user's division,
+        // The random division is drawn from Player.MAX_DIVISION (20) up to the user's division,
         // and that upper bound is exclusive for ints. The same expression appears in
         // ConfigureEasyBot.
-        remotePlayer.SetDivision(UnityEngine.Random.Range(MAX_TIME_NETWORK_ERROR, userPlayer.GetDivision()));
+        remotePlayer.SetDivision(UnityEngine.Random.Range(Player.MAX_DIVISION, userPlayer.GetDivision()));
     }
 
     #region Configuration
@@ -305,7 +302,7 @@ public class GameManager : MonoBehaviour {
 		remotePlayer.SetUsername(names[random]);
 		remotePlayer.SetUserID("0");
         remotePlayer.SetTeamID(FranchiseUtil.GetRandomTeamID());
-        remotePlayer.SetDivision(UnityEngine.Random.Range(MAX_TIME_NETWORK_ERROR, userPlayer.GetDivision()));
+        remotePlayer.SetDivision(UnityEngine.Random.Range(Player.MAX_DIVISION, userPlayer.GetDivision()));
 
 		CambiarABot ();
 	}
@@ -424,7 +421,7 @@ public class GameManager : MonoBehaviour {
 
 	private float MaxTimeToWait () {
 		if (!PhotonManager.IsTournamentMatch ()) {
-			return 20f;
+			return maxTimeMatchmaking;
 		}
 
 		return maxTimeMatchmakingOnTournament;
@@ -576,7 +573,7 @@ public class GameManager : MonoBehaviour {
 	}
 
     private void InstanciarMoneda(){
-		CtrlMoneda moneda = Instantiate (moneda_Pref) as CtrlMoneda;
+		CtrlMoneda moneda = Instantiate (moneda_Pref);
         moneda.valor = turn;
         moneda.transform.SetParent(moneda_pos);
 
@@ -689,7 +686,7 @@ public class GameManager : MonoBehaviour {
 			userPlayer.score = 0;
 
 			win = MATCH_LOST;
-			abandonado = 1;
+			abandonado = HAS_LEFT_BY_AFK;
 			StoreMatchResult ();
 
 			// Players at league 0 who are not in a private or tournament match get the legend end
@@ -769,10 +766,10 @@ public class GameManager : MonoBehaviour {
 
         AnalyticsPRINOTRA.Event_Finish_Game(userPlayer.score, remotePlayer.score, User.league, User.stars, "Abandoned", 0);
 		
-        // A value of 2 marks the user leaving by their own action, and 1 marks leaving through
-        // idling; any value above 0 counts as having left. It is sent along with the stored
-        // result.
-        abandonado = 2;
+        // HAS_LEFT_BY_USER_ACTION marks the user leaving by their own action, and HAS_LEFT_BY_AFK
+        // leaving through idling; any value above 0 counts as having left. It is sent along with
+        // the stored result.
+        abandonado = HAS_LEFT_BY_USER_ACTION;
         StoreMatchResult ();
     }
 
@@ -837,7 +834,7 @@ public class GameManager : MonoBehaviour {
 		sound.PlayFx ("AfterFlip");
 	}
 	public void DisplayScreenAllowAccessTournament(){
-		GameObject congratulationsInstance = (GameObject)Instantiate(congratulationsPrefab);
+		GameObject congratulationsInstance = Instantiate(congratulationsPrefab);
 		congratulationsInstance.transform.SetParent (GameObject.Find ("CanvasOverlay").transform, false);
 		User.ResetPreviousDivision ();
 
@@ -980,10 +977,10 @@ public class GameManager : MonoBehaviour {
 
 		CtrlFinPartida.LoadLegend(win, userPlayer.score, User.legendRank - User.previousLegendRank, disconnection, canvasOverlay);
 
-		// The values 1 and 0 here are MATCH_WIN and MATCH_DRAW. A loss plays no end sound.
-		if (win == 1) {
+		// A loss plays no end sound.
+		if (win == MATCH_WIN) {
 			sound.PlayFx ("FinalVictoria");
-		} else if (win == 0) {
+		} else if (win == MATCH_DRAW) {
 			sound.PlayFx ("FinalEmpate");
 		}
 
@@ -1010,9 +1007,9 @@ public class GameManager : MonoBehaviour {
 		gameObject.GetComponent<DoubleCoin>().AñadirProbabilidad2x(2);	
         blurCamera.enabled = true;
         if (PhotonManager.isPrivateMatch) {
-            CtrlFinPartida.LoadFriend(1, userPlayer.score, User.league, remotePlayer.GetDivision(), false, canvasOverlay);
+            CtrlFinPartida.LoadFriend(MATCH_WIN, userPlayer.score, User.league, remotePlayer.GetDivision(), false, canvasOverlay);
 		} else if (PhotonManager.isTournamentMatch) {
-			CtrlFinPartida.LoadTournament(1, userPlayer.score, Tournament.round, false, canvasOverlay);
+			CtrlFinPartida.LoadTournament(MATCH_WIN, userPlayer.score, Tournament.round, false, canvasOverlay);
 		} else {
             // The win that fills the last star of the league triggers a division-up. From league
             // 1, this moves the player to the legend screen.
@@ -1026,12 +1023,12 @@ public class GameManager : MonoBehaviour {
                 }
                 else
                 {
-                    CtrlFinPartida.LoadNormal(1, userPlayer.score, false, canvasOverlay);
+                    CtrlFinPartida.LoadNormal(MATCH_WIN, userPlayer.score, false, canvasOverlay);
                 }
             }
             else
             {
-                CtrlFinPartida.LoadNormal(1, userPlayer.score, false, canvasOverlay);
+                CtrlFinPartida.LoadNormal(MATCH_WIN, userPlayer.score, false, canvasOverlay);
             }
         }
     }
@@ -1052,11 +1049,11 @@ public class GameManager : MonoBehaviour {
 		yield return new WaitForSeconds(3f);
         blurCamera.enabled = true;
         if (PhotonManager.isPrivateMatch) {
-            CtrlFinPartida.LoadFriend (2, userPlayer.score, User.league, remotePlayer.GetDivision (), playerLeft, canvasOverlay);
+            CtrlFinPartida.LoadFriend (MATCH_LOST, userPlayer.score, User.league, remotePlayer.GetDivision (), playerLeft, canvasOverlay);
 		} else if (PhotonManager.isTournamentMatch) {
-			CtrlFinPartida.LoadTournament (2, userPlayer.score, Tournament.round, playerLeft, canvasOverlay);
+			CtrlFinPartida.LoadTournament (MATCH_LOST, userPlayer.score, Tournament.round, playerLeft, canvasOverlay);
 		} else {
-            CtrlFinPartida.LoadNormal (2, userPlayer.score, playerLeft, canvasOverlay);
+            CtrlFinPartida.LoadNormal (MATCH_LOST, userPlayer.score, playerLeft, canvasOverlay);
         }
 
         if (playerHasLeft()){
@@ -1069,11 +1066,11 @@ public class GameManager : MonoBehaviour {
 		blurCamera.enabled = true;
 
 		if (PhotonManager.isPrivateMatch) {
-			CtrlFinPartida.LoadFriend (0, userPlayer.score, User.league, remotePlayer.GetDivision (), false, canvasOverlay);
+			CtrlFinPartida.LoadFriend (MATCH_DRAW, userPlayer.score, User.league, remotePlayer.GetDivision (), false, canvasOverlay);
 		} else if (PhotonManager.isTournamentMatch) {
-			CtrlFinPartida.LoadTournament (0, userPlayer.score, Tournament.round, false, canvasOverlay);
+			CtrlFinPartida.LoadTournament (MATCH_DRAW, userPlayer.score, Tournament.round, false, canvasOverlay);
 		} else {
-			CtrlFinPartida.LoadNormal (0, userPlayer.score, false, canvasOverlay);
+			CtrlFinPartida.LoadNormal (MATCH_DRAW, userPlayer.score, false, canvasOverlay);
 		}
 	}
 

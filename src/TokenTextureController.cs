@@ -74,19 +74,19 @@ public class TokenTextureController : MonoBehaviour
 
         if (!isPrincipal)
         {
-            if (teamID == 65)
+            if (teamID == (int)Franchises.Oporto)
             {
                 isPrincipal = true;
             }
 
-            if (teamID == 31)
+            if (teamID == (int)Franchises.Schalke04)
             {
                 isPrincipal = true;
             }
         }
 
-        // For team 2, and for teams 65 and 31 when not principal, the numbers are always white.
-        if(teamID == 2)
+        // For Barcelona, and for Oporto and Schalke04 when not principal, the numbers are always white.
+        if(teamID == (int)Franchises.Barcelona)
         {
             isPrincipal = true;
         }
