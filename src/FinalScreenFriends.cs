@@ -35,10 +35,10 @@ public class FinalScreenFriends : AbstractShareMatch
 		if (User.coinsLimitJustReached) {
 			UIOverlayManager.CreatePopuLimiteCoins ();
 		}
-        int RewardCoins = 0;
+        int rewardCoins = 0;
         if (!User.coinsLimitReached)
         {
-            RewardCoins = flips * Config.coinsFlip;
+            rewardCoins = flips * Config.coinsFlip;
         }
         if (result == 0)//Draw
         {
@@ -61,9 +61,9 @@ public class FinalScreenFriends : AbstractShareMatch
         }
 
         victoryText.gameObject.SetActive(true);
-        rewardCoinsFlips.text = RewardCoins.ToString();
-        rewardCoinsTotal.text = RewardCoins.ToString();
-        User.coins += RewardCoins;
+        rewardCoinsFlips.text = rewardCoins.ToString();
+        rewardCoinsTotal.text = rewardCoins.ToString();
+        User.coins += rewardCoins;
     }
 
 

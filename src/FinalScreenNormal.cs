@@ -79,8 +79,7 @@ public class FinalScreenNormal : MonoBehaviour
             if (rewardCoinsFlips > 0 && dc.RandomDoubleCoin())
             {
                 btn_2XCoins.SetActive(true);
-                Text txt = null;
-                txt = btn_Continuar.GetComponentInChildren<Text>();
+                Text txt = btn_Continuar.GetComponentInChildren<Text>();
                 I18N i18N = btn_Continuar.GetComponentInChildren<I18N>();
                 // Sets the I18N key as well as the text, so a later relocalisation still shows
                 // "noThanks".
@@ -247,8 +246,8 @@ public class FinalScreenNormal : MonoBehaviour
         int lastLeague = User.league;
         // The result is true only when ReduceStars reports a star was taken; on false no star row
         // is built and no division-down event is sent.
-        bool starNotReduced = User.ReduceStars();
-        if (starNotReduced)
+        bool starReduced = User.ReduceStars();
+        if (starReduced)
         {
             // Compares the league from before ReduceStars with the one after it, so this must stay
             // after that call.

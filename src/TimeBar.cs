@@ -58,22 +58,22 @@ public class TimeBar : MonoBehaviour {
 
         GameManager gm = GameManager.instance;
 
-        float reamingTimePercentage;
+        float remainingTimePercentage;
 
         do
         {
-            reamingTimePercentage = gm.GetRemainingTimePercent();
+            remainingTimePercentage = gm.GetRemainingTimePercent();
 
             // Divides by rateTime (0.33), so the fill runs from 1 down to 0 over the last third of
             // the turn.
-            float elapsed = reamingTimePercentage / rateTime;
-            bar.fillAmount = elapsed;
+            float fill = remainingTimePercentage / rateTime;
+            bar.fillAmount = fill;
 
-            sparks.position = Vector3.Lerp(sparksMin.position, sparksMax.position, elapsed);
+            sparks.position = Vector3.Lerp(sparksMin.position, sparksMax.position, fill);
 
             yield return new WaitForEndOfFrame();
 
-        } while (reamingTimePercentage > 0);
+        } while (remainingTimePercentage > 0);
     }
 
 }
