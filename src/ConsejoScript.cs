@@ -21,7 +21,6 @@ public class ConsejoScript : MonoBehaviour {
 			consejo = I18NDictionary.Get("consejo_"+randvar);
             if (randvar == 17)
             {
-				consejo = I18NDictionary.Get("consejo_"+randvar);
                 // Tip 17 has the legend card's name put in place of a fixed name in the text.
                 consejo = consejo.Replace("Malone", CardRepository.GetCardData(Services.instance.GetLegendID()).Name);
             }

@@ -110,19 +110,9 @@ public class ControlDeTextura : MonoBehaviour {
     public void CambiarFoto (Texture2D img){
         RecargarMaterial ();
         _foto = img;
-        
-        if (_Debug) {
-                        
-        }
-        
+
         if (this.gameObject.activeSelf) {
-            if (_Debug) {
-                
-            }
             if (_material_a_cambiar.shader.name == "Shaders estudio/Mobile/Multicapa") {
-                if (_Debug) {
-                    
-                }
                 _material_a_cambiar.SetTexture ("_Foto", img);
             }
         } else {
@@ -133,19 +123,9 @@ public class ControlDeTextura : MonoBehaviour {
     public void CambiarRareza (Texture2D img){
         RecargarMaterial ();
         _rareza = img;
-        
-        if (_Debug) {
-                        
-        }
-        
+
         if (this.gameObject.activeSelf) {
-            if (_Debug) {
-                
-            }
             if (_material_a_cambiar.shader.name == "Shaders estudio/Mobile/Multicapa") {
-                if (_Debug) {
-                    
-                }
                 _material_a_cambiar.SetTexture ("_Rareza", img);
             }
         } else {
@@ -272,8 +252,6 @@ public class ControlDeTextura : MonoBehaviour {
     }
 
     private void RecargarMaterial(){
-        if (_Debug) {
-        }
         // Renderer.materials hands back this renderer's own material instances, so the shared
         // asset is not changed. An index outside the array throws.
         _material_a_cambiar = this.gameObject.GetComponent<Renderer> ().materials[_m_indice];

@@ -3,9 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class FinalScreenCongratulations : MonoBehaviour {
 
-    public FinalScreenCongratulations() {
-    }
-
     /// <summary>
     /// Pauses Photon messages before going back to the Home scene.
     /// </summary>

@@ -103,7 +103,7 @@ public class HandManager : MonoBehaviour
 
     protected CardUI InstanciarCarta()
     {
-        CardUI card = Instantiate(this.cardPrefab) as CardUI;
+        CardUI card = Instantiate(this.cardPrefab);
         card.transform.SetParent(transform);
         card.GetComponent<RectTransform>().position = initialPosition.position;
 

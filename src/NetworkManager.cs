@@ -224,7 +224,7 @@ public class NetworkManager : Photon.PunBehaviour
                     int l = (int)recievedTable[(byte)5];
                     int b = (int)recievedTable[(byte)6];
                     int r = (int)recievedTable[(byte)7];
-                    bool shiny = ((int)recievedTable[(byte)8] == 1) ? true : false; 
+                    bool shiny = (int)recievedTable[(byte)8] == 1;
                    
                     evCount++;
                     gm.RemotelyPlayCard(id, row, col, t, l, b, r, shiny);
@@ -424,7 +424,6 @@ public class NetworkManager : Photon.PunBehaviour
 
     public bool CreatePrivateRoom(string roomName)
     {
-        string newRoomName = roomName;
         RoomOptions options = new RoomOptions
         {
             isOpen = true,
@@ -438,7 +437,7 @@ public class NetworkManager : Photon.PunBehaviour
             customRoomPropertiesForLobby = new string[] { "C0" }
         };
         TypedLobby customLobby = new TypedLobby("myLobby", LobbyType.SqlLobby);
-        return PhotonNetwork.JoinOrCreateRoom(newRoomName, options, customLobby);
+        return PhotonNetwork.JoinOrCreateRoom(roomName, options, customLobby);
     }
 
     public bool JoinPrivateRoom(string roomName)

@@ -176,7 +176,7 @@ public class PhotonManager : MonoBehaviour
         
         // The room is named "self-friend". The friend joins with "friend-self" from their side, so
         // player A inviting B and B joining A both produce "A-B".
-        return NetworkManager.instance.CreatePrivateRoom(User.idFB + "-" + friendID); ;
+        return NetworkManager.instance.CreatePrivateRoom(User.idFB + "-" + friendID);
     }
 
     public bool JoinPrivateMatch(string friendID)

@@ -258,7 +258,7 @@ public class PlayerToken : MonoBehaviour
     {
         if (!showingCard && !HandManager.isDraggingCard)
         {
-            cardOverlay = Instantiate(this.cardPrefab) as CardUI;
+            cardOverlay = Instantiate(this.cardPrefab);
             cardOverlay.transform.SetParent(GameManager.instance.canvasOverlay, true);
             cardOverlay.transform.localScale = new Vector3(cardPreviewScale, cardPreviewScale, cardPreviewScale); //El tamaño en el que se mostrara la carta
             cardOverlay.transform.position = Input.GetTouch(0).position + cardPreviewAdjust;
@@ -282,7 +282,7 @@ public class PlayerToken : MonoBehaviour
         TutorialGameManager tgm = GameObject.FindObjectOfType<TutorialGameManager>();
         if (tgm.GetTutorialSequence() == TutorialSequenceManager.TutorialSequences.FLIP)
         {
-            Vector3 oldPosition = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
+            Vector3 oldPosition = gameObject.transform.position;
             oldPosition.z -= 1;
             gameObject.transform.position = oldPosition;
         }   

@@ -59,17 +59,15 @@ public class ProgressionManager : MonoBehaviour {
                 // Stars still needed = league's star count - current stars + 1; e.g. 5 needed with
                 // 2 held gives 4.
                 starsNeededText.text = I18NDictionary.Get("you_need") + " " + (DivisionData.GetNumStarsInLeague(User.league) - User.stars + 1)
-                + " " + I18NDictionary.Get("more_stars_promoted") + "";
+                + " " + I18NDictionary.Get("more_stars_promoted");
             }
             else
             {
                 starsNeededText.text = "";
             }
         }
-        float scale = 0;
-
         // Star row scales with screen width, about 1.5 × width / 350 (e.g. 700 px gives 3).
-        scale = (Screen.width * 1.5f) / 350;//UI
+        float scale = (Screen.width * 1.5f) / 350;//UI
         starParent.transform.localScale = new Vector3(scale, scale, scale);
 
     }
@@ -119,13 +117,13 @@ public class ProgressionManager : MonoBehaviour {
                 if (i < User.stars - 1)
                 {
 
-                    GameObject star = (GameObject)Instantiate(fullStarPrefab);
+                    GameObject star = Instantiate(fullStarPrefab);
                     star.transform.SetParent(starParent.transform);
                 }
                 else
                 {
 
-                    GameObject star = (GameObject)Instantiate(winStarPrefab);
+                    GameObject star = Instantiate(winStarPrefab);
                     star.transform.SetParent(starParent.transform);
                 }
             }
@@ -133,7 +131,7 @@ public class ProgressionManager : MonoBehaviour {
             // Empty stars fill up to the league's total number of stars.
             for (int i = User.stars; i < DivisionData.GetNumStarsInLeague(User.league); ++i)
             {
-                GameObject star = (GameObject)Instantiate(emptyStarPrefab);
+                GameObject star = Instantiate(emptyStarPrefab);
                 star.transform.SetParent(starParent.transform);
             }
         }
@@ -169,24 +167,24 @@ public class ProgressionManager : MonoBehaviour {
             // changed.
             if (User.ReduceStars())
             {
-                loseDivision = !(User.league == lastLeague);
+                loseDivision = User.league != lastLeague;
             }
 
 
             for (int i = 0; i < User.stars; ++i)
             {
-                GameObject star = (GameObject)Instantiate(fullStarPrefab);
+                GameObject star = Instantiate(fullStarPrefab);
                 star.transform.SetParent(starParent.transform);
             }
             // The lost star is shown after the kept ones, so empty stars start at stars + 1.
-            GameObject liststar = (GameObject)Instantiate(loseStarPrefab);
+            GameObject liststar = Instantiate(loseStarPrefab);
             liststar.transform.SetParent(starParent.transform);
 
             // Empty stars start one past the lose marker, so the row length equals the league
             // total.
             for (int i = User.stars + 1; i < DivisionData.GetNumStarsInLeague(User.league); ++i)
             {
-                GameObject star = (GameObject)Instantiate(emptyStarPrefab);
+                GameObject star = Instantiate(emptyStarPrefab);
                 star.transform.SetParent(starParent.transform);
             }
         }
@@ -227,13 +225,13 @@ public class ProgressionManager : MonoBehaviour {
         {
             for (int i = 0; i < User.stars; ++i)
             {
-                GameObject star = (GameObject)Instantiate(fullStarPrefab);
+                GameObject star = Instantiate(fullStarPrefab);
                 star.transform.SetParent(starParent.transform);
             }
 
             for (int i = User.stars; i < DivisionData.GetNumStarsInLeague(User.league); ++i)
             {
-                GameObject star = (GameObject)Instantiate(emptyStarPrefab);
+                GameObject star = Instantiate(emptyStarPrefab);
                 star.transform.SetParent(starParent.transform);
             }
         }

@@ -68,7 +68,7 @@ public class RemotePlayer : Player
 
         for (int i = 0; i < 5; i++)
         {
-            GameObject drawnCard = (GameObject)Instantiate(cardPrefab, transform.position, Quaternion.identity);
+            GameObject drawnCard = Instantiate(cardPrefab, transform.position, Quaternion.identity);
             drawnCard.transform.SetParent(gameObject.transform);
             CardUI cardUIDrawn = drawnCard.GetComponent<CardUI>();
             cardUIDrawn.Init(this, DrawCard(), 0);
@@ -99,7 +99,7 @@ public class RemotePlayer : Player
         if (!gameManager.IsPlayerTurn(this)) return;
         Debug.LogWarning("PLAYCARD");
 
-        GameObject cardToPlay = (GameObject)Instantiate(cardPrefab, transform.position, Quaternion.identity);
+        GameObject cardToPlay = Instantiate(cardPrefab, transform.position, Quaternion.identity);
         cardToPlay.transform.SetParent(transform);
         CardUI cardUIToPlay = cardToPlay.GetComponent<CardUI>();
 
@@ -136,7 +136,7 @@ public class RemotePlayer : Player
         CardData cd = new CardData(id, cardData.Name, 1, cardData.Rarity, top, bottom, left, right, false, cardData.Position, shiny);
         Cell cell = gameManager.board.getCell(i, j);
 
-        GameObject cardPrefabInstance = (GameObject)Instantiate(cardPrefab, transform.position, Quaternion.identity);
+        GameObject cardPrefabInstance = Instantiate(cardPrefab, transform.position, Quaternion.identity);
         cardPrefabInstance.transform.SetParent(transform);
         CardUI card = cardPrefabInstance.GetComponent<CardUI>();
 
@@ -305,9 +305,7 @@ public class RemotePlayer : Player
             Debug.LogWarning("CAMBIA CARTA");
 
             System.Random r = new System.Random();
-            int rNum = 0;
-
-            rNum = r.Next(151, 249);
+            int rNum = r.Next(151, 249);
 
             return CardRepository.cards[rNum];
         }

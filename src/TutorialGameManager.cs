@@ -112,7 +112,7 @@ public class TutorialGameManager : GameManager {
     /// </summary>
     public override void ShowFinalScreen() {
         gameEnded = true;
-        GameObject congratulations = (GameObject)Instantiate(congratulationsPrefab);
+        GameObject congratulations = Instantiate(congratulationsPrefab);
         congratulations.transform.SetParent(canvasOverlay, false);
     }
 }
