@@ -68,7 +68,6 @@ public class DailyRewardMission
         {
             return reward.GetQuantity();
         }
-        // -1 means there is no player reward. It matches DailyRewardsManager.EMPTY_PLAYER_ID.
-        return -1;
+        return DailyRewardsManager.EMPTY_PLAYER_ID;
     }
 }

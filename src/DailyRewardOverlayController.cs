@@ -244,12 +244,12 @@ public class DailyRewardOverlayController : MonoBehaviour
         txRewardText.text = data.GetTotalRewardCoins() + " COINS";
 
         int playerId = data.GetPlayerRewardID();
-        bool hasPlayerReward = playerId != -1;
+        bool hasPlayerReward = playerId != DailyRewardsManager.EMPTY_PLAYER_ID;
         goRewardsFull.SetActive(hasPlayerReward);
         goRewardsHalf.SetActive(!hasPlayerReward);
 
         // Only the first player reward found is shown, next to the summed coins.
-        if (playerId != -1)
+        if (playerId != DailyRewardsManager.EMPTY_PLAYER_ID)
         {
             CardData sendCardData = CardRepository.GetCardData(playerId);
             cartaRecompensa.Init(sendCardData);
@@ -303,11 +303,11 @@ public class DailyRewardOverlayController : MonoBehaviour
         txRewardTextRecoger.text = "<color=#" + ColorUtility.ToHtmlStringRGB(color) + ">" + I18NDictionary.Get("Recompensa") + "</color> ";
         txRewardTextRecoger.text += data.GetTotalRewardCoins() + " COINS";
         int playerId = data.GetPlayerRewardID();
-        bool hasPlayerReward = playerId != -1;
+        bool hasPlayerReward = playerId != DailyRewardsManager.EMPTY_PLAYER_ID;
         goRewardsFullRecoger.SetActive(hasPlayerReward);
         goRewardsHalfRecoger.SetActive(!hasPlayerReward);
 
-        if (playerId != -1)
+        if (playerId != DailyRewardsManager.EMPTY_PLAYER_ID)
         {
             CardData sendCardData = CardRepository.GetCardData(playerId);
             cartaRecompensaRecoger.Init(sendCardData);
@@ -366,8 +366,7 @@ public class DailyRewardOverlayController : MonoBehaviour
 
         foreach (Image image in ElementosTintables)
         {
-            Color nc = new Color(color.r, color.g, color.b, image.color.a);
-            image.color = nc;
+            image.color = new Color(color.r, color.g, color.b, image.color.a);
         }            
     }
 

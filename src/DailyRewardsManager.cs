@@ -61,12 +61,12 @@ public class DailyRewardsManager
         foreach (DailyRewardMission mission in missions)
         {
             int playerReward = mission.GetPlayerId();
-            if (playerReward != -1)
+            if (playerReward != EMPTY_PLAYER_ID)
             {
                 return playerReward;
             }
         }
-        return -1;
+        return EMPTY_PLAYER_ID;
     }
 
     public bool IsSpecial()
@@ -140,7 +140,7 @@ public class DailyRewardsManager
             }
 
             int playerReward = mission.GetPlayerId();
-            if (playerReward == -1)
+            if (playerReward == EMPTY_PLAYER_ID)
             {
                 continue;
             }  

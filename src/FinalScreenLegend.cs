@@ -30,9 +30,9 @@ public class FinalScreenLegend : MonoBehaviour {
 		if (User.coinsLimitJustReached) {
 			UIOverlayManager.CreatePopuLimiteCoins ();
 		}
-		int RewardCoins = 0;
+		int flipCoins = 0;
 		if (!User.coinsLimitReached) {
-			RewardCoins = flips * Config.coinsFlip;
+			flipCoins = flips * Config.coinsFlip;
 		}
 		if (result == 0)//Draw
 		{
@@ -66,11 +66,10 @@ public class FinalScreenLegend : MonoBehaviour {
 
             // The roll happens only when there are flip coins to double, and the button then
             // relabels Continue as a refusal.
-            if (RewardCoins > 0 && DoubleCoinComponent.RandomDoubleCoin()) {
+            if (flipCoins > 0 && DoubleCoinComponent.RandomDoubleCoin()) {
 					btn_2XCoins.SetActive (true);
 
-					Text text=null;
-					text=btn_Continuar.GetComponentInChildren<Text>();
+					Text text=btn_Continuar.GetComponentInChildren<Text>();
 					I18N i18ncomponent = btn_Continuar.GetComponentInChildren<I18N>();
 					i18ncomponent.key = "noThanks";
 					text.text = I18NDictionary.Get ("noThanks");
@@ -80,11 +79,11 @@ public class FinalScreenLegend : MonoBehaviour {
         ActivarBoton(result);
 
 		victoryText.gameObject.SetActive (true);
-		rewardCoinsFlips.text = RewardCoins.ToString();
+		rewardCoinsFlips.text = flipCoins.ToString();
 		rewardCoinsWin.text = rewardCoins.ToString();
-		rewardCoinsTotal.text = (RewardCoins+rewardCoins).ToString();
+		rewardCoinsTotal.text = (flipCoins+rewardCoins).ToString();
 		// Both the flip coins and the result bonus are added to the player's balance.
-		User.coins += RewardCoins+rewardCoins;
+		User.coins += flipCoins+rewardCoins;
 
 		if (rankVar > 0)//Scalate
 		{
@@ -141,23 +140,23 @@ public class FinalScreenLegend : MonoBehaviour {
 		int actualrank = previousRank + rankvar;
 		int step = 0;
 
-		int var = Mathf.Abs(rankvar);
+		int rankChange = Mathf.Abs(rankvar);
 		// 90 frames is the most the counter runs before it jumps to the final rank.
 		int maxFrames = 90;
 		//Esto es para que las animaciones no sean muy largas en episodios donde se baja o se sube mucho en Legend
-		if (var < 30)
+		if (rankChange < 30)
 		{
 			step = 1;
 		}
-		else if (var >= 30 && var < 120)
+		else if (rankChange >= 30 && rankChange < 120)
 		{
 			step = 2;
 		}
-		else if (var >= 120 && var < 250)
+		else if (rankChange >= 120 && rankChange < 250)
 		{
 			step = 4;
 		}
-		else if (var >= 250 && var < 500)
+		else if (rankChange >= 250 && rankChange < 500)
 		{
 			step = 7;
 		}

@@ -31,7 +31,7 @@ public class LevelUpReward : MonoBehaviour {
     /// Starting division; Start applies it before any star is counted, so the first fill always
     /// begins here.
     /// </summary>
-    private int division = 20;
+    private int division = Player.MAX_DIVISION;
     private int num_de_estrellas_maximas_en_la_division;
     private int estrella_en_la_que_estoy;
 
@@ -193,7 +193,6 @@ public class LevelUpReward : MonoBehaviour {
     Vector3 LerpEstrella(Vector3 posicion_final, float timeInicial) {
         // The lerp factor reaches 1 after 1/_star_velocity seconds, e.g. 0.1 s at 10, after which
         // the position stays on the target.
-        Vector3 nueva_pos = Vector3.Lerp(star_image.transform.position, posicion_final, (Time.time - timeInicial) * _star_velocity);
-        return nueva_pos;
+        return Vector3.Lerp(star_image.transform.position, posicion_final, (Time.time - timeInicial) * _star_velocity);
     }
 }

@@ -433,8 +433,8 @@ public class User {
 			User.stars = 1;
 		}
 
-		// 20 is the default when no best division is stored yet.
-		if (User.league < PlayerPrefs.GetInt ("best_division_achieved", 20)) {
+		// The lowest division is the default when no best division is stored yet.
+		if (User.league < PlayerPrefs.GetInt ("best_division_achieved", Player.MAX_DIVISION)) {
 			PlayerPrefs.SetInt ("best_division_achieved", User.league);
 			if (DivisionManager.instance.IsDivisionConPopup (User.league)) {
 				PlayerPrefs.SetInt ("show_popup_division_home", 1);
