@@ -105,8 +105,7 @@ public class FinalScreenTournament : MonoBehaviour
     private void ShowButton2xCoins()
     {
         btn2xCoins.SetActive(true);
-        Text txt = null;
-        txt = btnContinue.GetComponentInChildren<Text>();
+        Text txt = btnContinue.GetComponentInChildren<Text>();
         I18N i18N = btnContinue.GetComponentInChildren<I18N>();
         // Setting the I18N key as well as the text keeps "noThanks" if the text is localised
         // again.

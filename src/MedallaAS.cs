@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 public class MedallaAS : MonoBehaviour {
 
-  public MedallaAS(){
-  }
-
   /// <summary>
   /// Moves the end-of-tournament overlay from the medal to the reward view.
   /// </summary>

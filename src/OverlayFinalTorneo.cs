@@ -83,8 +83,7 @@ public class OverlayFinalTorneo : MonoBehaviour {
 
     private void ConfigureReward(RewardPRINOTRA reward) {
         // Shown as "X" and the quantity, e.g. "X3".
-        string quantity = "X" + reward.GetQuantity();
-        numPacks.text = quantity;
+        numPacks.text = "X" + reward.GetQuantity();
 
         win.SetActive(true);
         noWin.SetActive(false);

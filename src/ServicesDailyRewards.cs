@@ -28,7 +28,6 @@ public static class ServicesDailyRewards
     {
         // GeneralCB already reloads the data and the overlay.
         GeneralCB(response);
-        if (Services.IsCorrectStatus(response["status"].AsInt)){}
     }
 
     static void GeneralCB(JSONNode response)

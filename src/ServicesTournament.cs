@@ -12,10 +12,6 @@ public class ServicesTournament
 {
 	static private ServicesTournament instance;
 
-	public ServicesTournament()
-	{
-	}
-
 	public static ServicesTournament GetInstance(){
 		if (instance==null) {
 			instance = new ServicesTournament ();

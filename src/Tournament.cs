@@ -11,10 +11,6 @@ public class Tournament{
 	public static List<string> rivalImages;
 	public static Dictionary<int, CardData> lineup;
 
-    public Tournament()
-	{
-	}
-
 	/// <summary>
 	/// Missing or non-numeric round, round_status or status fields make int.Parse throw; the rival
 	/// list keeps server order, which maps to bracket slots 0, 1, 2.
@@ -63,7 +59,7 @@ public class Tournament{
 	/// </summary>
 	public static void WinMatch(){
 		roundStatus = TournamentRoundStatus.won;
-		if ((int)round < (int)TournamentRound.final) {
+		if (round < TournamentRound.final) {
 			round = round + 1;
 			roundStatus = TournamentRoundStatus.notPlayed;
 		}

@@ -187,12 +187,12 @@ public static class UIOverlayManager
 
     public static void CreatePopupMejorDivision()
     {
-        GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("UI/Prefabs/Popups/PopupMejorDivision"));
+        GameObject.Instantiate(Resources.Load("UI/Prefabs/Popups/PopupMejorDivision"));
     }
 
     public static void CreatePopuLimiteCoins()
     {
-        GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("UI/Prefabs/Popups/PopupLimiteCoins"));
+        GameObject.Instantiate(Resources.Load("UI/Prefabs/Popups/PopupLimiteCoins"));
     }
 
     public static void CreateTokenFacebookScreenshoot(List<int> Ids_fichas)
@@ -260,6 +260,6 @@ public static class UIOverlayManager
             return;
         }
 
-        GameObject go = (GameObject)GameObject.Instantiate( Resources.Load("UI/Prefabs/RateNuevo"));
+        GameObject.Instantiate( Resources.Load("UI/Prefabs/RateNuevo"));
     }
 }

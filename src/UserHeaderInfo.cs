@@ -144,7 +144,7 @@ public class UserHeaderInfo : MonoBehaviour
 		int numVoid = numTotal - numFull;
 
 		for(int i = 0; i < numFull; i++){
-			GameObject star = (GameObject)Instantiate(starPrefab, divStars.transform.position, divStars.transform.rotation);
+			GameObject star = Instantiate(starPrefab, divStars.transform.position, divStars.transform.rotation);
             star.transform.SetParent(divStars.transform, false);
             Vector3 pos = star.transform.position;
             // Only the depth is flattened to 0, and the world x and y are reused as local
@@ -154,7 +154,7 @@ public class UserHeaderInfo : MonoBehaviour
 		}
 
 		for(int i=0;i<numVoid;i++){
-			GameObject star = (GameObject)Instantiate(starVoidPrefab, divStars.transform.position, divStars.transform.rotation);
+			GameObject star = Instantiate(starVoidPrefab, divStars.transform.position, divStars.transform.rotation);
 			star.transform.SetParent(divStars.transform, false);
             Vector3 pos = star.transform.position;
             pos = new Vector3(pos.x,pos.y,0.0f);
