@@ -72,7 +72,7 @@ public static class FranchiseUtil
         config.fieldSelectedColor = "#ff00ff";
         // FranchiseTeamTint passes (int)Franchises values, so a key must equal the enum's numeric
         // value for that club to be found.
-        teamConfigurationCollection.Add(50,config);
+        teamConfigurationCollection.Add((int)Franchises.Borussia,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#0281C8FF";
@@ -90,7 +90,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#ffffff";
         config.courtMiddleLineColor = "#ffffff";
         config.fieldSelectedColor = "#ff00ff";
-        teamConfigurationCollection.Add(65,config);
+        teamConfigurationCollection.Add((int)Franchises.Oporto,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#D62833";
@@ -108,7 +108,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#ffffff";
         config.courtMiddleLineColor = "#ffffff";
         config.fieldSelectedColor = "#ff00ff";
-        teamConfigurationCollection.Add(1004,config);
+        teamConfigurationCollection.Add((int)Franchises.Psg,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#2D4F97FF";
@@ -126,7 +126,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#ffffff";
         config.courtMiddleLineColor = "#ffffff";
         config.fieldSelectedColor = "#ff00ff";
-        teamConfigurationCollection.Add(31,config);
+        teamConfigurationCollection.Add((int)Franchises.Schalke04,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#BE251DFF";
@@ -144,7 +144,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#FFFFFFFF";
         config.courtMiddleLineColor = "#FFFFFFFF";
         config.fieldSelectedColor = "#FFFFFFFF";
-        teamConfigurationCollection.Add(6,config);
+        teamConfigurationCollection.Add((int)Franchises.AtleticoDeMadrid,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#1E2E61FF";
@@ -162,7 +162,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#ffffff";
         config.courtMiddleLineColor = "#ffffff";
         config.fieldSelectedColor = "#ff00ff";
-        teamConfigurationCollection.Add(27,config);
+        teamConfigurationCollection.Add((int)Franchises.Chelsea,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#56B0E0FF";
@@ -180,7 +180,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#ffffff";
         config.courtMiddleLineColor = "#ffffff";
         config.fieldSelectedColor = "#ff00ff";
-        teamConfigurationCollection.Add(43,config);
+        teamConfigurationCollection.Add((int)Franchises.Napoles,config);
 
         config = new TeamConfiguration();
         // Eight digits with alpha 0x32 = 50/255 ≈ 0.2, unlike the opaque "FF" entries. Callers
@@ -200,7 +200,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#ffffff";
         config.courtMiddleLineColor = "#ffffff";
         config.fieldSelectedColor = "#ff00ff";
-        teamConfigurationCollection.Add(49,config);
+        teamConfigurationCollection.Add((int)Franchises.Benfica,config);
 
         config = new TeamConfiguration();
         config.mainColor = "#C10C47FF";
@@ -218,7 +218,7 @@ public static class FranchiseUtil
         config.paintLinesColor = "#FFFFFFFF";
         config.courtMiddleLineColor = "#FFFFFFFF";
         config.fieldSelectedColor = "#FFFFFFFF";
-        teamConfigurationCollection.Add(2,config);
+        teamConfigurationCollection.Add((int)Franchises.Barcelona,config);
 
 
 
@@ -393,9 +393,9 @@ public static class FranchiseUtil
     {
         if (UseAwaySecondaryColor(homeTeamID, awayTeamID))
         {
-            return FranchiseUtil.GetColorSecundarioTeam((int)awayTeamID, inMatch: true);
+            return FranchiseUtil.GetColorSecundarioTeam(awayTeamID, inMatch: true);
         }
-        return FranchiseUtil.GetColorPrincipalTeam((int)awayTeamID, inMatch: true);
+        return FranchiseUtil.GetColorPrincipalTeam(awayTeamID, inMatch: true);
     }
 
 	public static string getTeamAcronymById(int idEquipo){

@@ -6,17 +6,17 @@ public class PricePack : MonoBehaviour {
     /// <summary>
     /// Text component on this object that shows the coin price.
     /// </summary>
-    Text i;
+    Text priceText;
     public bool isPremium;
 
     // Use this for initialization
     void Start () {
-        i = GetComponent<Text>();
+        priceText = GetComponent<Text>();
 
         if (!isPremium)
-            i.text = Config.packPrice.ToString();
+            priceText.text = Config.packPrice.ToString();
         else
-            i.text = Config.premiumPackPrice.ToString();
+            priceText.text = Config.premiumPackPrice.ToString();
     }
 	
 	// Update is called once per frame

@@ -232,7 +232,7 @@ public class VisionFichas : MonoBehaviour
         DesactivarDecoracion();
 
         // Shows the line-up welcome message when the tutorial flag from OpenDoors is set to 1.
-        if (PlayerPrefs.GetInt("SelectionTutorial") == DEFAULT_TOKENS_POSITION)
+        if (PlayerPrefs.GetInt("SelectionTutorial") == 1)
             UIOverlayManager.CreateWelcomeLineUpMessage();
     }
 
