@@ -22,7 +22,7 @@ public class FichasScreenshoot : AbstractShareMatch {
     public void init(List<int> Ids_fichas)
     {
 		localCollection = new List<CardData> ();
-		Logo.Setup((int)User.GetFranchiseID (), null);
+		Logo.Setup(User.GetFranchiseID (), null);
 		foreach (int id in Ids_fichas) {
 			localCollection.Add (CardRepository.GetCardData(id));
 		}

@@ -28,7 +28,6 @@ public class OfferItemController : MonoBehaviour {
 		foreach (Image imagen in imagesToDye) {
 			imagen.color = colorPrincipal;
 		}
-		colorPrincipal = FranchiseUtil.getColorContrastePrincipalTeam(User.GetFranchiseID());
 
 		// Packs always use the franchise pack sprite, overriding the logosFranquicia choice.
 		if (type.type == RewardTypes.Packs) {

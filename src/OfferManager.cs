@@ -60,8 +60,7 @@ public class OfferManager : MonoBehaviour
         if (data == null)
             return;
 
-        int product_id;
-        product_id = int.Parse(data["product_id"].Value);
+        int product_id = int.Parse(data["product_id"].Value);
 
         product = Payments.instance.GetProductByID(product_id);
         if (product == null)
@@ -183,8 +182,7 @@ public class OfferManager : MonoBehaviour
 
     void FillPaymentDetails()
     {
-        string priceText = product.GetLocalizedPrice();
-        newCost.text = priceText;
+        newCost.text = product.GetLocalizedPrice();
 
         oldCost.text = (product.Price * 100f / (100f - discount)).ToString("F2") + product.GetCurrencyCode();
        

@@ -20,7 +20,7 @@ public class PRINOTRAProduct {
     public PRINOTRAProduct(JSONNode data) {
         this.id = int.Parse((string)data ["id"]);
         this.packs = int.Parse((string)data ["packs"]);
-        this.typeProduct = (Payments.TypeProduct)int.Parse((string)data ["tipo"].Value);
+        this.typeProduct = (Payments.TypeProduct)int.Parse(data ["tipo"].Value);
     }
 
     public void SetBillingProduct(BillingProduct newBillingProduct){

@@ -41,7 +41,7 @@ public class UIOverlaySellCard : MonoBehaviour {
 	}
 
 	public void iniciaCarta(int id){
-		var cardUI = (CardUI)Instantiate(cardUIPrefab);
+		var cardUI = Instantiate(cardUIPrefab);
 		cardUI.transform.SetParent(parentTransform, false);
 
 		// Removes the card's EventTrigger so that the preview ignores taps.

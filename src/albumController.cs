@@ -118,7 +118,7 @@ public class albumController : MonoBehaviour {
 
 		AnalyticsPRINOTRA.Log_Selection ();
 
-		GameObject nw = (GameObject) Instantiate(barraCoinsPrefab); 
+		GameObject nw = Instantiate(barraCoinsPrefab);
 		nw.transform.SetParent(padreBarra.GetComponentInParent<Canvas>().transform, false); 
 
 
@@ -521,7 +521,7 @@ public class albumController : MonoBehaviour {
 			User.lineUpCards.Add(localCard.Id, localCard);
 			// Remove compares the whole pair, key and CardData, so the value must be the same one
 			// held in localCollection.
-			localCollection.Remove(new System.Collections.Generic.KeyValuePair<int, CardData>(localCard.Id, localCard));
+			localCollection.Remove(new KeyValuePair<int, CardData>(localCard.Id, localCard));
 			SortLists();
 			
 			//tutorial
@@ -564,7 +564,7 @@ public class albumController : MonoBehaviour {
 		if (card.data != null) {
 			// This puts the card back in the album list before it is taken out of the lineup, so
 			// it stays in exactly one of them.
-			localCollection.Add (new System.Collections.Generic.KeyValuePair<int, CardData>(card.data.Id, card.data));
+			localCollection.Add (new KeyValuePair<int, CardData>(card.data.Id, card.data));
 			User.lineUpCards.Remove (card.data.Id);
 			SortLists ();
 
