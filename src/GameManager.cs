@@ -900,8 +900,7 @@ public class GameManager : MonoBehaviour {
 		int timestamp = (int)(DateTime.UtcNow.Subtract(dob).TotalSeconds);
 		matchID = matchID + "-" + timestamp;
 
-		var encrypted = CryptManager.instance.Encrypt(matchID);
-		return encrypted;
+		return CryptManager.instance.Encrypt(matchID);
 	}
 
     virtual public void ShowFinalScreen()
