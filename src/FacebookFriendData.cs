@@ -4,7 +4,7 @@
 /// </summary>
 public class FacebookFriendData {
     // Facebook does not know divisions: a friend shows the lowest one.
-    public const int UNKNOWN_DIVISION = 20;
+    public const int UNKNOWN_DIVISION = Player.MAX_DIVISION;
 
     public string id;
     public string name;

@@ -206,7 +206,7 @@ public class FriendManager : MonoBehaviour
         }
         // With 16 friends or fewer the panel moves down 16 units per friend, for example 160 units
         // for 10 friends.
-        float ypos = (float) (panelAmigos.transform.position.y - objetosAmigos.Count * num);
+        float ypos = panelAmigos.transform.position.y - objetosAmigos.Count * num;
         panelAmigos.transform.position = new Vector3(panelAmigos.transform.position.x,ypos,panelAmigos.transform.position.z);
     }
 
@@ -254,7 +254,7 @@ public class FriendManager : MonoBehaviour
     }
 
     private void OrdenPorConectadoYRango(){
-        objetosAmigos.Sort((x,y) => {return AmigosCompare(x, y);});
+        objetosAmigos.Sort(AmigosCompare);
         for(int i = 0; i < objetosAmigos.Count; i++){
             // Each sibling index follows the list order so the layout shows the sorted order.
             objetosAmigos[i].transform.SetSiblingIndex(i);

@@ -128,8 +128,7 @@ public class PushServiceManager : MonoBehaviour
 		double registerDate = User.registerDate;
 		double dayInSeconds = 24 * 60 * 60;
 		double hourInSeconds = 60 * 60;
-		// 259200 = 3 * 86400, three days since registration.
-		bool is3daysOld = (nowDate - registerDate >= 259200) ? true : false; // 3 dias
+		bool is3daysOld = nowDate - registerDate >= 3 * dayInSeconds;
 
 		//Push_1: Tienes XXXX por reclamar !
 		if (Config.localPushes_1 && nowDate - registerDate <= dayInSeconds)
@@ -176,12 +175,12 @@ public class PushServiceManager : MonoBehaviour
 		//Push_4: Faltan 24 horas para que termine esta temporada
 		if (Config.localPushes_4) 
 		{
-			double push_4_horasEntreFase = User.season_next - nowDate;
-			if (push_4_horasEntreFase >= 0) 
+			double push_4_segundosEntreFase = User.season_next - nowDate;
+			if (push_4_segundosEntreFase >= 0) 
 			{
 				// Counted from the next season boundary. With season_next 2 h away, it fires after
 				// 2 + 72 + 21 = 95 h.
-				CrossPlatformNotification push_4_p = LocalPush ((long)(push_4_horasEntreFase + 3*dayInSeconds + (21*hourInSeconds)), 
+				CrossPlatformNotification push_4_p = LocalPush ((long)(push_4_segundosEntreFase + 3*dayInSeconds + (21*hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_4_cont")
@@ -208,8 +207,8 @@ public class PushServiceManager : MonoBehaviour
 		//Push_6: Empieza la fase previa llena de goles solo disponibles para ti
 		if (Config.localPushes_6 && is3daysOld) 
 		{
-			double push_6_horasDesdeStart = nowDate - User.season_start;
-			if (push_6_horasDesdeStart < dayInSeconds * 5) 
+			double push_6_segundosDesdeStart = nowDate - User.season_start;
+			if (push_6_segundosDesdeStart < dayInSeconds * 5) 
 			{
 				CrossPlatformNotification push_6_p = LocalPush ((long)(User.season_start + (dayInSeconds * 7) - (3 * hourInSeconds) - nowDate), 
 					eNotificationRepeatInterval.NONE, 
@@ -245,8 +244,8 @@ public class PushServiceManager : MonoBehaviour
 		//Push_9: Empieza fase 1 llena de goles. ¡Juega ahora!
 		if (Config.localPushes_9 && is3daysOld) 
 		{
-			double push_9_horasDesdeStart = nowDate - User.season_start;
-			if (push_9_horasDesdeStart <= dayInSeconds * 13) 
+			double push_9_segundosDesdeStart = nowDate - User.season_start;
+			if (push_9_segundosDesdeStart <= dayInSeconds * 13) 
 			{
 				CrossPlatformNotification push_9_p = LocalPush ((long)(User.season_start + (dayInSeconds * 15) - (3 * hourInSeconds) - nowDate), 
 					eNotificationRepeatInterval.NONE, 
@@ -261,13 +260,13 @@ public class PushServiceManager : MonoBehaviour
 		//Push_10: Comienza EP. ¡Sólo estás a 10 días de Real Madrid - Barcelona!
 		if (Config.localPushes_10 && is3daysOld) 
 		{
-			double push_10_horasEP = User.season_end - nowDate;
-			if (push_10_horasEP >= (dayInSeconds * 10) + (3 * hourInSeconds)) 
+			double push_10_segundosEP = User.season_end - nowDate;
+			if (push_10_segundosEP >= (dayInSeconds * 10) + (3 * hourInSeconds)) 
 			{
 				// Push_10 to Push_13 fire N days plus 3 h before season_end, and only while at
 				// least that remains. With season_end 12 days away and N = 10, that is 48 - 3 =
 				// 45 h from now.
-				CrossPlatformNotification push_10_p = LocalPush ((long)(push_10_horasEP - (dayInSeconds * 10) - (3 * hourInSeconds)), 
+				CrossPlatformNotification push_10_p = LocalPush ((long)(push_10_segundosEP - (dayInSeconds * 10) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_10_cont")
@@ -280,10 +279,10 @@ public class PushServiceManager : MonoBehaviour
 		//Push_11: ¡Sólo a falta de Semifinales y Final!
 		if (Config.localPushes_11 && is3daysOld)
 		{
-			double push_11_horasEP = User.season_end - nowDate;
-			if (push_11_horasEP >= (dayInSeconds * 7) + (3 * hourInSeconds))
+			double push_11_segundosEP = User.season_end - nowDate;
+			if (push_11_segundosEP >= (dayInSeconds * 7) + (3 * hourInSeconds))
 			{
-				CrossPlatformNotification push_11_p = LocalPush ((long)(push_11_horasEP - (dayInSeconds * 7) - (3 * hourInSeconds)), 
+				CrossPlatformNotification push_11_p = LocalPush ((long)(push_11_segundosEP - (dayInSeconds * 7) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_11_cont")
@@ -295,10 +294,10 @@ public class PushServiceManager : MonoBehaviour
 		//Push_12: Faltan 3 días para Semifinal.
 		if (Config.localPushes_12 && is3daysOld) 
 		{
-			double push_12_horasEP = User.season_end - nowDate;
-			if (push_12_horasEP >= (dayInSeconds * 3) + (3 * hourInSeconds)) 
+			double push_12_segundosEP = User.season_end - nowDate;
+			if (push_12_segundosEP >= (dayInSeconds * 3) + (3 * hourInSeconds)) 
 			{
-				CrossPlatformNotification push_12_p = LocalPush ((long)(push_12_horasEP - (dayInSeconds * 3) - (3 * hourInSeconds)), 
+				CrossPlatformNotification push_12_p = LocalPush ((long)(push_12_segundosEP - (dayInSeconds * 3) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_12_cont")
@@ -310,10 +309,10 @@ public class PushServiceManager : MonoBehaviour
 		//Push_13: Real Madrid – Barcelona. ¡Sólo estás a 1 día! Y juegas 2 semifinales. ¡Prepárate para el clásico!
 		if (Config.localPushes_13 && is3daysOld) 
 		{
-			double push_13_horasEP = User.season_end - nowDate;
-			if (push_13_horasEP >= (dayInSeconds * 1) + (3 * hourInSeconds)) 
+			double push_13_segundosEP = User.season_end - nowDate;
+			if (push_13_segundosEP >= (dayInSeconds * 1) + (3 * hourInSeconds)) 
 			{
-				CrossPlatformNotification p = LocalPush ((long)(push_13_horasEP - (dayInSeconds * 1) - (3 * hourInSeconds)), 
+				CrossPlatformNotification p = LocalPush ((long)(push_13_segundosEP - (dayInSeconds * 1) - (3 * hourInSeconds)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_13_cont")
@@ -325,11 +324,11 @@ public class PushServiceManager : MonoBehaviour
 		//Push_14: [15s] Han pasado 24 horas desde el final de la fase previa
 		if (Config.localPushes_14 && is3daysOld) 
 		{
-			double horasPasadas = User.season_next - nowDate;
-			if (horasPasadas >= 0) 
+			double segundosPasados = User.season_next - nowDate;
+			if (segundosPasados >= 0) 
 			{
 				// Fires 21 h after season_next.
-				CrossPlatformNotification p = LocalPush ((long)(horasPasadas + (hourInSeconds * 21)), 
+				CrossPlatformNotification p = LocalPush ((long)(segundosPasados + (hourInSeconds * 21)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_14_cont")
@@ -341,10 +340,10 @@ public class PushServiceManager : MonoBehaviour
 		//Push_15: Han pasado 5 días desde el inicio de la fase previa
 		if (Config.localPushes_15) 
 		{
-			double horasPasadas = User.season_next - nowDate;
-			if (horasPasadas >= 0) 
+			double segundosPasados = User.season_next - nowDate;
+			if (segundosPasados >= 0) 
 			{
-				CrossPlatformNotification p = LocalPush ((long)(horasPasadas + (4 * dayInSeconds) + (hourInSeconds * 21)), 
+				CrossPlatformNotification p = LocalPush ((long)(segundosPasados + (4 * dayInSeconds) + (hourInSeconds * 21)), 
 					eNotificationRepeatInterval.NONE, 
 					Services.instance.GetFranquiciaNameFlip(),
 					I18NDictionary.Get ("local_push_15_cont")
@@ -385,7 +384,7 @@ public class PushServiceManager : MonoBehaviour
 		return new CrossPlatformNotification ()
 		{
 			AlertBody              = contenido,
-			FireDate               = System.DateTime.Now.AddSeconds ((double)_fireAfterSec),
+			FireDate               = System.DateTime.Now.AddSeconds (_fireAfterSec),
 			RepeatInterval         = _repeatInterval,
 			UserInfo               = _userInfo,
 			iOSProperties          = _iOSProperties,
