@@ -26,10 +26,7 @@ public static class GameHost {
         Host.Scene("Friends", FriendsScene);
         Host.Scene("Torneo", TorneoScene);
 
-        Host.Prefab("Networking/PhotonManager", () => {
-            GameObject photon = new GameObject("PhotonManager", typeof(PhotonManager), typeof(NetworkManager));
-            return photon;
-        });
+        Host.Prefab("Networking/PhotonManager", () => new GameObject("PhotonManager", typeof(PhotonManager), typeof(NetworkManager)));
         Host.Prefab("UI/Prefabs/OverlayMessage", () => Host.Add<UIOverlayPRINOTRA>().gameObject);
         Host.Prefab("UI/Prefabs/ErrorGlitchOverlay", () => Host.Add<UIOverlayPRINOTRA>().gameObject);
         Host.Prefab("UI/Prefabs/ErrorCoinsOverlay", () => Host.Add<UIOverlayPRINOTRA>().gameObject);

@@ -40,7 +40,7 @@ public class CargaInterescena : MonoBehaviour {
     /// <summary>
     /// Maps scene names to switch cases. A name not in this map, or null, loads Home.
     /// </summary>
-    private static readonly Dictionary<string, int> hs = new Dictionary<string, int>(11){
+    private static readonly Dictionary<string, int> sceneIndex = new Dictionary<string, int>(11){
         {"Loading", 0},
         {"Home", 1},
         {"Register", 2},
@@ -65,7 +65,7 @@ public class CargaInterescena : MonoBehaviour {
         if (escenaAsincrona != null)
         {
             int c;
-            if (hs.TryGetValue(escenaAsincrona, out c))
+            if (sceneIndex.TryGetValue(escenaAsincrona, out c))
             {
                 switch (c)
                 {

@@ -353,7 +353,7 @@ public class Home : MonoBehaviour {
 		}
 
 		// The coins bar is instantiated under homeParent on every call, whichever branch ran.
-		GameObject barraScene = Instantiate(barraCoinsPrefab) as GameObject;
+		GameObject barraScene = Instantiate(barraCoinsPrefab);
 		barraScene.transform.SetParent (homeParent.transform, false);
 	}
 
@@ -362,7 +362,7 @@ public class Home : MonoBehaviour {
 	/// while the scene loads.
 	/// </summary>
 	public void LoadGame() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		PhotonManager.isPrivateMatch = false;
 		PhotonManager.isTournamentMatch = false;
 		PhotonNetwork.isMessageQueueRunning = false;
@@ -370,32 +370,32 @@ public class Home : MonoBehaviour {
 	}
 
 	public void LoadSelection() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		PhotonNetwork.isMessageQueueRunning = false;
 		CargaInterescena.instance.cargaEscena ("Selection");
 	}
 
 	public void LoadTutorial() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		PhotonNetwork.isMessageQueueRunning = false;
 		CargaInterescena.instance.cargaEscena ("Tutorial");
 	}
 
 	public void LoadPacks() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		PhotonNetwork.isMessageQueueRunning = false;
 		CargaInterescena.instance.cargaEscena ("Packs");
 	}
 
 	public void LoadCollection() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		PhotonNetwork.isMessageQueueRunning = false;
 		CargaInterescena.instance.cargaEscena ("Collection");
 	}
 
 
 	public void LoadOffer() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		PhotonNetwork.isMessageQueueRunning = false;
 		Banner.instance.OcultarBanner ();
 		CargaInterescena.instance.cargaEscena ("Offer");
@@ -415,7 +415,7 @@ public class Home : MonoBehaviour {
 		UIOverlayManager.CreateTimedSpinner(0);
 
 		//Sonido
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 	}
 
 	public void LoadTorneoScene() {
@@ -433,7 +433,7 @@ public class Home : MonoBehaviour {
 		Animator anim = homeParent.GetComponent<Animator>();
 		anim.enabled = true;
 		//Animación al cambiar de ventana
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		animacionAmigos.Play("Animacion_Amigos");
 		anim.speed = 2;
 		anim.Play("HomeOutAnimation");
@@ -467,13 +467,13 @@ public class Home : MonoBehaviour {
 		AccountManager.UpdateFacebookButtons();
 		SetupFacebookFriends();
 		FacebookFacade.instance.AddObserver(FacebookFacade.Events.LoadImage, SetupFacebookImage);
-		var gm = PhotonManager.instance;
-		gm.isInitialized = false;
-		gm.Init();
+		var photon = PhotonManager.instance;
+		photon.isInitialized = false;
+		photon.Init();
 	}
 
 	public void FacebookLogin() {
-		sound.PlayFx(0);
+		sound.PlayFx(SoundManager.SFX.ButtonClick);
 		FacebookFacade facade = FacebookFacade.instance;
 		facade.AddObserver(FacebookFacade.Events.DoServerLogin, InitFacebook);
 		facade.DoLogin();

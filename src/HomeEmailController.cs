@@ -15,9 +15,9 @@ public class HomeEmailController : MonoBehaviour{
 
 
 	void Start() {
-		Color currentFranchise = FranchiseUtil.GetColorSecundarioTeam ((int)Services.instance.currentFranchise);
+		Color franchiseColor = FranchiseUtil.GetColorSecundarioTeam ((int)Services.instance.currentFranchise);
 		foreach (var tintable in cosasATintar) {
-			tintable.color = currentFranchise;
+			tintable.color = franchiseColor;
 		}
 	}
 
